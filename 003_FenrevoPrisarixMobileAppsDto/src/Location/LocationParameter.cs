@@ -1,0 +1,20 @@
+using System;
+
+namespace Fenrevo.Prisarix.MobileApps.Dto.Location
+{
+    /// <summary>
+    /// Holds the user credentials and token along with the timing values used for location updates.
+    /// </summary>
+    public class LocationParameter
+    {
+        public string UserToken { get; set; }
+        public string UserName { get; set; }
+        public string UserPassword { get; set; }
+        public int ElapseTime { get; set; }
+        public int VehicleId { get; set; }
+        public string VehicleName { get; set; }
+        public int ApplicationId { get; set; }
+        public int IconId { get; set; }
+        public int IntervalUpdates { get; set; }
+    }
+}
