@@ -35,8 +35,16 @@ namespace Device
 
         public static bool IgnoringBatteryOptimizations { get; set; } = true;
 
-        /// <summary>The last GPS fix (latitude, longitude), or null while the device has none.</summary>
-        public static (double Latitude, double Longitude)? GpsFix { get; set; }
+        static (double Latitude, double Longitude)? gpsFix;
+
+        /// <summary>The last GPS fix (latitude, longitude), or null while the device has none; a new fix reaches the location listeners.</summary>
+        public static (double Latitude, double Longitude)? GpsFix
+        {
+            get => gpsFix;
+            set { gpsFix = value; OnGpsFix(); }
+        }
+
+        static partial void OnGpsFix();
 
         public static bool GpsEnabled { get; set; } = true;
     }
