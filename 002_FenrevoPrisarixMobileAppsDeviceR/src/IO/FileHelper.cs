@@ -138,7 +138,7 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.IO
         {
             // The zip is named after the last path segment: "/data/logs" gives
             // "/data/logs/logs.zip". A trailing slash leaves that segment empty, giving ".zip".
-            string[] dirParts = directoryPath.Split("/");            
+            string[] dirParts = directoryPath.Split('/');            
             string zipShortName = dirParts[dirParts.Length - 1] + ".zip";
             string zipComplete = directoryPath + "/" + zipShortName;
             string[] files = Directory.GetFiles(directoryPath);

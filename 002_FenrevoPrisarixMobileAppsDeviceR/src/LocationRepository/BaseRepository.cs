@@ -8,16 +8,16 @@ using System.Linq;
 namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.LocationRepository
 {
     /// <summary>
-    /// Generic EF Core repository; each write opens a fresh PrisarixLocationContext on DatabasePath and
+    /// Generic EF Core repository; each write opens a fresh context (TContext) on DatabasePath and
     /// disposes it after saving.
     /// </summary>
-    public abstract class BaseRepository<TEntity> where TEntity : class
+    public abstract class BaseRepository<TEntity, TContext> where TEntity : class where TContext : DbContext
     {
         //Tag de LOG
 
         private const string TAG_LOG_LOCATION = "LocationService";
 
-        private string DatabasePath { get; set; }
+        protected string DatabasePath { get; set; }
 
         public BaseRepository(string databasePath)
         {
@@ -28,15 +28,12 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.LocationRepository
         /// Metodo para crear entorno de base de datos
         /// </summary>
         /// <returns></returns>
-        protected virtual PrisarixLocationContext CreateContext()
-        {
-            return new PrisarixLocationContext(this.DatabasePath);
-        }
+        protected abstract TContext CreateContext();
 
         /// <summary>
         /// Busca en la base de datos sqlite y retorna los registros encontrados por el predicado <paramref name="predicate"/>
         /// </summary>
-        public IQueryable<TEntity> Search(System.Linq.Expressions.Expression<Func<TEntity, bool>> predicate, PrisarixLocationContext context)
+        public IQueryable<TEntity> Search(System.Linq.Expressions.Expression<Func<TEntity, bool>> predicate, TContext context)
         {
             IQueryable<TEntity> list = null;
             try
@@ -48,7 +45,15 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.LocationRepository
                 var erorrInfo = ex.Message.ToString() + " : " + ex.StackTrace;
                 Log.Error(TAG_LOG_LOCATION, "Error : " + erorrInfo);
             }
-            return list;
+            // EF Core 3 no evalua en el cliente: un predicado que no se traduce a SQL se evalua en memoria.
+            try
+            {
+                return list.ToList().AsQueryable();
+            }
+            catch (InvalidOperationException)
+            {
+                return context.Set<TEntity>().AsEnumerable().Where(predicate.Compile()).AsQueryable();
+            }
         }
 
         /// <summary>
@@ -169,6 +174,21 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.LocationRepository
                 context.Set<TEntity>().RemoveRange(query);
                 context.SaveChanges();
             }
+        }
+    }
+
+    /// <summary>
+    /// Repositorio sobre la base de ubicaciones (PrisarixLocationContext).
+    /// </summary>
+    public abstract class BaseRepository<TEntity> : BaseRepository<TEntity, PrisarixLocationContext> where TEntity : class
+    {
+        public BaseRepository(string databasePath) : base(databasePath)
+        {
+        }
+
+        protected override PrisarixLocationContext CreateContext()
+        {
+            return new PrisarixLocationContext(this.DatabasePath);
         }
     }
 }
