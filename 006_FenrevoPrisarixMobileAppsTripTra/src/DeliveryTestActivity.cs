@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Fenrevo.Prisarix.MobileApps.AppFacade;
-using Fenrevo.Prisarix.MobileApps.Services.Constants;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository.IO;
 using Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;

@@ -113,7 +113,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
         ListView lstTrips;
         TextView lblDriverName;
-        IList<TripModel.TripInfo> TripsByUser;
+        IList<TripInfo> TripsByUser;
         ImageButton btnRefresh;
         AlertDialog AlertDialog { get; set; }
         public string PlayStoreVersion
@@ -343,7 +343,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             LoadTripsLogisticEvent(trip);
         }
 
-        private void LoadTripsLogisticEvent(TripModel.TripInfo selectedTrip)
+        private void LoadTripsLogisticEvent(TripInfo selectedTrip)
         {
             try
             {

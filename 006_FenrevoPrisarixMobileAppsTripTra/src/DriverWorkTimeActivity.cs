@@ -261,7 +261,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                     Partitionkey = FormId.ToString(),
                     RowKey = dateTimeDataForm.ToString(DATE_FORMAT),
                     JsonFormData = jsonForm,
-                    StatusCode = FormDataStatusCode.NotSent,
+                    StatusCode = FormData.StatusCode.Pending,
                     SaveDate = dateTimeDataForm
                 };
 

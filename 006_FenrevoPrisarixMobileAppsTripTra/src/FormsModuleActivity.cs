@@ -8,7 +8,6 @@ using Android.Content;
 using System.Collections.Generic;
 using System.Linq;
 using Fenrevo.Prisarix.MobileApps.Dto.TripModel;
-using Fenrevo.Prisarix.MobileApps.Services.FormsService;
 using Android.Views;
 using Fenrevo.Prisarix.MobileApps.Utils;
 using Fenrevo.Prisarix.MobileApps.Services;

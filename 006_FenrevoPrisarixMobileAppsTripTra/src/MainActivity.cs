@@ -279,7 +279,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
                             if (control != null)
                             {
-                                LayoutHelper.SetVisible(control);
+                                LayoutHelper.SetVisible(control, true);
                             }
                         }
                     }

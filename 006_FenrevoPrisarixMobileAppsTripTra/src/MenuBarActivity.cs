@@ -13,7 +13,7 @@ using Google.Android.Material.BottomNavigation;
 using Java.Lang;
 using Java.Lang.Reflect;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
-using Fenrevo.Prisarix.MobileApps.Dto.ReportsModel;
+using Fenrevo.Prisarix.MobileApps.Dto.ServiceModel;
 using Fenrevo.Prisarix.MobileApps.Security;
 using Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper;
 using Fenrevo.Prisarix.MobileApps.TripTracker.Fragments;
@@ -244,7 +244,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             try
             {
-                if (JobServiceHelper.IsJobServiceRunning((int)ServiceIds.TripTracking))
+                if (JobServiceHelper.IsJobServiceRunning((int)ServiceIdentification.JobServicePrimaryLocationId))
                 {
                     LayoutHelper.ShowAlert(this, "No se puede cerrar sesión porque un viaje está siendo rastreado.", "");
                     return;
@@ -267,11 +267,11 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             {
                 // Each job is cancelled by its own id; the alarm is cancelled only if this
                 // instance scheduled it.
-                JobServiceHelper.CancelJobServiceRunning((int)ServiceIds.TrackingUpdate);
+                JobServiceHelper.CancelJobServiceRunning((int)ServiceIdentification.JobServicePrimaryTrackingManager);
 
-                JobServiceHelper.CancelJobServiceRunning((int)ServiceIds.TripUpdates);
+                JobServiceHelper.CancelJobServiceRunning((int)ServiceIdentification.JobServicePrimaryLocationBufferId);
 
-                JobServiceHelper.CancelJobServiceRunning((int)ServiceIds.TripTracking);
+                JobServiceHelper.CancelJobServiceRunning((int)ServiceIdentification.JobServicePrimaryLocationId);
 
                 if (PendingIntent != null)
                 {
@@ -336,11 +336,11 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                                 SharedPreferencesHelper.Get(SessionKeys.SymmetricEncryptionKey, "SessionData"));
             
             DecryptedPassword = password;
-            if (!JobServiceHelper.IsJobServiceRunning((int)ServiceIds.TrackingUpdate))
+            if (!JobServiceHelper.IsJobServiceRunning((int)ServiceIdentification.JobServicePrimaryTrackingManager))
             {
                 ComponentName serviceComponent = new ComponentName(ApplicationContext, Java.Lang.Class.FromType(typeof(JobServiceTrackingManager)));
                 // Started only if not already running, with a 60 000 ms (one minute) interval.
-                JobServiceHelper.RunJobService(serviceComponent, 1000 * 60, (int)ServiceIds.TrackingUpdate);
+                JobServiceHelper.RunJobService(serviceComponent, 1000 * 60, (int)ServiceIdentification.JobServicePrimaryTrackingManager);
             }
         }
 

@@ -18,7 +18,6 @@ using Fenrevo.Prisarix.MobileApps.AppFacade;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
 using Fenrevo.Prisarix.MobileApps.Dto;
 using Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;
-using Fenrevo.Prisarix.MobileApps.Dto.RequestModel;
 using Fenrevo.Prisarix.MobileApps.Dto.TripModel;
 using Fenrevo.Prisarix.MobileApps.Utils;
 using ZXing.Mobile;
@@ -1181,7 +1180,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             // Every confirm dialog on this screen uses this activity as its listener. Only the
             // positive button saves, and any other button just closes the dialog.
-            if (which.Equals((int)DialogResult.POSITIVE))
+            if (which.Equals((int)_ci.DialogButtonType.Positive))
             {
                 SaveFormData();
             }

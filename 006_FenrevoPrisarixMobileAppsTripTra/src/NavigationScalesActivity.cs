@@ -897,7 +897,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 // Spaces are changed back to '+' because base64 text can lose its '+' characters
                 // when carried in a URL. A value that cannot be decoded is logged and gives null,
                 // so no icon marker is drawn.
-                string imageData = Images.Where(i => i.iconName.Equals(iconName)).Select(c => c.iconData).FirstOrDefault();
+                string imageData = Images.Where(i => i.iconName.Equals(iconName)).Select(c => c.iconData as string).FirstOrDefault();
                 if(!string.IsNullOrEmpty(imageData))
                 {
                     imageData = imageData.Replace(" ", "+");

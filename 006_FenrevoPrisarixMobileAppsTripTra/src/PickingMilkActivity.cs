@@ -16,7 +16,6 @@ using Android.Content;
 using Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;
 using System.Linq;
 using Android.Database;
-using Fenrevo.Prisarix.MobileApps.Services.Implementation;
 using System.Globalization;
 using Android.Text;
 using Fenrevo.Prisarix.MobileApps.Dto.TripModel;
@@ -74,7 +73,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             get
             {
-                return (int)FormDataAsset.AppPickingMilk;
+                return (int)CustomDataForm.PickingMilk;
             }
         }
 

@@ -15,9 +15,9 @@ using System.Text;
 using Fenrevo.Prisarix.MobileApps.AppFacade;
 using Fenrevo.Prisarix.MobileApps.AppFacade.Trips;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
-using Fenrevo.Prisarix.MobileApps.DeviceRepository.Entities;
 using Fenrevo.Prisarix.MobileApps.Dto;
 using Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;
+using DataFormField = Fenrevo.Prisarix.MobileApps.Dto.FormDataModel.DataFormField;
 using Fenrevo.Prisarix.MobileApps.Utils;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker
@@ -516,7 +516,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             // Only the positive ("Si") button sends the form. Any other button just closes the
             // dialog.
-            if (which == (int)DialogClickButton.Positive)
+            if (which == (int)DialogButtonType.Positive)
             {
                 SendFormData();
             }

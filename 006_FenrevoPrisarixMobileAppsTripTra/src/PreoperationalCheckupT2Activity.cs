@@ -64,7 +64,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         #endregion DS Variables
 
         #region Properties
-        private int FormId => (int)SamiFormsEnum.PreOperationalCheckupT2;
+        private int FormId => (int)CustomDataForm.PreOperationalCheckT2;
 
         /// <summary>
         /// Set in GetJsonFormData and read again in SaveFormData. The serialized SaveDate and the
@@ -698,7 +698,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                     Partitionkey = FormId.ToString(),
                     RowKey = DateTimeDataForm.ToString(DATE_FORMAT),
                     JsonFormData = jsonForm,
-                    StatusCode = (int)FormDataSyncEnum.Pending,
+                    StatusCode = FormData.StatusCode.Pending,
                     SaveDate = DateTimeDataForm
                 };
 

@@ -187,11 +187,11 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             {
                 if (string.IsNullOrEmpty(message))
                 {
-                    LayoutHelper.ShowConfirm(this, GetString(Resource.String.confirm_send_data), this, null, GetString(Resource.String.app_name), okString: "Si", cancelString: "No");
+                    LayoutHelper.ShowConfirm(this, GetString(Resource.String.confirm_send_data), this, null, GetString(Resource.String.app_name), positiveButtonText: "Si", negativeButtonText: "No");
                 }
                 else
                 {
-                    LayoutHelper.ShowConfirm(this, message, this, null, GetString(Resource.String.app_name), okString: "Si", cancelString: "No");
+                    LayoutHelper.ShowConfirm(this, message, this, null, GetString(Resource.String.app_name), positiveButtonText: "Si", negativeButtonText: "No");
                 }
             }
             else
@@ -454,7 +454,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                     Partitionkey = FormId.ToString(),
                     RowKey = DateTimeDataForm.ToString(DATE_FORMAT),//Identifier must be unique by Form
                     JsonFormData = jsonForm,
-                    StatusCode = (int)FormStatusCode.NEW,
+                    StatusCode = FormData.StatusCode.Pending,
                     SaveDate = DateTimeDataForm,
                 };
                 FormDataRepository.Create(formData);

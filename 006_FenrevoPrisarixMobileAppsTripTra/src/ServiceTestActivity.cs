@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
-using Fenrevo.Prisarix.MobileApps.DeviceRepository.Models;
 using Fenrevo.Prisarix.MobileApps.Dto;
 using Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;
 using Fenrevo.Prisarix.MobileApps.TripTracker.Fragments;
@@ -29,7 +28,6 @@ using AndroidX.Core.Content;
 using Akamud.Numericedittext;
 using Java.Util;
 using Fenrevo.Prisarix.MobileApps.AppFacade;
-using Fenrevo.Prisarix.MobileApps.Services.EICommProtocol;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker
 {

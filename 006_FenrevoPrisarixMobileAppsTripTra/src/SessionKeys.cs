@@ -6,6 +6,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
     /// </summary>
     public static class SessionKeys
     {
+        /// <summary>
+        /// Name of the preferences store that holds the session keys.
+        /// </summary>
+        public static readonly string SessionData = "SessionData";
         public static readonly string UserName = "UserName";
         public static readonly string UserToken = "UserToken";
         public static readonly string VehicleName = "VehicleName";

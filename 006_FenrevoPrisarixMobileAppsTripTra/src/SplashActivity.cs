@@ -436,7 +436,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             errorResult = string.Empty;
 
-            var cacheClean = AndroidHelper.DeleteCache(this);
+            AndroidHelper.DeleteCache(this);
 
             if (AndroidHelper.DeleteContentDir(new Java.IO.File(DatabasePath)))
             {

@@ -18,7 +18,7 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
         /// <typeparam name="T">Tipo generico del objeto</typeparam>
         /// <param name="instance">Instancia del objeto a serializar</param>
         /// <returns>Texto JSON</returns>
-        public static string Serialize<T>(T instance)
+        public static string Serialize<T>(this T instance)
         {
             return JsonConvert.SerializeObject(instance);
         }

@@ -16,5 +16,6 @@ namespace Fenrevo.Prisarix.MobileApps.Dto.Location
         public int ApplicationId { get; set; }
         public int IconId { get; set; }
         public int IntervalUpdates { get; set; }
+        public int IdLogIn { get; set; }
     }
 }

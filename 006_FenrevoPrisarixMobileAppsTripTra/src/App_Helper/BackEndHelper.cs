@@ -2,11 +2,8 @@ using System;
 using System.Linq;
 using System.Text;
 using Android.Content;
-using Fenrevo.Prisarix.MobileApps.AppFacade.Facades;
-using Fenrevo.Prisarix.MobileApps.AppFacade.Interfaces;
 using Fenrevo.Prisarix.MobileApps.Dto;
 using WDto = Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;
-using Fenrevo.Prisarix.MobileApps.Utils.Constants;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
 {

@@ -392,7 +392,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
 
             // Reading Result blocks the calling thread until the driver request completes, even
             // though the method is declared async.
-            PrisarixTripProxy.viewDriver driverInfo = PrisarixServiceClient.GetDriverInfoAsync().Result;
+            AppFacade.PrisarixTripProxy.viewDriver driverInfo = PrisarixServiceClient.GetDriverInfoAsync().Result;
             if (driverInfo != null)
             {
                 // The driver id is stored as text; GetTripsByUserNameAsync converts it back to an

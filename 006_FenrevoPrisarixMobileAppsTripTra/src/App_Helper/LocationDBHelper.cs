@@ -38,7 +38,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
 		/// across threads.
 		/// </summary>
 		[ThreadStatic]
-		private LocalDBHelper _LocalDBHelper;
+		private global::Fenrevo.Prisarix.MobileApps.Services.App_Helper.LocalDBHelper _LocalDBHelper;
 		private LocationHelper _LocationHelper;
 		private PrisarixServiceClient _PrisarixServiceClient;
 		[ThreadStatic]
@@ -49,13 +49,13 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
 		public Activity SourceActivity {get; set;}
 		public Context SourceContext { get; set; }
 
-		public LocalDBHelper LocalDBHelper
+		public global::Fenrevo.Prisarix.MobileApps.Services.App_Helper.LocalDBHelper LocalDBHelper
 		{
 			get
 			{
 				// Built from SourceActivity, not SourceContext, so SourceActivity must be set
 				// before first use.
-				if (_LocalDBHelper == null) _LocalDBHelper = new LocalDBHelper(SourceActivity);
+				if (_LocalDBHelper == null) _LocalDBHelper = new global::Fenrevo.Prisarix.MobileApps.Services.App_Helper.LocalDBHelper(SourceActivity);
 				return _LocalDBHelper;
 			}
 		}
@@ -240,7 +240,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
 					// With "POINT (-99.1 19.4)" this gives " -99.1 19.4"; the split yields ["",
 					// "-99.1", "19.4"], so index 1 is longitude and index 2 is latitude.
 					defaultCoordenates = defaultCoordenates.Replace("POINT", "").Replace("(", "").Replace(")", "");
-					var latLng = defaultCoordenates.Split(" ");
+					var latLng = defaultCoordenates.Split(' ');
 
 					DefaultLatitude = Convert.ToDouble(latLng[2]);
 					DefaultLongitude = Convert.ToDouble(latLng[1]);

@@ -24,9 +24,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Fragments
     /// </summary>
     public class _RegisterLogisticEvents : Java.Lang.Object, ILocationListener, IDialogInterface
     {
-        private const int EVENT_END = 2;
-        private const int EVENT_INIT = 1;
-        private const int EVENT_DEFAULT = 0;
+        private const int EVENT_END = LogisticEventTypeStatus.Completed;
+        private const int EVENT_INIT = LogisticEventTypeStatus.Taken;
+        private const int EVENT_DEFAULT = LogisticEventTypeStatus.NotTaken;
         private const int MAX_LENGTH_COMMENT = 150;
 
         private TextView lblLogisticEvent;

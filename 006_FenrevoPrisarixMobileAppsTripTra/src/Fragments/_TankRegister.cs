@@ -6,12 +6,9 @@ using Android.Content;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using Fenrevo.Prisarix.MobileApps.AppFacade.Facades;
-using Fenrevo.Prisarix.MobileApps.AppFacade.Interfaces;
 using Fenrevo.Prisarix.MobileApps.Dto;
 using WDto = Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;
 using Fenrevo.Prisarix.MobileApps.Utils;
-using Fenrevo.Prisarix.MobileApps.Utils.Constants;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker.Fragments
 {

@@ -271,7 +271,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
             {
                 // Trips are downloaded and the UI is notified only with internet access. DoWork
                 // still runs offline against the trips stored locally.
-                if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+                if (Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
                 {
                     GetTripsByUserNameAsync();
                     SendBroadcastInfo(true);

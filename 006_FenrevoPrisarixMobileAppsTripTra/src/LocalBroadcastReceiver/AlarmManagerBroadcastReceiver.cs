@@ -3,7 +3,6 @@ using Android.Content;
 using Android.OS;
 using AndroidX.Core.App;
 using System;
-using Fenrevo.Prisarix.MobileApps.TripTracker.Services.LocationService;
 using Fenrevo.Prisarix.MobileApps.TripTracker.Services.TrackingManager;
 using Fenrevo.Prisarix.MobileApps.Utils;
 using Java.Lang;

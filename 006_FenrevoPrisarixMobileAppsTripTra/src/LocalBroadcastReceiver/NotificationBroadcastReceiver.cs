@@ -4,6 +4,7 @@ using AndroidX.Core.App;
 using System;
 using System.Globalization;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
+using Fenrevo.Prisarix.MobileApps.Dto.Location;
 using Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker.LocalBroadcastReceiver
@@ -54,7 +55,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.LocalBroadcastReceiver
             }
             if (actionNo == 2)
             {
-                LocationFrameHelper.GetLocationAsync(context, (int)EventLocationType.DoNotReport);
+                LocationFrameHelper.GetLocationAsync(context, (int)LocationEventType.OperationReportWithoutNews);
             }
         }
     }

@@ -8,13 +8,10 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Fenrevo.Prisarix.MobileApps.AppFacade;
-using Fenrevo.Prisarix.MobileApps.AppFacade.Base;
-using Fenrevo.Prisarix.MobileApps.AppFacade.Base.Enums;
 using Fenrevo.Prisarix.MobileApps.AppFacade.Trips;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
 using Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;
 using Fenrevo.Prisarix.MobileApps.Dto.TripModel;
-using Fenrevo.Prisarix.MobileApps.Services.DispatchingServices;
 using Fenrevo.Prisarix.MobileApps.Utils;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services

@@ -11,11 +11,7 @@ using Android.Runtime;
 using Android.Util;
 using Fenrevo.Prisarix.MobileApps.TripTracker;
 using Fenrevo.Prisarix.MobileApps.TripTracker.Services;
-using Fenrevo.Prisarix.MobileApps.TripTracker.Services.App_Helper;
-using Fenrevo.Prisarix.MobileApps.TripTracker.Services.DataServices;
-using Fenrevo.Prisarix.MobileApps.TripTracker.Services.DataServices.AppServices;
 using Fenrevo.Prisarix.MobileApps.Services.App_Helper;
-using Fenrevo.Prisarix.MobileApps.MonitoringService;
 using System.Linq;
 using Fenrevo.Prisarix.MobileApps.Utils;
 using Location = Xamarin.Essentials.Location;
@@ -23,7 +19,6 @@ using Fenrevo.Prisarix.MobileApps.Services;
 using Fenrevo.Prisarix.MobileApps.Dto.Location;
 using Fenrevo.Prisarix.MobileApps.Dto;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
-using Fenrevo.Prisarix.MobileApps.DeviceRepository.DataServices;
 using System.Collections.Generic;
 using Fenrevo.Prisarix.MobileApps.AppFacade;
 
@@ -405,7 +400,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
                     // are removed, "POINT (10 20)" becomes " 10 20". Splitting on spaces gives
                     // ["", "10", "20"], so index 1 is the longitude and index 2 is the latitude.
                     mapViewCenterPoint = mapViewCenterPoint.Replace("POINT", "").Replace("(", "").Replace(")", "");
-                    var location = mapViewCenterPoint.Split(" ", StringSplitOptions.None);
+                    var location = mapViewCenterPoint.Split(new[] { " " }, StringSplitOptions.None);
 
                     DefaultLatitude = Convert.ToDouble(location[2]);
                     DefaultLongitude = Convert.ToDouble(location[1]);
@@ -432,7 +427,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
             if (porcentaje <= 20)
             {
                 IsLowBattery = true;
-                GetLocationAsync((int)EventTypes.LowBattery);
+                GetLocationAsync((int)LocationEventType.LowBatteryEventTypeId);
             }
         }
 
@@ -458,7 +453,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
                         SendLocationFrameGPSDisabled();
                     }
                     Log.Info("ServiceLocationTT", "While-Ciclico: {0}", i);
-                    await GetLocationAsync((int)EventTypes.NoEvent);
+                    await GetLocationAsync((int)LocationEventType.PeriodicMonitoringEventTypeId);
 
                     await Task.Delay(intervalUpdate);
                 }
@@ -497,7 +492,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
             var locationFrameStartMonitoring = new LocationFrame();
             // The start frame's position becomes the odometer reference, so distance is counted
             // from where tracking began.
-            locationFrameStartMonitoring = await GetLocationAsync((int)EventTypes.StartMonitoringMobile);
+            locationFrameStartMonitoring = await GetLocationAsync((int)LocationEventType.MonitoringStartedEventTypeId);
             if (locationFrameStartMonitoring != null)
             {
                 InitialLatitude = locationFrameStartMonitoring.Latitude;
@@ -507,7 +502,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
 
         public async Task SendLocationFrameFinishMonitoring()
         {
-            var locationFrameFinishMonitoring = await GetLocationAsync((int)EventTypes.FinishMonitoring);
+            var locationFrameFinishMonitoring = await GetLocationAsync((int)LocationEventType.MonitoringFinishedEventTypeId);
             if (locationFrameFinishMonitoring != null)
             {
                 // Resetting the reference at finish means the next start does not count the gap
@@ -519,24 +514,24 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
 
         public async Task SendLocationFrameEmergency()
         {
-            await SendEventType((int)EventTypes.Emergency);
+            await SendEventType((int)LocationEventType.EmergencyButtonEventTypeId);
         }
 
         public async Task SendLocationFramePowerDisconnect()
         {
-            await SendEventType((int)EventTypes.CableStatusDisconnect);
+            await SendEventType((int)LocationEventType.PowerDisconnect);
         }
 
         public async Task SendLocationFramePowerConnection()
         {
-            await SendEventType((int)EventTypes.CableStatusConnected);
+            await SendEventType((int)LocationEventType.PowerConnection);
         }
 
         public async Task SendLocationFrameGPSDisabled()
         {
-            // This passes a SystemServices value, not an EventTypes value, as the event id. It is
-            // looked up in the same event mapping table.
-            await SendEventType((int)SystemServices.GpsDisabled);
+            // The GPS switch-off is a system event id (118); it is looked up in the same event
+            // mapping table.
+            await SendEventType((int)LocationEventType.GPSDisabled);
         }
 
         public async Task SendEventType(int eventType)
@@ -672,7 +667,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
                         Heading = 0,
                         EngineStatus = false,
                         DateTimeSaveLocalDb = DateTime.UtcNow,
-                        SendServerStatus = (int)SendingStatus.TobeSending,
+                        SendServerStatus = LocationFrameStatus.FRAME_NOT_SENT,
                         EventTypeCode = GetEventCodeById(eventTypeId).Alias
                     };
 
@@ -759,7 +754,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
             locationFrame.Heading = Convert.ToInt32(locationResult.Course);
             locationFrame.EngineStatus = true;
             locationFrame.DateTimeSaveLocalDb = DateTime.UtcNow;
-            locationFrame.SendServerStatus = (int)SendingStatus.TobeSending;
+            locationFrame.SendServerStatus = LocationFrameStatus.FRAME_NOT_SENT;
 
             return locationFrame;
         }
@@ -801,13 +796,13 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
         {
             var eventMapping = new ModemModelEventMapping();
             // Event id 0 returns an empty mapping, whose Alias is the default for its type. Ids
-            // that map to EventTypeId 0 are replaced by the NoEvent mapping.
+            // that map to EventTypeId 0 are replaced by the periodic (3) mapping.
             if (eventCodeId != 0)
             {
                 eventMapping = LocalDBHelper.GetEventCodeById(eventCodeId);
                 if (eventMapping != null && eventMapping.EventTypeId == 0)
                 {
-                    eventMapping = LocalDBHelper.GetEventCodeById((int)EventTypes.NoEvent);
+                    eventMapping = LocalDBHelper.GetEventCodeById((int)LocationEventType.PeriodicMonitoringEventTypeId);
                 }
             }
             return eventMapping;
@@ -853,7 +848,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
             // low-battery frame. IsLowBattery is not checked here.
             if (porcentaje <= 20)
             {
-                GetLocationAsync((int)EventTypes.LowBattery);
+                GetLocationAsync((int)LocationEventType.LowBatteryEventTypeId);
             }
             else if (porcentaje > 20)
             {

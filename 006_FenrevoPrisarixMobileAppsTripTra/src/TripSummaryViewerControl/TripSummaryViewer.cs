@@ -13,9 +13,7 @@ using Android.Graphics;
 using Android.Content.Res;
 using Android.Animation;
 using Android.Views.Animations;
-using Fenrevo.Prisarix.MobileApps.AppFacade.Base;
 using Fenrevo.Prisarix.MobileApps.TripTracker.CustomEnum;
-using Fenrevo.Prisarix.MobileApps.TripTracker.Base;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker.TripSummaryViewerControl
 {

@@ -424,7 +424,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services.TrackingManager
         /// </summary>
         private void StopLocationService()
         {
-            LocationDBHelper.SendLocationFrameEvent((int)EventLocationType.Inactive);
+            LocationDBHelper.SendLocationFrameEvent((int)LocationEventType.MonitoringFinishedEventTypeId);
             CancelJobServiceRunning((int)JobServiceType.JobServiceLocationId);
             var executionTime = Convert.ToInt32(TimeSpan.FromMinutes(ELAPSE_TIME_MINUTES_FOR_UPDATE).TotalMilliseconds);
             _ = Task.Run(async () =>
