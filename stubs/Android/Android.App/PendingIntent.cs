@@ -78,7 +78,7 @@ namespace Android.App
             {
                 case Kind.Broadcast: Device.Broadcasts.Send(Intent); break;
                 case Kind.Service: Device.Services.Start(Intent); break;
-                default: Android.Util.Log.Warn("PendingIntent", "Activities are not started yet: " + Intent.Component?.ClassName); break;
+                default: Application.Context.StartActivity(Intent.AddFlags(ActivityFlags.NewTask)); break;
             }
         }
 

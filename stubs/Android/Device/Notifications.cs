@@ -1,5 +1,6 @@
 // Stand-in of the Android platform: the device's status bar. It keeps the notifications the app
-// posts (and those of its foreground services) and lets them, or their action buttons, be tapped.
+// posts (and those of its foreground services), shows each new one on the screen's next print, and
+// lets them, or their action buttons, be tapped.
 // Not part of the real Android API.
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +11,6 @@ namespace Device
     public static class Notifications
     {
         static readonly List<Notification> active = new List<Notification>();
-        static readonly List<Notification> fresh = new List<Notification>();
         static readonly Dictionary<string, NotificationChannel> channels = new Dictionary<string, NotificationChannel>();
         static readonly Dictionary<Service, int> foreground = new Dictionary<Service, int>();
 
@@ -18,17 +18,6 @@ namespace Device
         public static IReadOnlyList<Notification> Active
         {
             get { lock (active) return active.ToList(); }
-        }
-
-        /// <summary>The notifications posted since the last call.</summary>
-        public static IReadOnlyList<Notification> TakeNew()
-        {
-            lock (active)
-            {
-                var taken = fresh.ToList();
-                fresh.Clear();
-                return taken;
-            }
         }
 
         public static Notification Find(int id)
@@ -55,7 +44,8 @@ namespace Device
             notification.Id = id;
             active.RemoveAll(n => n.Id == id);
             active.Add(notification);
-            fresh.Add(notification);
+            var actions = notification.Actions.Count == 0 ? "" : " (" + string.Join(" | ", notification.Actions.Select(a => a.Title)) + ")";
+            Screen.Record("notification", $"[{id}] {notification.Title}: {notification.BigText ?? notification.Text}{actions}");
         }
 
         internal static void Cancel(int id)

@@ -12,6 +12,11 @@ namespace Device
         static readonly Queue<string> queued = new Queue<string>();
         static TaskCompletionSource<ZXing.Result> open;
 
+        static Scanner()
+        {
+            Screen.Sections.Add(() => IsOpen ? "scanner: open, waiting for a code" : null);
+        }
+
         /// <summary>Whether the app has a scan open now.</summary>
         public static bool IsOpen
         {

@@ -1,6 +1,8 @@
 // Stand-in of the Android platform: the device's state seen by the system services (GPS details,
 // screen, network kind, battery changes, identity). Not part of the real Android API.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Device
 {
@@ -60,5 +62,19 @@ namespace Device
         public static string Imei { get; set; } = "358240051111110";
 
         public static string SimSerialNumber { get; set; } = "89570101234567890123";
+
+        static readonly List<(string Permission, int RequestCode)> requested = new List<(string, int)>();
+
+        /// <summary>The permissions the app asked the user for, in order, with the request code.</summary>
+        public static IReadOnlyList<(string Permission, int RequestCode)> RequestedPermissions
+        {
+            get { lock (requested) return requested.ToList(); }
+        }
+
+        internal static void RequestPermissions(string[] permissions, int requestCode)
+        {
+            lock (requested) requested.AddRange(permissions.Select(p => (p, requestCode)));
+            Screen.Record("permission request", string.Join(", ", permissions));
+        }
     }
 }

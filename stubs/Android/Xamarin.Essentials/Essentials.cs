@@ -244,10 +244,10 @@ namespace Xamarin.Essentials
 
     public static class Browser
     {
-        /// <summary>Opens the page in the device's browser: the device records the address.</summary>
+        /// <summary>Opens the page in the device's browser (a view intent, which the device records).</summary>
         public static Task OpenAsync(string uri)
         {
-            Device.Urls.Open(uri);
+            Android.App.Application.Context.StartActivity(new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(uri)).AddFlags(Android.Content.ActivityFlags.NewTask));
             return Task.CompletedTask;
         }
     }
