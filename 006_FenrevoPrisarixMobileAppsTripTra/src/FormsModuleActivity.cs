@@ -220,7 +220,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             this.HeaderTitle = base.Resources.GetString(Resource.String.forms_module_title);
             InitializeHeaderComponents();
-            this.ItemSelected = Resource.Id.boton_formularios;
+            this.ItemSelected = Resource.Id.FormActivity;
             InitializeOptionMenuBar();
 
             btnFormMilkCollect      = FindViewById<Button>(Resource.Id.btnFormMilkCollect);

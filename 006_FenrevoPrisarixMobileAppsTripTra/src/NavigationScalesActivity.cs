@@ -238,7 +238,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
             InitializeHeaderComponents();
 
-            ItemSelected = Resource.Id.menu_navigation_scales;
+            ItemSelected = Resource.Id.NavigationScalesActivity;
 
             InitializeOptionMenuBar();
 

@@ -95,7 +95,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         protected void InitializeComponents()
         {
             HeaderTitle = GetString(Resource.String.tel_header_title);
-            ItemSelected = Resource.Id.nav_trip_news;
+            ItemSelected = Resource.Id.TripNewsActivity;
             InitializeOptionMenuBar();
             base.InitializeHeaderComponents();
 

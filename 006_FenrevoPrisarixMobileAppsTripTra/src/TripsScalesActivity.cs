@@ -262,7 +262,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
             HeaderTitle = GetString(Resource.String.titleTrip);
             base.InitializeHeaderComponents();
-            ItemSelected = Resource.Id.button_tripTracker;
+            ItemSelected = Resource.Id.TripsScalesActivity;
             InitializeOptionMenuBar();
 
             //Trip Summary
