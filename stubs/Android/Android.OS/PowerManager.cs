@@ -19,29 +19,21 @@ namespace Android.OS
         public class WakeLock : Java.Lang.Object
         {
             readonly WakeLockFlags flags;
-            bool referenceCounted = true;
-            int count;
 
             internal WakeLock(WakeLockFlags flags)
             {
                 this.flags = flags;
             }
 
-            public bool IsHeld => count > 0;
-
-            public void SetReferenceCounted(bool value) => referenceCounted = value;
-
-            /// <summary>Holds the lock; one that wakes the device turns the screen on.</summary>
-            public void Acquire()
+            /// <summary>Only the count of holds changes with it; the device never sleeps.</summary>
+            public void SetReferenceCounted(bool value)
             {
-                count = referenceCounted ? count + 1 : 1;
-                if ((flags & WakeLockFlags.AcquireCausesWakeup) != 0) Device.State.Interactive = true;
             }
 
-            public void Release()
+            /// <summary>A lock that wakes the device turns the screen on.</summary>
+            public void Acquire()
             {
-                if (count == 0) throw new Java.Lang.RuntimeException("WakeLock under-locked");
-                count = referenceCounted ? count - 1 : 0;
+                if ((flags & WakeLockFlags.AcquireCausesWakeup) != 0) Device.State.Interactive = true;
             }
         }
     }
@@ -49,9 +41,6 @@ namespace Android.OS
     [Flags]
     public enum WakeLockFlags
     {
-        Partial = 0x1,
-        ScreenDim = 0x6,
-        ScreenBright = 0xa,
         Full = 0x1a,
         AcquireCausesWakeup = 0x10000000,
         OnAfterRelease = 0x20000000

@@ -8,10 +8,6 @@ namespace Xamarin.Essentials
 {
     public class Location
     {
-        public Location()
-        {
-        }
-
         public Location(double latitude, double longitude)
         {
             Latitude = latitude;
@@ -238,8 +234,6 @@ namespace Xamarin.Essentials
     public static class FileSystem
     {
         public static string CacheDirectory => Device.Storage.CacheDir;
-
-        public static string AppDataDirectory => Device.Storage.FilesDir;
     }
 
     public static class Browser
