@@ -90,3 +90,10 @@ namespace Android.Views.InputMethods
     {
     }
 }
+
+namespace Android.Animation
+{
+    public class ValueAnimator : Java.Lang.Object
+    {
+    }
+}

@@ -69,6 +69,8 @@ namespace Device
             if ((value = Attr(element, "visibility")) != null)
                 view.Visibility = value == "gone" ? ViewStates.Gone : value == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
             if (Attr(element, "enabled") == "false") view.Enabled = false;
+            if (Attr(element, "clickable") == "false") view.Clickable = false;
+            if ((value = Attr(element, "tooltipText")) != null) view.TooltipText = table.Resolve(value);
             if ((value = Attr(element, "background")) != null) view.Background = Drawable(table, value);
             if (view is TextView text)
             {

@@ -132,6 +132,13 @@ namespace Device
             if (view.IsFocused) line.Append(" focused");
             if (!string.IsNullOrEmpty(text?.Error)) line.Append(" error=\"" + text.Error + "\"");
             if (view is Android.Webkit.WebView web && web.Url != null) line.Append(" url=" + web.Url);
+            if (view is AndroidX.AppCompat.Widget.Toolbar toolbar && !string.IsNullOrEmpty(toolbar.Title)) line.Append(" \"" + toolbar.Title + "\"");
+            if (view is IMenuHost host)
+                for (int i = 0; i < host.Menu.Size(); i++)
+                {
+                    var item = host.Menu.GetItem(i);
+                    line.Append($" [{Resources.Name("Id", item.ItemId)}{(item.IsChecked ? "*" : "")}] {item}");
+                }
             return line.ToString();
         }
 
@@ -239,6 +246,9 @@ namespace Device
             picker.Hour = hour;
             picker.Minute = minute;
         });
+
+        /// <summary>Pulls a swipe-to-refresh layout down.</summary>
+        public static void Pull(string idName) => MainThread.Invoke(() => Enabled<AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout>(idName).PerformRefresh());
 
         /// <summary>Presses the action of the snackbar shown last.</summary>
         public static void SnackbarAction() => MainThread.Invoke(() => (Snackbar ?? throw new InvalidOperationException("No snackbar")).PerformAction());
