@@ -26,6 +26,13 @@ namespace Android.Content
         public const int ButtonNeutral = -3;
     }
 
+    public enum DialogButtonType
+    {
+        Positive = -1,
+        Negative = -2,
+        Neutral = -3
+    }
+
     public class DialogClickEventArgs : EventArgs
     {
         public DialogClickEventArgs(int which)

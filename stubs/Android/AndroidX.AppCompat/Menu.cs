@@ -87,6 +87,8 @@ namespace AndroidX.AppCompat.View.Menu
 
         public void Show() => Device.Screen.OpenPopup = this;
 
+        public void Show(int x, int y) => Show();
+
         public void Dismiss()
         {
             if (Device.Screen.OpenPopup == this) Device.Screen.OpenPopup = null;
