@@ -6,9 +6,9 @@ namespace Fenrevo.Prisarix.MobileApps.AppFacade
 {
     public class PrisarixRestServiceClient
     {
-        private const string PRISARIX_SERVICE = "http://routes-api.example/";
+        internal const string PRISARIX_SERVICE = "http://routes-api.example/";
         private const string PRISARIX_SERVICE_STG = "http://routes-api-stg.example/";
-        private const string QUERY_SERVICE = "PrisarixQueryService.svc/rest/";
+        internal const string QUERY_SERVICE = "PrisarixQueryService.svc/rest/";
 
         public async Task<string> LoadCheckPoints(string userName, int applicationId, string userToken) {
             Stopwatch sw = new Stopwatch();

@@ -98,6 +98,8 @@ namespace Backend
                 writer.WriteString("s:" + code);
                 writer.WriteEndElement();
                 writer.WriteElementString("faultstring", message);
+                // SOAP 1.1: a fault about the body carries a detail element.
+                writer.WriteElementString("detail", "");
                 writer.WriteEndElement();
             });
         }

@@ -21,7 +21,7 @@ namespace Backend
             FilePath = Path.Combine(Path.GetFullPath(folder), "backend.db");
             if (!File.Exists(FilePath))
             {
-                string seed = Path.Combine(Path.GetDirectoryName(typeof(Store).Assembly.Location), "seed.sql");
+                string seed = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Store).Assembly.CodeBase).LocalPath), "seed.sql");
                 Execute(File.ReadAllText(seed));
             }
         }
