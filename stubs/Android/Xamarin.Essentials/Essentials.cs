@@ -8,10 +8,6 @@ namespace Xamarin.Essentials
 {
     public class Location
     {
-        public Location()
-        {
-        }
-
         public Location(double latitude, double longitude)
         {
             Latitude = latitude;
@@ -238,16 +234,14 @@ namespace Xamarin.Essentials
     public static class FileSystem
     {
         public static string CacheDirectory => Device.Storage.CacheDir;
-
-        public static string AppDataDirectory => Device.Storage.FilesDir;
     }
 
     public static class Browser
     {
-        /// <summary>Opens the page in the device's browser: the device records the address.</summary>
+        /// <summary>Opens the page in the device's browser (a view intent, which the device records).</summary>
         public static Task OpenAsync(string uri)
         {
-            Device.Urls.Open(uri);
+            Android.App.Application.Context.StartActivity(new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(uri)).AddFlags(Android.Content.ActivityFlags.NewTask));
             return Task.CompletedTask;
         }
     }
