@@ -1,9 +1,10 @@
 // Stand-in of the Android platform: the device's resource registry. Each assembly with Android
 // resources carries its generated Resource class (ids as const ints) and its Resources/ files
-// embedded as Resources/<kind>/<file>; ids of different assemblies may collide, so the app's
-// assembly is looked up first. Not part of the real Android API.
+// embedded as Resources/<kind>/<file>; ids of different assemblies may collide, so the calling
+// assembly's ids are looked up first, then the app's. Not part of the real Android API.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -56,7 +57,16 @@ namespace Device
             }
         }
 
-        internal static Table Owner(string kind, int id) => All().FirstOrDefault(t => t.Name(kind, id) != null);
+        /// <summary>The table that names the id: the calling assembly's first (a library's ids are its own), then the app's, then the others'.</summary>
+        internal static Table Owner(string kind, int id)
+        {
+            var all = All().ToList();
+            var caller = new StackTrace().GetFrames().Select(f => f.GetMethod()?.DeclaringType?.Assembly)
+                .FirstOrDefault(a => a != null && a != typeof(Resources).Assembly);
+            var own = all.Find(t => t.Assembly == caller);
+            if (own != null) { all.Remove(own); all.Insert(0, own); }
+            return all.FirstOrDefault(t => t.Name(kind, id) != null);
+        }
 
         /// <summary>The name of a resource id of the given kind (Id, Layout, String, Drawable ...), or null.</summary>
         public static string Name(string kind, int id) => Owner(kind, id)?.Name(kind, id);
