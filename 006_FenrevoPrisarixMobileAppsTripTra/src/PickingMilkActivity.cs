@@ -181,7 +181,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             get
             {
                 string basePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-                string path = Path.Combine(basePath, "PrisarixTripTrackerDb.db3");
+                string path = System.IO.Path.Combine(basePath, "PrisarixTripTrackerDb.db3");
 
                 return path;
             }

@@ -16,8 +16,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
     using Fenrevo.Prisarix.MobileApps.DeviceRepository;
     using Fenrevo.Prisarix.MobileApps.DeviceRepository.IO;
     using Fenrevo.Prisarix.MobileApps.DeviceRepository.LocalDatabase;
-    using Fenrevo.Prisarix.MobileApps.TripTracker.Extensions;
     using Fenrevo.Prisarix.MobileApps.Utils;
+    using Resource = Fenrevo.Prisarix.MobileApps.TripTracker.Resource;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
