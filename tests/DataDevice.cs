@@ -18,8 +18,8 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
 
         protected DataDevice()
         {
+            Device.Power.Restart();
             Device.Storage.Init(DataFolder);
-            Android.Content.Context.ResetPreferences();
             Android.App.Application.Context = new Android.App.Application("com.fenrevo.prisarix.triptracker");
         }
 
@@ -35,8 +35,15 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
 
         public void Dispose()
         {
-            Android.Content.Context.ResetPreferences();
-            Directory.Delete(DataFolder, true);
+            Device.Power.Restart();
+            try
+            {
+                Directory.Delete(DataFolder, true);
+            }
+            catch (IOException)
+            {
+                // Work the app left running may still be writing in the folder; it is a temporary one.
+            }
         }
     }
 }

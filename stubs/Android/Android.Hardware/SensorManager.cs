@@ -37,6 +37,11 @@ namespace Android.Hardware
             lock (listeners) listeners.Add((listener, sensor));
             return true;
         }
+
+        internal static void Reset()
+        {
+            lock (listeners) listeners.Clear();
+        }
     }
 
     public class Sensor : Java.Lang.Object

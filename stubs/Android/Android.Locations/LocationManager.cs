@@ -85,6 +85,11 @@ namespace Android.Locations
                 Device.MainThread.Post(() => listener.OnLocationChanged(location));
             }
         }
+
+        internal static void Reset()
+        {
+            lock (listeners) listeners.Clear();
+        }
     }
 
     public class Location : Java.Lang.Object

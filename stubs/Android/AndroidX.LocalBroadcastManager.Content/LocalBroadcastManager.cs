@@ -33,5 +33,10 @@ namespace AndroidX.LocalBroadcastManager.Content
             foreach (var receiver in matching) Device.MainThread.Post(() => receiver.OnReceive(context, intent));
             return matching.Count > 0;
         }
+
+        internal static void Reset()
+        {
+            lock (instance.receivers) instance.receivers.Clear();
+        }
     }
 }

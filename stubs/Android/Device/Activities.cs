@@ -131,5 +131,13 @@ namespace Device
             Stop(caller);
             Return(caller, requestCode, result, null);
         }
+
+        internal static void Reset()
+        {
+            lock (stack) stack.Clear();
+            callers.Clear();
+            stopped.Clear();
+            ExternalIntents.Clear();
+        }
     }
 }

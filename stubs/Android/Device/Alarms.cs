@@ -64,5 +64,11 @@ namespace Device
             }
             return due.Count;
         }
+
+        internal static void Reset()
+        {
+            lock (alarms) alarms.Clear();
+            FireOnTime = false;
+        }
     }
 }

@@ -40,5 +40,10 @@ namespace Device
             lock (registered) receivers = registered.Where(r => r.Filter.Matches(intent)).Select(r => r.Receiver).ToList();
             foreach (var receiver in receivers) MainThread.Post(() => receiver.OnReceive(context, intent));
         }
+
+        internal static void Reset()
+        {
+            lock (registered) registered.Clear();
+        }
     }
 }

@@ -141,5 +141,11 @@ namespace Device
             }
             return false;
         }
+
+        internal static void Reset()
+        {
+            lock (entries) entries.Clear();
+            RunOnTime = false;
+        }
     }
 }

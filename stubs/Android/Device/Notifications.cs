@@ -96,5 +96,12 @@ namespace Device
             action.ActionIntent?.Send();
             return true;
         }
+
+        internal static void Reset()
+        {
+            lock (active) active.Clear();
+            lock (channels) channels.Clear();
+            lock (foreground) foreground.Clear();
+        }
     }
 }

@@ -58,5 +58,15 @@ namespace Device
                 open = null;
             }
         }
+
+        internal static void Reset()
+        {
+            lock (gate)
+            {
+                queued.Clear();
+                open?.TrySetResult(null);
+                open = null;
+            }
+        }
     }
 }

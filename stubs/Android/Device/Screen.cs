@@ -262,5 +262,15 @@ namespace Device
         });
 
         #endregion
+
+        internal static void Reset()
+        {
+            lock (dialogs) dialogs.Clear();
+            lock (events) events.Clear();
+            lock (Toasts) Toasts.Clear();
+            Focused = null;
+            OpenPopup = null;
+            Snackbar = null;
+        }
     }
 }

@@ -130,5 +130,10 @@ namespace Device
                 if (!record.Started) Destroy(entry.Key, record);
             });
         }
+
+        internal static void Reset()
+        {
+            lock (records) records.Clear();
+        }
     }
 }

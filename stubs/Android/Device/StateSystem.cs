@@ -76,5 +76,16 @@ namespace Device
             lock (requested) requested.AddRange(permissions.Select(p => (p, requestCode)));
             Screen.Record("permission request", string.Join(", ", permissions));
         }
+
+        internal static void Reset()
+        {
+            lock (denied) denied.Clear();
+            lock (requested) requested.Clear();
+            gpsFix = null;
+            GpsAltitude = GpsSpeed = GpsCourse = null;
+            GpsEnabled = Connected = OnWifi = Interactive = IgnoringBatteryOptimizations = true;
+            BatteryLevel = 80;
+            Charging = false;
+        }
     }
 }
