@@ -229,8 +229,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             base.OnStart();
             // Reselects the farm remembered from an earlier selection, such as before the screen
-            // was left, in this session.
-            var selectedQr = JsonHelper.Deserialize<DropDownListItem>(SharedPreferencesHelper.Get(SessionKeys.ItemSelected, "SessionData"));
+            // was left, in this session. Nothing is remembered on the first opening or after a save.
+            var selectedQr = JsonHelper.Deserialize<DropDownListItem>(SharedPreferencesHelper.Get(SessionKeys.ItemSelected, "SessionData") ?? string.Empty);
             if (selectedQr != null)
             {
                 // FindIndex returns -1 when the remembered key is no longer in the list, and that

@@ -2,6 +2,7 @@
 // Not part of the real Android API.
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace Device
 {
@@ -33,7 +34,28 @@ namespace Device
             dataFolder = Path.GetFullPath(folder);
             Directory.CreateDirectory(dataFolder);
             System.Environment.SetEnvironmentVariable("HOME", FilesDir);
+            PointHomeAtFiles();
         }
+
+        /// <summary>
+        /// Mono reads the home folder (SpecialFolder.Personal) once, when the process starts. A host
+        /// started with HOME naming a link of its own (the tests' Device.runsettings) gets that link
+        /// pointed at this device's files/ folder; a real folder (a user's home) is left alone.
+        /// </summary>
+        static void PointHomeAtFiles()
+        {
+            string home = Path.GetFullPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal));
+            if (home == FilesDir) return;
+            if (Directory.Exists(home) && (File.GetAttributes(home) & FileAttributes.ReparsePoint) == 0) return;
+            unlink(home);
+            if (symlink(FilesDir, home) != 0) throw new IOException("Cannot link " + home + " to " + FilesDir);
+        }
+
+        [DllImport("libc")]
+        static extern int symlink(string target, string link);
+
+        [DllImport("libc")]
+        static extern int unlink(string path);
 
         static string Ensure(string path)
         {
