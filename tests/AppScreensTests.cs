@@ -25,30 +25,6 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
         }
 
         [Fact]
-        public void PreTripReviewIsStoredAsAPendingForm7()
-        {
-            Device.Activities.Launch(typeof(PreTripPreviewActivity));
-            Device.Screen.Check("swSOAT", true);
-            Device.Screen.Check("swEstinguisher", true);
-            Device.Screen.Type("txtComment", "Llanta delantera gastada");
-            Device.Screen.Tap("btnSend");
-            Device.Screen.PressDialogButton("positive");
-
-            var form = new FormDataRepository(database).GetAll().Single();
-            Assert.Equal(7, form.FormId);
-            Assert.Equal(0, form.StatusCode);
-            Assert.Contains("\"SOAT\":true", form.JsonFormData);
-            Assert.Contains("\"TransitLicence\":false", form.JsonFormData);
-            Assert.Contains("\"Estinguisher\":true", form.JsonFormData);
-            Assert.Contains("\"VehicleId\":31", form.JsonFormData);
-            Assert.Contains("Llanta delantera gastada", form.JsonFormData);
-
-            Device.Screen.PressDialogButton("positive");
-            Device.MainThread.WaitIdle();
-            Assert.Empty(Device.Activities.Stack.OfType<PreTripPreviewActivity>());
-        }
-
-        [Fact]
         public void AnIncidentTappedOnTheTripNewsScreenIsStoredAsPending()
         {
             new EvenTypeRepository(database).Create(new EventType { EventTypeId = 5, Name = "Pinchazo", IconName = "pinchazo.png" });

@@ -107,6 +107,7 @@ namespace Device
             Stop(activity);
             activity.IsFinishing = true;
             activity.PerformDestroy();
+            Fragments.DestroyAll(activity);
             activity.IsDestroyed = true;
             stopped.Remove(activity);
             callers.Remove(activity);
@@ -134,6 +135,7 @@ namespace Device
 
         internal static void Reset()
         {
+            MainThread.Invoke(() => Stack.ToList().ForEach(Fragments.DestroyAll));
             lock (stack) stack.Clear();
             callers.Clear();
             stopped.Clear();

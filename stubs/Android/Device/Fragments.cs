@@ -1,5 +1,6 @@
 // Stand-in of the Android platform: hosting of fragments (AndroidX and platform) in an activity's
 // views. Not part of the real Android API.
+using System.Linq;
 using Android.Views;
 
 namespace Device
@@ -26,6 +27,16 @@ namespace Device
         {
             fragment.Destroy();
             view?.Parent?.RemoveView(view);
+        }
+
+        /// <summary>The fragments of an activity that is destroyed go with it (they are no longer added).</summary>
+        internal static void DestroyAll(Android.App.Activity activity)
+        {
+            var support = (activity as AndroidX.Fragment.App.FragmentActivity)?.SupportFragmentManager.Fragments;
+            var all = activity.FragmentManager.Fragments.Cast<IHostedFragment>().Concat(support?.Cast<IHostedFragment>() ?? Enumerable.Empty<IHostedFragment>()).ToList();
+            activity.FragmentManager.Fragments.Clear();
+            support?.Clear();
+            foreach (var fragment in all) fragment.Destroy();
         }
     }
 }
