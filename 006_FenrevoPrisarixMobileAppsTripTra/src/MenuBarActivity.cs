@@ -265,17 +265,18 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             try
             {
-                // Each job is cancelled by its own id; the alarm is cancelled only if this
-                // instance scheduled it.
+                // Each job is cancelled by its own id; the alarm is found by its request code and
+                // receiver, whichever screen or receiver armed it.
                 JobServiceHelper.CancelJobServiceRunning((int)ServiceIdentification.JobServicePrimaryTrackingManager);
 
                 JobServiceHelper.CancelJobServiceRunning((int)ServiceIdentification.JobServicePrimaryLocationBufferId);
 
                 JobServiceHelper.CancelJobServiceRunning((int)ServiceIdentification.JobServicePrimaryLocationId);
 
+                PendingIntent = PendingIntent ?? PendingIntent.GetBroadcast(this, 1111, new Intent(this, typeof(AlarmManagerBroadcastReceiver)), PendingIntentFlags.NoCreate);
                 if (PendingIntent != null)
                 {
-                    AlarmManager.Cancel(PendingIntent);
+                    ((AlarmManager)GetSystemService(AlarmService)).Cancel(PendingIntent);
                 }
             }
             catch (System.Exception ex)

@@ -85,8 +85,8 @@ namespace Backend
 
         /// <summary>
         /// 0 when the frame is stored (or was already); -1 when it can't be read or names no known
-        /// vehicle. Event 69 (start of tracking) starts the vehicle's programmed trip of the day and
-        /// 70 (end of tracking) finishes its running trip.
+        /// vehicle. Event 69 (start of tracking) starts the vehicle's programmed trip of the day
+        /// nearest the frame's time and 70 (end of tracking) finishes its running trip.
         /// </summary>
         public int SaveTracking(string locationFrameJson, string userToken, int applicationId)
         {
@@ -101,7 +101,7 @@ namespace Backend
             string local = Store.Date(frame.DateTimeUTC.ToLocalTime());
             if (frame.EventTypeCode == "69")
             {
-                store.Execute("UPDATE trips SET operating_status_id = 2, real_departure = @p1 WHERE trip_id = (SELECT trip_id FROM trips WHERE vehicle_id = @p0 AND operating_status_id = 1 AND date(programmed_departure) = date(@p1) ORDER BY programmed_departure LIMIT 1)",
+                store.Execute("UPDATE trips SET operating_status_id = 2, real_departure = @p1 WHERE trip_id = (SELECT trip_id FROM trips WHERE vehicle_id = @p0 AND operating_status_id = 1 AND date(programmed_departure) = date(@p1) ORDER BY abs(julianday(programmed_departure) - julianday(@p1)) LIMIT 1)",
                     frame.VehicleId, local);
             }
             else if (frame.EventTypeCode == "70")

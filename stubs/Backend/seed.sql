@@ -199,7 +199,8 @@ INSERT INTO modem_event_mappings VALUES
   (12, '70', 179, 70, 'Fin de Rastreo Movil'),
   (12, '06', 495, 18, 'Desconexión de energía'),
   (12, '07', 496, 43, 'Conexión de energía'),
-  (12, '118', 497, 118, 'GPS apagado');
+  (12, '118', 497, 118, 'GPS apagado'),
+  (12, '139', 498, 139, 'Reporte de operación sin novedad');
 
 INSERT INTO checkpoints VALUES
   (1, 7001, 'Finca La Esperanza', '#2E8B57', 'farm.png', 100, 1, 'Point', '[-73.8052, 5.3201]'),

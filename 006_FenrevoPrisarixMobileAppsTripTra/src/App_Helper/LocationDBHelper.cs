@@ -425,7 +425,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
 				}
 				else
 				{
-					var storedLocationFrame = JsonHelper.Deserialize<LocationFrame>(LastKnownLocation);
+					var storedLocationFrame = JsonHelper.Deserialize<LocationFrame>(LastKnownLocation ?? string.Empty);
 					if (storedLocationFrame != null && storedLocationFrame.Longitude != 0 && storedLocationFrame.Latitude != 0)
 					{
 

@@ -200,7 +200,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
                     // Falls back to the JSON cached from an earlier current fix. If nothing was
                     // cached, this must yield null or a zero position so that the demo branch
                     // runs.
-                    var lastKnowLocation = JsonHelper.Deserialize<LocationFrame>(LastKnownLocation);
+                    var lastKnowLocation = JsonHelper.Deserialize<LocationFrame>(LastKnownLocation ?? string.Empty);
 
                     if (lastKnowLocation != null && lastKnowLocation.Longitude != 0 && lastKnowLocation.Latitude != 0)
                     {

@@ -29,7 +29,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
     public class JobServiceTrackingManager : JobService
     {
         private LocationFrame LastKnownLocation { get; set; }
-        public LocationParameter LocationParameter { get; set; }
+        public LocationParameter LocationParameter { get; set; } = new LocationParameter();
         private const int ELAPSE_TIME_MINUTES_FOR_UPDATE = 120;
 
         /// <summary>
@@ -270,10 +270,11 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
             Task.Run(() =>
             {
                 // Trips are downloaded and the UI is notified only with internet access. DoWork
-                // still runs offline against the trips stored locally.
+                // still runs offline against the trips stored locally, and only once they are
+                // replaced, so it never searches an emptied table.
                 if (Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
                 {
-                    GetTripsByUserNameAsync();
+                    GetTripsByUserNameAsync().Wait();
                     SendBroadcastInfo(true);
                 }
 
@@ -325,8 +326,6 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
                     return HttpStatusCode.OK.ToString();
                 }
                 Tuple<TripPassengerInfoResponse, HttpStatusCode> result = PrisarixServiceClient.GetPassengerInfoByUserAsync(UserToken, ApplicationId);
-                // LocationParameter must be set before this point, or this assignment throws. The
-                // exception is caught below and reported as the error message.
                 LocationParameter.IdLogIn = result.Item1.IdLogIn;
 
                 await Task.Factory.StartNew(() =>
@@ -488,7 +487,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
                 UserToken = UserToken,
                 UserName = UserName,
                 UserPassword = DecryptedPassword,
-                ApplicationId = ApplicationId
+                ApplicationId = ApplicationId,
+                IdLogIn = LocationParameter.IdLogIn
             };
 
             if (locationParameter.VehicleId != 0 && !string.IsNullOrWhiteSpace(UserToken) && locationParameter.ApplicationId != 0)

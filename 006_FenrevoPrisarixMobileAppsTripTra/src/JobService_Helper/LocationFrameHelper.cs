@@ -200,7 +200,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
                 else
                 {
                     //LastValidGPSLocation
-                    LocationFrame lastTimeKnownLocation = JsonHelper.Deserialize<LocationFrame>(LastKnownLocation);
+                    LocationFrame lastTimeKnownLocation = JsonHelper.Deserialize<LocationFrame>(LastKnownLocation ?? string.Empty);
                     // The replayed frame keeps its old position and odometer but gets a new id and
                     // timestamps so it is stored as a new frame.
                     if (lastTimeKnownLocation != null && lastTimeKnownLocation.Longitude != 0 && lastTimeKnownLocation.Latitude != 0)
