@@ -78,7 +78,8 @@ INSERT INTO trip_scales
          strftime('%Y-%m-%dT%H:%M:%S', t.programmed_departure, '+' || (s.arrival_minutes + 20) || ' minutes'),
          CASE WHEN t.operating_status_id = 4 THEN strftime('%Y-%m-%dT%H:%M:%S', t.real_departure, '+' || s.arrival_minutes || ' minutes') END,
          CASE WHEN t.operating_status_id = 4 THEN strftime('%Y-%m-%dT%H:%M:%S', t.real_departure, '+' || (s.arrival_minutes + 15) || ' minutes') END,
-         CASE WHEN t.operating_status_id = 4 THEN 4 ELSE 1 END, 1, 'A tiempo'
+         CASE WHEN t.operating_status_id = 4 THEN 4 ELSE 1 END,
+         CASE WHEN t.operating_status_id = 4 THEN 4 ELSE 1 END, CASE WHEN t.operating_status_id = 4 THEN 'Retrasada' ELSE 'Pendiente' END
   FROM trips t JOIN stops s ON s.template_id = t.route_template_id;
 INSERT INTO route_points SELECT template_id, scale_order * 10, check_point_id, name, longitude, latitude, 150 FROM stops;
 INSERT INTO route_points VALUES
@@ -127,11 +128,11 @@ INSERT INTO logistic_event_types VALUES
   (4, 'Descargue', 45, 1, 'Recolección de leche', 'Descargue en planta', 1);
 
 INSERT INTO event_types VALUES
-  (1, 'Accidente', 'Accidente en la vía', 'accidente.png'),
-  (2, 'Falla mecánica', 'Falla mecánica del vehículo', 'falla_mecanica.png'),
-  (3, 'Tráfico pesado', 'Congestión o cierre de vía', 'trafico.png'),
-  (4, 'Clima adverso', 'Lluvia, niebla o derrumbe', 'clima.png'),
-  (5, 'Otro', 'Otra novedad del viaje', 'otro.png');
+  (21, 'Accidente', 'Accidente en la vía', 'accidente.png'),
+  (22, 'Falla mecánica', 'Falla mecánica del vehículo', 'falla_mecanica.png'),
+  (23, 'Tráfico pesado', 'Congestión o cierre de vía', 'trafico.png'),
+  (24, 'Clima adverso', 'Lluvia, niebla o derrumbe', 'clima.png'),
+  (25, 'Otro', 'Otra novedad del viaje', 'otro.png');
 
 INSERT INTO forms VALUES
   (1, 11, 1, 'MilkCollect', 'Recolección de leche', 'Recolección de leche por finca del viaje', 1, 'MilkCollection'),

@@ -118,7 +118,7 @@ namespace Device
         /// <summary>One view's line: [id] Type "text" and its state; null for a container or plain view without id.</summary>
         static string Describe(View view)
         {
-            string id = view.Id > 0 ? Resources.Name("Id", view.Id) : null;
+            string id = view.Id > 0 ? IdName(view) : null;
             var text = view as TextView;
             if (id == null && string.IsNullOrEmpty(text?.Text) && !(view is AdapterView)) return null;
             var line = new StringBuilder($"[{id ?? "-"}] {view.GetType().Name}");
@@ -126,6 +126,9 @@ namespace Device
                 line.Append(" \"" + ((text.InputType & Android.Text.InputTypes.TextVariationPassword) != 0 ? new string('*', text.Text.Length) : text.Text) + "\"");
             if (view is AdapterView adapterView && adapterView is AbsSpinner)
                 line.Append(" selected=" + adapterView.SelectedItemPosition + (adapterView.SelectedItem == null ? "" : " \"" + adapterView.SelectedItem + "\""));
+            if (view is ImageView image && image.Drawable is Android.Graphics.Drawables.ResourceDrawable drawable && drawable.ResourceId != 0)
+                line.Append(" image=" + Resources.Name("Drawable", drawable.ResourceId));
+            if (view.Id > 0 && view.Id < 0x01000000 && Resources.Name("Id", view.Id) == null && view.Tag != null) line.Append(" tag=\"" + view.Tag + "\"");
             if (view is CompoundButton button && button.Checked) line.Append(" checked");
             if (view.Selected) line.Append(" selected");
             if (!view.Enabled) line.Append(" disabled");
@@ -142,17 +145,20 @@ namespace Device
             return line.ToString();
         }
 
+        /// <summary>The view's id name, or its number for an id set in code below the resource ids (the tag then tells what it is).</summary>
+        static string IdName(View view) => Resources.Name("Id", view.Id) ?? (view.Id < 0x01000000 ? view.Id.ToString() : null);
+
         static string ButtonName(int which) => which == -1 ? "positive" : which == -2 ? "negative" : "neutral";
 
         #endregion
 
         #region Operations
 
-        /// <summary>The visible view with that id name in the top dialog or, without dialog, in the current activity.</summary>
+        /// <summary>The visible view with that id name (or number) in the top dialog or, without dialog, in the current activity.</summary>
         public static View Find(string idName)
         {
             var root = (View)Dialog?.Content ?? Activities.Current?.Content ?? throw new InvalidOperationException("No activity on the screen");
-            return Visible(root).FirstOrDefault(v => v.Id > 0 && Resources.Name("Id", v.Id) == idName)
+            return Visible(root).FirstOrDefault(v => v.Id > 0 && IdName(v) == idName)
                 ?? throw new InvalidOperationException("No visible view " + idName);
         }
 
