@@ -43,7 +43,12 @@ namespace Backend
                 HttpListenerContext context;
                 try { context = listener.GetContext(); }
                 catch (Exception) { return; }
-                ThreadPool.QueueUserWorkItem(_ => Serve(context));
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    // A caller that hangs up before its answer is written must not end the server.
+                    try { Serve(context); }
+                    catch (Exception e) { Console.Error.WriteLine($"{context.Request.RawUrl}: the caller left: {e.Message}"); }
+                });
             }
         }
 
