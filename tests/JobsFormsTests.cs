@@ -54,6 +54,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
 
             Device.Screen.Tap("btn_PreTripPreview");
             Assert.IsType<PreTripPreviewActivity>(Device.Activities.Current);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -82,6 +83,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("\"TripId\":1001", sent);
             Assert.Contains("\"FarmMilkQuantityAvg\":620", sent);
             WaitFor(() => LocalForms.GetAll().Single().StatusCode == 1);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -107,6 +109,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("\"DriverName\":\"Ana Rojas\"", form.JsonFormData);
             Assert.Contains("\"VehicleId\":501", form.JsonFormData);
             Assert.Contains("Llanta delantera gastada", form.JsonFormData);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -129,7 +132,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Type("signatureTxt3", "2");
             Device.Screen.Type("signatureTxt4", "1");
             Device.Screen.Tap("signatureBtn");
-            Device.MainThread.WaitIdle();
+            WaitFor(() => !Device.Screen.Print().Contains("signatureBtn"), 5000);
             Device.Screen.Type("txtSeals", "S-17 S-18");
             Device.Screen.Tap("btnSend");
             Device.Screen.PressDialogButton("Aceptar");
@@ -146,6 +149,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("Tanque 1-2000 L", form.JsonFormData);
             Device.Screen.Tap("btnSent");
             Assert.Contains("[txtGenericFive] TextView \"Pendiente\"", Device.Screen.Print());
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -169,6 +173,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("\"DriverDocument\":1010", sent);
             Assert.DoesNotContain(LocalForms.GetAll(), f => f.FormId == 10);
             Assert.Contains("\"LogState\":\"Enviado\"", SharedPreferencesHelper.Get(SessionKeys.LogsQuantityMilk));
+            Assert.Empty(Device.MainThread.Errors);
         }
     }
 }
