@@ -76,8 +76,8 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Pull("swipeContainer");
             Wait("[btnFloating] Button \"6\"");
             Device.Screen.Tap("btnFloating");
+            Wait("[lblTraveledDistanceValue] TextView \"16\"");
             screen = Device.Screen.Print();
-            Assert.Contains("[lblTraveledDistanceValue] TextView \"16\"", screen);
             Assert.Contains("[lblTripTimeValue] TextView \"2h:55m\"", screen);
             Assert.Contains("[lblAbruptAccelerationsValue] TextView \"2\"", screen);
             Assert.Contains("[lblAbruptBrakingsValue] TextView \"1\"", screen);
