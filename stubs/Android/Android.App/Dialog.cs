@@ -15,8 +15,11 @@ namespace Android.App
         {
         }
 
+        /// <summary>Android's dialog makes a handler of the calling thread's looper: off the main thread there is none, and it throws.</summary>
         public Dialog(Context context, int themeResId)
         {
+            if (Android.OS.Looper.MyLooper() == null)
+                throw new Java.Lang.RuntimeException($"Can't create handler inside thread {System.Threading.Thread.CurrentThread.ManagedThreadId} that has not called Looper.prepare()");
             Context = context;
             Content = new FrameLayout(context) { Id = Android.Resource.Id.Content };
         }

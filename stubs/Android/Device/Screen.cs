@@ -118,7 +118,7 @@ namespace Device
         /// <summary>One view's line: [id] Type "text" and its state; null for a container or plain view without id.</summary>
         static string Describe(View view)
         {
-            string id = view.Id > 0 ? Resources.Name("Id", view.Id) : null;
+            string id = NameOf(view);
             var text = view as TextView;
             if (id == null && string.IsNullOrEmpty(text?.Text) && !(view is AdapterView)) return null;
             var line = new StringBuilder($"[{id ?? "-"}] {view.GetType().Name}");
@@ -142,17 +142,26 @@ namespace Device
             return line.ToString();
         }
 
+        /// <summary>The name a view goes by on the screen: its id name or, without id, "#" and its tag.</summary>
+        static string NameOf(View view)
+        {
+            string id = view.Id > 0 ? Resources.Name("Id", view.Id) : null;
+            string tag = view.Tag?.ToString();
+            return id ?? (string.IsNullOrEmpty(tag) ? null : "#" + tag);
+        }
+
         static string ButtonName(int which) => which == -1 ? "positive" : which == -2 ? "negative" : "neutral";
 
         #endregion
 
         #region Operations
 
-        /// <summary>The visible view with that id name in the top dialog or, without dialog, in the current activity.</summary>
+        /// <summary>The visible view with that id name ("#tag" for one without id), else the first with that text, in the top dialog or, without dialog, in the current activity.</summary>
         public static View Find(string idName)
         {
             var root = (View)Dialog?.Content ?? Activities.Current?.Content ?? throw new InvalidOperationException("No activity on the screen");
-            return Visible(root).FirstOrDefault(v => v.Id > 0 && Resources.Name("Id", v.Id) == idName)
+            return Visible(root).FirstOrDefault(v => NameOf(v) == idName)
+                ?? Visible(root).FirstOrDefault(v => (v as TextView)?.Text == idName)
                 ?? throw new InvalidOperationException("No visible view " + idName);
         }
 
@@ -174,7 +183,12 @@ namespace Device
 
         public static void Tap(string idName) => MainThread.Invoke(() => Enabled<View>(idName).PerformClick());
 
-        public static void LongTap(string idName) => MainThread.Invoke(() => Enabled<View>(idName).PerformLongClick());
+        /// <summary>A long press: goes to the view or, where it does not take it, to the nearest parent that does, as a touch does.</summary>
+        public static void LongTap(string idName) => MainThread.Invoke(() =>
+        {
+            var view = Enabled<View>(idName);
+            while (!view.PerformLongClick() && view.Parent != null) view = view.Parent;
+        });
 
         /// <summary>Focuses the field and replaces its text.</summary>
         public static void Type(string idName, string text) => MainThread.Invoke(() =>
@@ -191,12 +205,13 @@ namespace Device
             if (button.Checked != value) button.PerformClick();
         });
 
-        /// <summary>Picks the item at a position: a spinner's selection, a list's or grid's row tap, a suggestion of a text field.</summary>
+        /// <summary>Picks the item at a position: a spinner's selection, a list's or grid's row tap, a radio group's button, a suggestion of a text field.</summary>
         public static void SelectItem(string idName, int position) => MainThread.Invoke(() =>
         {
             var view = Enabled<View>(idName);
             if (view is AbsSpinner spinner) spinner.SetSelection(position);
             else if (view is AdapterView list) list.PerformItemClick(list.GetChildAt(position), position, list.RawAdapter.GetItemId(position));
+            else if (view is RadioGroup group) ((RadioButton)group.GetChildAt(position)).PerformClick();
             else if (view is AutoCompleteTextView field) field.Text = field.Adapter.GetItem(position)?.ToString();
             else throw new InvalidOperationException(idName + " has no items");
         });
