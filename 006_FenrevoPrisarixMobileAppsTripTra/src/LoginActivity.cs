@@ -245,8 +245,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 var sessionActive = SessionHelper.ValidateSessionActive();
                 if (!sessionActive)
                 {
-                    SharedPreferencesHelper.DeleteAllSettings();
                     LocalDBHelper.ClearUserData();
+                    SharedPreferencesHelper.DeleteAllSettings();
                     _lblError.Text = GetString(Resource.String.session_expired);
                     _lblError.Visibility = ViewStates.Visible;
                     return;

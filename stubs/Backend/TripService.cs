@@ -73,9 +73,11 @@ namespace Backend
 
         public string GetAppSettings(string userName, string userToken, int applicationId)
         {
-            sessions.UserOf(userToken, applicationId, userName);
-            return JsonConvert.SerializeObject(store.Query("SELECT setting_id, setting_name, setting_value FROM app_settings WHERE application_id = @p0 ORDER BY setting_id",
-                r => new AppSettings { SettingId = r.GetInt32(0), SettingName = r.GetString(1), SettingValue = r.GetString(2) }, applicationId));
+            string user = sessions.UserOf(userToken, applicationId, userName);
+            // The terms count as accepted for a user whose acceptance is logged.
+            return JsonConvert.SerializeObject(store.Query("SELECT setting_id, setting_name, CASE WHEN setting_name = 'HabeasDataAgreementAccepted' AND EXISTS " +
+                "(SELECT 1 FROM habeas_log WHERE user_name = @p1 AND application_id = @p0) THEN '1' ELSE setting_value END FROM app_settings WHERE application_id = @p0 ORDER BY setting_id",
+                r => new AppSettings { SettingId = r.GetInt32(0), SettingName = r.GetString(1), SettingValue = r.GetString(2) }, applicationId, user));
         }
 
         public string GetLogisticEventTypes(string userName, string userToken, int applicationId)
