@@ -75,6 +75,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains(Device.Jobs.Scheduled, j => j.Id == 2024 && j.Service.Type == typeof(JobServiceTrackingManager));
             WaitFor(() => Device.Alarms.Scheduled.Any(a => a.TriggerAtMillis >= uptime + 45 * 60000));
             Assert.Equal(typeof(AlarmManagerBroadcastReceiver), Device.Alarms.Scheduled.Single(a => a.TriggerAtMillis >= uptime + 45 * 60000).Intent.Component.Type);
+            Assert.Empty(Device.MainThread.Errors);
         }
     
         [Fact]
@@ -191,6 +192,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Null(Pref(SessionKeys.UserToken));
             Assert.Empty(new TripInfoRepository(Database).GetAll());
             Assert.Empty(new UserFormsRepository(Database).GetAll());
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -231,6 +233,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Tap("btnRefreshPermission");
             Device.Screen.Tap("btnContinue");
             WaitFor(() => Device.Activities.Current is MainActivity);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         /// <summary>A driver signed in before, with the terms to accept and a token the back end no longer knows.</summary>
