@@ -26,6 +26,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
         [Fact]
         public void TheFirstSignInLoadsTheDriversDataAndTheAcceptedTermsLeadHome()
         {
+            // A user who has not accepted the terms yet (the back end remembers an earlier acceptance).
             RemoteBackend.Store.Execute("DELETE FROM habeas_log WHERE user_name = '1010'");
             Start();
             SignIn();
