@@ -60,6 +60,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Equal(7001, SharedPreferencesHelper.GetInt(SessionKeys.TemplateId, "SessionData"));
             Assert.Equal(501, SharedPreferencesHelper.GetInt(SessionKeys.VehicleId, "SessionData"));
             Assert.Equal("RN-1001", SharedPreferencesHelper.Get(SessionKeys.TripExternalCode, "SessionData"));
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -84,6 +85,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("[lblSpeedingsValue] TextView \"1\"", screen);
             Assert.Contains("[lblIdleLogsValue] TextView \"2\"", screen);
             Assert.Equal(16, new TripInfoRepository(Database).GetWithScales(1003).TraveledDistance);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -96,6 +98,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.MainThread.WaitIdle();
 
             Assert.Contains("ll=5.3412,-73.7864", Device.Activities.ExternalIntents.Last().ToString());
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -112,6 +115,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Null(Device.Screen.Dialog);
             Assert.Contains("[btnManageStatus] Button \"En ejecución\"", Device.Screen.Print());
             Assert.Equal(2, SharedPreferencesHelper.GetInt(SessionKeys.OperatingStatusId, "SessionData"));
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -130,6 +134,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Tap("ivtTripInfo");
             Assert.Null(Device.Screen.Dialog);
             Assert.Equal("Esté viaje no tiene información extendida.", Device.Screen.Toasts.Last());
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -156,6 +161,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("map: camera (5.32,-73.8) zoom 18 tilt 70", screen);
             Assert.Contains("marker (5.32,-73.8) \n", screen);
             Assert.DoesNotContain("marker (5.31,-73.81) \n", screen);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -178,6 +184,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Equal("RN-1001-Ana Rojas-1010", news.EventValue);
             Assert.Equal("TRK-501", news.VehicleName);
             Assert.Equal(0, news.StatusCode);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -203,6 +210,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Equal(logs[0].StartTime, logs[1].StartTime);
             Assert.NotNull(logs[1].EndTime);
             Assert.Equal(5.31f, logs[0].Latitude);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         #endregion

@@ -389,7 +389,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                     if (ex is System.Web.Services.Protocols.SoapException) { message = GetString(Resource.String.genericDataError); }
                 }
 
-                LayoutHelper.ShowAlert(this, message);
+                // The refresh runs off the UI thread; the alert is shown on it.
+                RunOnUiThread(() => LayoutHelper.ShowAlert(this, message));
             }
         }
 
