@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Diagnostics;
 using System.Threading;
 using Android.App;
@@ -46,6 +47,66 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
                 Device.Screen.Tap("btnHabeasDataAgree");
             }
             WaitFor(() => Device.Activities.Current is TripTracker.MainActivity);
+        }
+
+        /// <summary>From home: the forms menu, after choosing the day's first trip on the trip list when asked.</summary>
+        protected void OpenForms(bool withTrip)
+        {
+            StartHome();
+            if (withTrip)
+            {
+                Device.Screen.Tap("btnTrips");
+                WaitFor(() => Device.Activities.Current is TripTracker.DriverTripsActivity);
+                Device.Screen.SelectItem("lstTrips", 0);
+                WaitFor(() => Device.Activities.Current is TripTracker.TripsScalesActivity);
+                Device.Screen.PickMenuItem("FormActivity");
+            }
+            else
+            {
+                Device.Screen.Tap("btnCaptureData");
+            }
+            WaitFor(() => Device.Activities.Current is TripTracker.FormsModuleActivity);
+        }
+
+        protected static DeviceRepository.FormDataRepository LocalForms => new DeviceRepository.FormDataRepository(DeviceRepository.SharedPreferencesHelper.Get(TripTracker.SessionKeys.DatabasePath));
+
+        readonly string started = Backend.Store.Date(System.DateTime.UtcNow.AddSeconds(-1));
+
+        /// <summary>The form of that id the back end received during this test, or null.</summary>
+        protected string SentForm(int formId) =>
+            RemoteBackend.Store.Query("SELECT json_form_data FROM form_data WHERE form_id = @p0 AND user_name = '1010' AND received_utc >= @p1", r => r.GetString(0), formId, started).SingleOrDefault();
+
+        /// <summary>Trip 4 of vehicle 501, stopping at farms A (3001) and B (3002), stored and chosen as the trip list does (for a device whose data is set up by the test).</summary>
+        protected static void SelectTrip()
+        {
+            string database = DeviceRepository.SharedPreferencesHelper.Get(TripTracker.SessionKeys.DatabasePath);
+            new DeviceRepository.TripInfoRepository(database).CreateWithScales(new[] { new Dto.TripModel.TripInfo
+            {
+                TripId = 4, TripDisplayName = "Ruta norte", TripRouteTemplateId = 7001, TripRouteTemplateName = "Ruta norte", VehicleId = 501, VehicleName = "TRK-501",
+                DriverId = 10, ProgrammedDepartureTime = DateTime.Today, ProgrammedArrivalTime = DateTime.Today.AddHours(5),
+                TripScales = new System.Collections.Generic.List<Dto.TripModel.TripScale> { new Dto.TripModel.TripScale { CheckPointId = 3001, TripId = 4, ScaleOrder = 1, CheckPointName = "Finca A" },
+                                                   new Dto.TripModel.TripScale { CheckPointId = 3002, TripId = 4, ScaleOrder = 2, CheckPointName = "Finca B" } }
+            }});
+            DeviceRepository.SharedPreferencesHelper.Add(TripTracker.SessionKeys.SelectedTripId, "4");
+        }
+
+        /// <summary>Items of the forms' lists (field, key, "text-aux" value), stored as the data load stores them.</summary>
+        protected static void AddListItems(params (int Field, int Key, string Value)[] items) =>
+            new DeviceRepository.DataFormFieldListItemRepository(DeviceRepository.SharedPreferencesHelper.Get(TripTracker.SessionKeys.DatabasePath))
+                .Create(items.Select(i => new Dto.FormDataModel.DataFormFieldListItem(i.Field, new Dto.DropDownListItem { Key = i.Key, Value = i.Value })).ToList());
+
+        /// <summary>The screen once the device is idle.</summary>
+        protected static string Screen()
+        {
+            Device.MainThread.WaitIdle();
+            return Device.Screen.Print();
+        }
+
+        /// <summary>Picks the button at that position in every radio group on the screen, as a driver answering a whole checklist (but the one named).</summary>
+        protected static void AnswerEveryRadioGroup(int position, string except = null)
+        {
+            foreach (System.Text.RegularExpressions.Match group in System.Text.RegularExpressions.Regex.Matches(Device.Screen.Print(), @"\[(#?\w+)\] RadioGroup"))
+                if (group.Groups[1].Value != except) Device.Screen.SelectItem(group.Groups[1].Value, position);
         }
 
         /// <summary>Waits (60 s at most) until the condition holds on an idle device.</summary>

@@ -27,27 +27,8 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             SharedPreferencesHelper.Add(SessionKeys.DatabasePath, database);
             SharedPreferencesHelper.Add(SessionKeys.DriverName, "Ana Rojas");
             new AppSettingsRepository(database).Create(new List<AppSettings> { new AppSettings { SettingId = 13, SettingName = "ApplicationDateTimeOffset", SettingValue = "-5" } });
-            var items = new[] { (167, 3001, "Finca A-1000"), (167, 3002, "Finca B-0"), (167, 3003, "Finca C-500"), (515, 3001, "Finca A-4821-101"),
-                (516, 1, "Tanque 1*2000 L-Finca A"), (516, 2, "Tanque 2*1500 L-Finca A"), (107, 3001, "Finca A"), (107, 3002, "Finca B") };
-            new DataFormFieldListItemRepository(database).Create(items.Select(i => new DataFormFieldListItem(i.Item1, new DropDownListItem { Key = i.Item2, Value = i.Item3 })).ToList());
-        }
-
-        void SelectTrip()
-        {
-            new TripInfoRepository(database).CreateWithScales(new[] { new TripInfo
-            {
-                TripId = 4, TripDisplayName = "Ruta norte", TripRouteTemplateId = 7001, TripRouteTemplateName = "Ruta norte", VehicleId = 501, VehicleName = "TRK-501",
-                DriverId = 10, ProgrammedDepartureTime = DateTime.Today, ProgrammedArrivalTime = DateTime.Today.AddHours(5),
-                TripScales = new List<TripScale> { new TripScale { CheckPointId = 3001, TripId = 4, ScaleOrder = 1, CheckPointName = "Finca A" },
-                                                   new TripScale { CheckPointId = 3002, TripId = 4, ScaleOrder = 2, CheckPointName = "Finca B" } }
-            }});
-            SharedPreferencesHelper.Add(SessionKeys.SelectedTripId, "4");
-        }
-
-        static string Screen()
-        {
-            Device.MainThread.WaitIdle();
-            return Device.Screen.Print();
+            AddListItems((167, 3001, "Finca A-1000"), (167, 3002, "Finca B-0"), (167, 3003, "Finca C-500"), (515, 3001, "Finca A-4821-101"),
+                (516, 1, "Tanque 1*2000 L-Finca A"), (516, 2, "Tanque 2*1500 L-Finca A"), (107, 3001, "Finca A"), (107, 3002, "Finca B"));
         }
 
         static int Background(string id)

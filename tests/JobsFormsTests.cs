@@ -9,33 +9,6 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
     [Collection("Device")]
     public class JobsFormsTests : AppDevice
     {
-        /// <summary>From home: the forms menu, after choosing the day's first trip on the trip list when asked.</summary>
-        void OpenForms(bool withTrip)
-        {
-            StartHome();
-            if (withTrip)
-            {
-                Device.Screen.Tap("btnTrips");
-                WaitFor(() => Device.Activities.Current is DriverTripsActivity);
-                Device.Screen.SelectItem("lstTrips", 0);
-                WaitFor(() => Device.Activities.Current is TripsScalesActivity);
-                Device.Screen.PickMenuItem("FormActivity");
-            }
-            else
-            {
-                Device.Screen.Tap("btnCaptureData");
-            }
-            WaitFor(() => Device.Activities.Current is FormsModuleActivity);
-        }
-
-        static FormDataRepository LocalForms => new FormDataRepository(SharedPreferencesHelper.Get(SessionKeys.DatabasePath));
-
-        readonly string started = Backend.Store.Date(System.DateTime.UtcNow.AddSeconds(-1));
-
-        /// <summary>The form of that id the back end received during this test, or null.</summary>
-        string SentForm(int formId) =>
-            RemoteBackend.Store.Query("SELECT json_form_data FROM form_data WHERE form_id = @p0 AND user_name = '1010' AND received_utc >= @p1", r => r.GetString(0), formId, started).SingleOrDefault();
-
         [Fact]
         public void TheFormsMenuShowsTheUsersFormsAndAsksForATripFirst()
         {

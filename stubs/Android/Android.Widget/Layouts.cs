@@ -152,8 +152,14 @@ namespace Android.Widget
 
         public long MinDate { get; set; }
 
+        /// <summary>A date before MinDate is moved to MinDate's day, as Android's picker does.</summary>
         public void UpdateDate(int year, int month, int dayOfMonth)
         {
+            var min = DateTimeOffset.FromUnixTimeMilliseconds(MinDate).LocalDateTime.Date;
+            if (MinDate != 0 && new DateTime(year, month + 1, dayOfMonth) < min)
+            {
+                (year, month, dayOfMonth) = (min.Year, min.Month - 1, min.Day);
+            }
             Year = year;
             Month = month;
             DayOfMonth = dayOfMonth;

@@ -56,6 +56,12 @@ namespace Device
             lock (stack) stack.Add(activity);
             if (caller != null && requestCode >= 0) callers[activity] = (caller, requestCode);
             activity.PerformCreate();
+            // Finished in OnCreate: Android goes straight on to OnDestroy, without start, resume, pause or stop.
+            if (activity.IsFinishing)
+            {
+                stopped.Add(activity);
+                return;
+            }
             activity.PerformStart();
             activity.PerformResume();
             bool clearTask = (intent.Flags & ActivityFlags.ClearTask) != 0;
