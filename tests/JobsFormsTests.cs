@@ -9,33 +9,6 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
     [Collection("Device")]
     public class JobsFormsTests : AppDevice
     {
-        /// <summary>From home: the forms menu, after choosing the day's first trip on the trip list when asked.</summary>
-        void OpenForms(bool withTrip)
-        {
-            StartHome();
-            if (withTrip)
-            {
-                Device.Screen.Tap("btnTrips");
-                WaitFor(() => Device.Activities.Current is DriverTripsActivity);
-                Device.Screen.SelectItem("lstTrips", 0);
-                WaitFor(() => Device.Activities.Current is TripsScalesActivity);
-                Device.Screen.PickMenuItem("FormActivity");
-            }
-            else
-            {
-                Device.Screen.Tap("btnCaptureData");
-            }
-            WaitFor(() => Device.Activities.Current is FormsModuleActivity);
-        }
-
-        static FormDataRepository LocalForms => new FormDataRepository(SharedPreferencesHelper.Get(SessionKeys.DatabasePath));
-
-        readonly string started = Backend.Store.Date(System.DateTime.UtcNow.AddSeconds(-1));
-
-        /// <summary>The form of that id the back end received during this test, or null.</summary>
-        string SentForm(int formId) =>
-            RemoteBackend.Store.Query("SELECT json_form_data FROM form_data WHERE form_id = @p0 AND user_name = '1010' AND received_utc >= @p1", r => r.GetString(0), formId, started).SingleOrDefault();
-
         [Fact]
         public void TheFormsMenuShowsTheUsersFormsAndAsksForATripFirst()
         {
@@ -54,6 +27,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
 
             Device.Screen.Tap("btn_PreTripPreview");
             Assert.IsType<PreTripPreviewActivity>(Device.Activities.Current);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -82,6 +56,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("\"TripId\":1001", sent);
             Assert.Contains("\"FarmMilkQuantityAvg\":620", sent);
             WaitFor(() => LocalForms.GetAll().Single().StatusCode == 1);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -107,6 +82,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("\"DriverName\":\"Ana Rojas\"", form.JsonFormData);
             Assert.Contains("\"VehicleId\":501", form.JsonFormData);
             Assert.Contains("Llanta delantera gastada", form.JsonFormData);
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -129,7 +105,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Type("signatureTxt3", "2");
             Device.Screen.Type("signatureTxt4", "1");
             Device.Screen.Tap("signatureBtn");
-            Device.MainThread.WaitIdle();
+            WaitFor(() => !Device.Screen.Print().Contains("signatureBtn"), 5000);
             Device.Screen.Type("txtSeals", "S-17 S-18");
             Device.Screen.Tap("btnSend");
             Device.Screen.PressDialogButton("Aceptar");
@@ -146,6 +122,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("Tanque 1-2000 L", form.JsonFormData);
             Device.Screen.Tap("btnSent");
             Assert.Contains("[txtGenericFive] TextView \"Pendiente\"", Device.Screen.Print());
+            Assert.Empty(Device.MainThread.Errors);
         }
 
         [Fact]
@@ -169,6 +146,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("\"DriverDocument\":1010", sent);
             Assert.DoesNotContain(LocalForms.GetAll(), f => f.FormId == 10);
             Assert.Contains("\"LogState\":\"Enviado\"", SharedPreferencesHelper.Get(SessionKeys.LogsQuantityMilk));
+            Assert.Empty(Device.MainThread.Errors);
         }
     }
 }
