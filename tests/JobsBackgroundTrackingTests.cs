@@ -101,8 +101,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Notifications.TapAction(9099, "Si");
             WaitFor(() => Device.Activities.Current is TripNewsActivity);
             Assert.Equal("2001", SharedPreferencesHelper.Get(SessionKeys.SelectedTripId, "SessionData"));
-            var screen = (Activity)Device.Activities.Current;
-            Device.MainThread.Invoke(() => screen.FindViewById(1).PerformClick());
+            Device.Screen.Tap("21");
             Device.Screen.Type("txtIncidentDetail", "Vía cerrada en Lenguazaque");
             Device.Screen.Tap("btnIncidentAgree");
             Device.Screen.PickMenuItem("FormActivity");
