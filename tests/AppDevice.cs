@@ -82,7 +82,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             string database = DeviceRepository.SharedPreferencesHelper.Get(TripTracker.SessionKeys.DatabasePath);
             new DeviceRepository.TripInfoRepository(database).CreateWithScales(new[] { new Dto.TripModel.TripInfo
             {
-                TripId = 4, TripDisplayName = "Ruta norte", TripRouteTemplateId = 7001, TripRouteTemplateName = "Ruta norte", VehicleId = 501, VehicleName = "TRK-501",
+                TripId = 4, TripDisplayName = "Ruta norte", TripRouteTemplateId = 7001, TripRouteTemplateName = "Ruta norte", VehicleId = 501, VehicleName = "ABC501",
                 DriverId = 10, ProgrammedDepartureTime = DateTime.Today, ProgrammedArrivalTime = DateTime.Today.AddHours(5),
                 TripScales = new System.Collections.Generic.List<Dto.TripModel.TripScale> { new Dto.TripModel.TripScale { CheckPointId = 3001, TripId = 4, ScaleOrder = 1, CheckPointName = "Finca A" },
                                                    new Dto.TripModel.TripScale { CheckPointId = 3002, TripId = 4, ScaleOrder = 2, CheckPointName = "Finca B" } }

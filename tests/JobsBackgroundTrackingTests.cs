@@ -141,7 +141,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
         /// <summary>A GPS trip of vehicle 503 (no trip of the back end's seed), times in minutes from now.</summary>
         static TripInfo Trip(int tripId, int statusId, int departure, int arrival, bool gps = true) => new TripInfo
         {
-            TripId = tripId, VehicleId = 503, VehicleName = "TRK-503", InternalOperatingStatusId = statusId, IsGpsMobileVehicle = gps, TimespanMinutes = 5,
+            TripId = tripId, VehicleId = 503, VehicleName = "ABC503", InternalOperatingStatusId = statusId, IsGpsMobileVehicle = gps, TimespanMinutes = 5,
             ProgrammedDepartureTime = DateTime.Now.AddMinutes(departure), ProgrammedArrivalTime = DateTime.Now.AddMinutes(arrival)
         };
 

@@ -182,7 +182,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Equal(22, news.EventTypeId);
             Assert.Equal("Motor recalentado", news.EventDetail);
             Assert.Equal("RN-1001-Ana Rojas-1010", news.EventValue);
-            Assert.Equal("TRK-501", news.VehicleName);
+            Assert.Equal("ABC501", news.VehicleName);
             Assert.Equal(0, news.StatusCode);
             Assert.Empty(Device.MainThread.Errors);
         }

@@ -54,12 +54,11 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
         }
 
         [Fact]
-        public void ACheckupT1OnThePlateChosenFromTheListIsStored()
+        public void ACheckupT1OnTheTripsVehicleIsStored()
         {
             OpenForms(withTrip: true);
             Device.Screen.Tap("btnFormPreoperationalCheckup");
-            Assert.Contains("[ddlVehiclePlate] AutoCompleteTextView \"TRK-501\"", Device.Screen.Print());
-            Device.Screen.SelectItem("ddlVehiclePlate", 0);
+            Assert.Contains("[ddlVehiclePlate] AutoCompleteTextView \"ABC501\"", Device.Screen.Print());
             Device.Screen.SelectItem("txtTrailerPlate", 1);
             AnswerEveryRadioGroup(0);
             Device.Screen.SelectItem("#BrakesTest", 1);

@@ -48,9 +48,9 @@ INSERT INTO user_modules VALUES
   ('1010', 106, 'Viajes', 'Trips'), ('1010', 110, 'Captura de datos', 'Forms'),
   ('2020', 106, 'Viajes', 'Trips'), ('2020', 110, 'Captura de datos', 'Forms');
 INSERT INTO vehicles VALUES
-  (501, 'TRK-501', 'ABC501', 30, 120000, 80, 1, 'Flota Norte'),
-  (502, 'TRK-502', 'ABC502', 30, 98000, 80, 1, 'Flota Norte'),
-  (503, 'TRK-503', 'ABC503', 60, 45000, 90, 2, 'Flota Sur');
+  (501, 'ABC501', 'ABC501', 30, 120000, 80, 1, 'Flota Norte'),
+  (502, 'ABC502', 'ABC502', 30, 98000, 80, 1, 'Flota Norte'),
+  (503, 'ABC503', 'ABC503', 60, 45000, 90, 2, 'Flota Sur');
 INSERT INTO operating_statuses VALUES (1, 'Programado'), (2, 'En ejecución'), (3, 'Cancelado'), (4, 'Finalizado');
 
 -- Trips: 1001 and 1002 today and 1003 yesterday (finished) for driver 1010, 2001 today for driver 2020.
