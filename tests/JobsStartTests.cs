@@ -201,6 +201,8 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
         {
             StartHome();
             var environment = new EnvironmentRepository(Database);
+            // J04: the first load stamps the app's version, so a later refresh keeps the database.
+            Assert.Equal("1.0", environment.GetAll().Single(v => v.VariableKey == "AppVersion").VariableValue);
             var news = new TripNewsRepository(Database);
             news.Create(new Dto.TripModel.TripNews { DateTimeTicks = "1", SaveDate = DateTime.Now.AddHours(-49), UserName = "1010" });
             news.Create(new Dto.TripModel.TripNews { DateTimeTicks = "2", SaveDate = DateTime.Now.AddHours(-47), UserName = "1010" });
@@ -223,7 +225,9 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Start();
             WaitFor(() => Device.Activities.Current is RequestPermissionActivity);
             WaitFor(() => news.GetAll().Count() == 1);
+            // The pending record younger than 48 hours is still there, or already sent.
             Assert.Equal("2", news.GetAll().Single().DateTimeTicks);
+            Assert.Equal("1.0", environment.GetAll().Single(v => v.VariableKey == "AppVersion").VariableValue);
             string reloaded = environment.GetAll().Single(v => v.VariableKey == "LatestUpdateDate").VariableValue;
             Assert.InRange(DateTime.Parse(reloaded), DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow);
 

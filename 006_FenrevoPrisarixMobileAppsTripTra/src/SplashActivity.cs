@@ -310,7 +310,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 // the database and reloads the data.
                 if (latestUpdateDate == null)
                 {
-                    throw new ArgumentNullException("la variable no puede estar vacia", "latestUpdateDate");
+                    throw new ArgumentNullException("latestUpdateDate", "la variable no puede estar vacia");
                 }
 
                 // Old data is purged before reload so stale rows are not mixed with new ones.
@@ -441,6 +441,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             if (AndroidHelper.DeleteContentDir(new Java.IO.File(DatabasePath)))
             {
                 LocalDBHelper.InitializeDataBase(out errorResult);
+                // The recreated database holds a new version row, which the reload stamps.
+                GetEnvironmentVariables();
 
                 if (updateInfoApplication)
                 {
