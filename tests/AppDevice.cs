@@ -109,6 +109,16 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
                 if (group.Groups[1].Value != except) Device.Screen.SelectItem(group.Groups[1].Value, position);
         }
 
+        /// <summary>Answers "Si" to the send's question, finds the saved message, closes it and checks the screen it leads back to.</summary>
+        protected static void ConfirmSaved<TNext>(string message)
+        {
+            Device.Screen.PressDialogButton("Si");
+            Xunit.Assert.Contains(message, Device.Screen.Print());
+            Device.Screen.PressDialogButton("OK");
+            Device.MainThread.WaitIdle();
+            Xunit.Assert.IsType<TNext>(Device.Activities.Current);
+        }
+
         /// <summary>Waits (60 s at most) until the condition holds on an idle device.</summary>
         protected static void WaitFor(Func<bool> condition, int timeoutMillis = 60000)
         {

@@ -277,6 +277,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.PressDialogButton("Aceptar");
             Assert.Contains("dialog: \"Este registro ya fue guardado.\"", Screen());
             Device.Screen.PressDialogButton("OK");
+            Device.MainThread.WaitIdle();
             Assert.IsType<TripsScalesActivity>(Device.Activities.Current);
             Assert.Single(Forms(9));
         }

@@ -43,10 +43,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Type("txtTemperature", "4");
             Device.Screen.Type("txtRuleMeasure", "35.5");
             Device.Screen.Tap("btnSendData");
-            Device.Screen.PressDialogButton("Si");
-            Assert.Contains("dialog: \"Datos guardados correctamente\"", Device.Screen.Print());
-            Device.Screen.PressDialogButton("OK");
-            Assert.IsType<TripsScalesActivity>(Device.Activities.Current);
+            ConfirmSaved<TripsScalesActivity>("dialog: \"Datos guardados correctamente\"");
 
             WaitFor(() => SentForm(1) != null, 45000);
             string sent = SentForm(1);
@@ -68,11 +65,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Check("swEstinguisher", true);
             Device.Screen.Type("txtComment", "Llanta delantera gastada");
             Device.Screen.Tap("btnSend");
-            Device.Screen.PressDialogButton("Si");
-            Assert.Contains("\"Información guardada.\"", Device.Screen.Print());
-            Device.Screen.PressDialogButton("OK");
-            Device.MainThread.WaitIdle();
-            Assert.IsType<FormsModuleActivity>(Device.Activities.Current);
+            ConfirmSaved<FormsModuleActivity>("\"Información guardada.\"");
 
             var form = LocalForms.GetAll().Single(f => f.FormId == 7);
             Assert.Equal("7", form.Partitionkey);

@@ -36,11 +36,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.SelectItem("rgEngineRefrigerant", 1);
             Device.Screen.Type("txtComment", "Refrigerante bajo");
             Device.Screen.Tap("btnSend");
-            Device.Screen.PressDialogButton("Si");
-            Assert.Contains("\"Guardado completado.\"", Device.Screen.Print());
-            Device.Screen.PressDialogButton("OK");
-            Device.MainThread.WaitIdle();
-            Assert.IsType<FormsModuleActivity>(Device.Activities.Current);
+            ConfirmSaved<FormsModuleActivity>("\"Guardado completado.\"");
 
             WaitFor(() => SentForm(11) != null, 45000);
             string sent = SentForm(11);
@@ -93,11 +89,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.SelectItem("#Soat", 1);
             Device.Screen.Tap("pre_operational_checkup_T2_btn_send");
             Assert.Contains("\"No ha seleccionado ninguna llanta. ¿Desea continuar?\"", Device.Screen.Print());
-            Device.Screen.PressDialogButton("Si");
-            Assert.Contains("\"Formulario guardado correctamente.\"", Device.Screen.Print());
-            Device.Screen.PressDialogButton("OK");
-            Device.MainThread.WaitIdle();
-            Assert.IsType<FormsModuleActivity>(Device.Activities.Current);
+            ConfirmSaved<FormsModuleActivity>("\"Formulario guardado correctamente.\"");
 
             string saved = Saved(17);
             Assert.Contains("\"VehiclePlate\":\"ABC501\"", saved);
@@ -119,11 +111,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Type("txtHourmeter", "350");
             AnswerEveryRadioGroup(0);
             Device.Screen.Tap("btnSendFormT3");
-            Device.Screen.PressDialogButton("Si");
-            Assert.Contains("\"Datos guardados correctamente.\"", Device.Screen.Print());
-            Device.Screen.PressDialogButton("OK");
-            Device.MainThread.WaitIdle();
-            Assert.IsType<FormsModuleActivity>(Device.Activities.Current);
+            ConfirmSaved<FormsModuleActivity>("\"Datos guardados correctamente.\"");
 
             string saved = Saved(21);
             Assert.Contains("\"VehicleId\":503", saved);
@@ -147,11 +135,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Type("txtComment", "Sin golpes");
             AnswerEveryRadioGroup(1);
             Device.Screen.Tap("btnSendForm");
-            Device.Screen.PressDialogButton("Si");
-            Assert.Contains("\"Formulario enviado correctamente.\"", Device.Screen.Print());
-            Device.Screen.PressDialogButton("OK");
-            Device.MainThread.WaitIdle();
-            Assert.IsType<FormsModuleActivity>(Device.Activities.Current);
+            ConfirmSaved<FormsModuleActivity>("\"Formulario enviado correctamente.\"");
 
             string saved = Saved(19);
             Assert.Contains("\"ABC502\"", saved);
@@ -182,11 +166,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Check("swServiceTestServiceWaited", true);
             Device.Screen.Type("txtServiceTestServiceWaitedTime", "2");
             Device.Screen.Tap("btnServiceTestSendSaveData");
-            Device.Screen.PressDialogButton("Si");
-            Assert.Contains("dialog: \"Registro guardado\"", Device.Screen.Print());
-            Device.Screen.PressDialogButton("OK");
-            Device.MainThread.WaitIdle();
-            Assert.IsType<TripsScalesActivity>(Device.Activities.Current);
+            ConfirmSaved<TripsScalesActivity>("dialog: \"Registro guardado\"");
 
             var form = LocalForms.GetAll().Single(f => f.FormId == 16);
             Assert.Equal("Finca El Roble", form.AuxValue1);
@@ -280,11 +260,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.Tap("btnStart");
             Device.Screen.Type("txtComment", "Inicio en planta");
             Device.Screen.Tap("btnSend");
-            Device.Screen.PressDialogButton("Si");
-            Assert.Contains("\"Formulario enviado.\"", Device.Screen.Print());
-            Device.Screen.PressDialogButton("OK");
-            Device.MainThread.WaitIdle();
-            Assert.IsType<FormsModuleActivity>(Device.Activities.Current);
+            ConfirmSaved<FormsModuleActivity>("\"Formulario enviado.\"");
 
             var sent = RemoteBackend.Store.Query("SELECT action_type, comment, latitude FROM driver_work_time WHERE driver_id = 10 AND comment = 'Inicio en planta'",
                 r => (Action: r.GetInt32(0), Latitude: r.GetDouble(2))).Single();
