@@ -121,16 +121,16 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.Deliveries
 
                 builder.Append("VALUES(");
                 // Numbers are formatted with the current culture; the coordinate values below are
-                // quoted, so a culture using a decimal comma would store text like '4,5', which
-                // the invariant parse in GetDeliveryById would not read back as 4.5.
+                // quoted and formatted with the invariant culture, so the invariant parse on read
+                // gets them back whatever the device culture is.
                 builder.AppendFormat("{0},", deliveryItinerary.DeliveryId);
                 builder.AppendFormat("'{0}',", EscapeSqlText(deliveryItinerary.DeliveryPointAddress));
                 builder.AppendFormat("{0},", deliveryItinerary.DeliveryPointContactId);
                 builder.AppendFormat("'{0}',", EscapeSqlText(deliveryItinerary.DeliveryPointContactName));
                 builder.AppendFormat("'{0}',", EscapeSqlText(deliveryItinerary.DeliveryPointContactPhone));
                 builder.AppendFormat("{0},", deliveryItinerary.DeliveryPointId);
-                builder.AppendFormat("'{0}',", deliveryItinerary.DeliveryPointLatitude);
-                builder.AppendFormat("'{0}',", deliveryItinerary.DeliveryPointLongitude);
+                builder.AppendFormat(CultureInfo.InvariantCulture, "'{0}',", deliveryItinerary.DeliveryPointLatitude);
+                builder.AppendFormat(CultureInfo.InvariantCulture, "'{0}',", deliveryItinerary.DeliveryPointLongitude);
                 builder.AppendFormat("'{0}',", EscapeSqlText(deliveryItinerary.DeliveryPointName));
                 builder.AppendFormat("'{0}',", EscapeSqlText(deliveryItinerary.DeliveryPointPhone));
                 builder.AppendFormat("{0},", deliveryItinerary.DeliveryStatusId);
@@ -148,8 +148,8 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.Deliveries
                 // A missing stopping point is stored as 0, so on read 0 stands for "no stopping
                 // point" and the nullable is never null again.
                 builder.AppendFormat("{0},", deliveryItinerary.StoppingPointId.HasValue ? deliveryItinerary.StoppingPointId : 0);
-                builder.AppendFormat("'{0}',", deliveryItinerary.StoppingPointLatitude);
-                builder.AppendFormat("'{0}',", deliveryItinerary.StoppingPointLongitude);
+                builder.AppendFormat(CultureInfo.InvariantCulture, "'{0}',", deliveryItinerary.StoppingPointLatitude);
+                builder.AppendFormat(CultureInfo.InvariantCulture, "'{0}',", deliveryItinerary.StoppingPointLongitude);
                 builder.AppendFormat("'{0}')", EscapeSqlText(deliveryItinerary.StoppingPointName));
 
                 DatabaseHelper.ExecuteNonQuery(builder.ToString());
@@ -196,18 +196,17 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.Deliveries
                     deliveryItineraries = from DataRow r in collection.Rows
                                       select new DeliveryInfo
                                       {
-                                          // Coordinates here parse with the current culture,
-                                          // unlike GetDeliveryById, which uses the invariant
-                                          // culture; the two can disagree on a device with a comma
-                                          // decimal separator.
+                                          // Coordinates here parse with the invariant culture,
+                                          // like GetDeliveryById, matching the format Insert
+                                          // writes them in.
                                           DeliveryId = Convert.ToInt32(r[DELIVERY_ID_COLUMN_INDEX], CultureInfo.InvariantCulture),
                                           DeliveryPointAddress = r[DELIVERY_POINT_ADDRESS_COLUMN_INDEX].ToString(),
                                           DeliveryPointContactId = Convert.ToInt32(r[DELIVERYPOINT_CONTACT_ID_COLUMN_INDEX], CultureInfo.InvariantCulture),
                                           DeliveryPointContactName = r[DELIVERY_POINT_CONTACT_NAME_COLUMN_INDEX].ToString(),
                                           DeliveryPointContactPhone = r[DELIVERY_POINT_CONTACT_PHONE_COLUMN_INDEX].ToString(),
                                           DeliveryPointId = Convert.ToInt32(r[DELIVERY_POINT_ID_COLUMN_INDEX], CultureInfo.InvariantCulture),
-                                          DeliveryPointLatitude = !string.IsNullOrEmpty(r[DELIVERY_POINT_LATITUDE_COLUMN_INDEX].ToString()) ? float.Parse(r[DELIVERY_POINT_LATITUDE_COLUMN_INDEX].ToString()) : 0,
-                                          DeliveryPointLongitude = !string.IsNullOrEmpty(r[DELIVERY_POINT_LONGITUDE_COLUMN_INDEX].ToString()) ? float.Parse(r[DELIVERY_POINT_LONGITUDE_COLUMN_INDEX].ToString()) : 0,
+                                          DeliveryPointLatitude = !string.IsNullOrEmpty(r[DELIVERY_POINT_LATITUDE_COLUMN_INDEX].ToString()) ? float.Parse(r[DELIVERY_POINT_LATITUDE_COLUMN_INDEX].ToString(), CultureInfo.InvariantCulture.NumberFormat) : 0,
+                                          DeliveryPointLongitude = !string.IsNullOrEmpty(r[DELIVERY_POINT_LONGITUDE_COLUMN_INDEX].ToString()) ? float.Parse(r[DELIVERY_POINT_LONGITUDE_COLUMN_INDEX].ToString(), CultureInfo.InvariantCulture.NumberFormat) : 0,
                                           DeliveryPointName = r[DELIVERY_POINT_NAME_COLUMN_INDEX].ToString(),
                                           DeliveryPointPhone = r[DELIVERY_POINT_PHONE_COLUMN_INDEX].ToString(),
                                           DeliveryStatusId = Convert.ToInt32(r[DELIVERY_STATUS_ID_COLUMN_INDEX], CultureInfo.InvariantCulture),
@@ -221,8 +220,8 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.Deliveries
                                           ItineraryOrder = Convert.ToInt32(r[ITINERARY_ORDER_COLUMN_INDEX], CultureInfo.InvariantCulture),
                                           StoppingPointAddress = r[STOPPING_POINT_ADDRESS_COLUMN_INDEX].ToString(),
                                           StoppingPointId = Convert.ToInt32(r[STOPPING_POINT_ID_COLUMN_INDEX], CultureInfo.InvariantCulture),
-                                          StoppingPointLatitude = !string.IsNullOrEmpty(r[STOPPING_POINT_LATITUDE_COLUMN_INDEX].ToString()) ? float.Parse(r[STOPPING_POINT_LATITUDE_COLUMN_INDEX].ToString()) : 0,
-                                          StoppingPointLongitude = !string.IsNullOrEmpty(r[STOPPING_POINT_LONGITUDE_COLUMN_INDEX].ToString()) ? float.Parse(r[STOPPING_POINT_LONGITUDE_COLUMN_INDEX].ToString()) : 0,
+                                          StoppingPointLatitude = !string.IsNullOrEmpty(r[STOPPING_POINT_LATITUDE_COLUMN_INDEX].ToString()) ? float.Parse(r[STOPPING_POINT_LATITUDE_COLUMN_INDEX].ToString(), CultureInfo.InvariantCulture.NumberFormat) : 0,
+                                          StoppingPointLongitude = !string.IsNullOrEmpty(r[STOPPING_POINT_LONGITUDE_COLUMN_INDEX].ToString()) ? float.Parse(r[STOPPING_POINT_LONGITUDE_COLUMN_INDEX].ToString(), CultureInfo.InvariantCulture.NumberFormat) : 0,
                                           StoppingPointName = r[STOPPING_POINT_NAME_COLUMN_INDEX].ToString()
                                       };
                 }
