@@ -81,7 +81,7 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.LocalDatabase
                 {
                     dbCommand.CommandText = sqliteCommand;
                     object data = dbCommand.ExecuteScalar();
-                    if (data != null)
+                    if (data != null && data != DBNull.Value)
                     {
                         result = Convert.ToInt32(data);
                     }
