@@ -115,7 +115,7 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.LocationRepository
             {
                 using (var context = this.CreateContext())
                 {
-                    context.Set<TEntity>().AddRange(listUpdate);
+                    context.Set<TEntity>().UpdateRange(listUpdate);
                     context.SaveChanges();
                 }
             }
@@ -139,6 +139,7 @@ namespace Fenrevo.Prisarix.MobileApps.DeviceRepository.LocationRepository
                 {
                     context.Entry(entityUpdate).State = EntityState.Modified;
                     context.SaveChanges();
+                    result = entityUpdate;
                 }
             }
             catch (Exception ex)
