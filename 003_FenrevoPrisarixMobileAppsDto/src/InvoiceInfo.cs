@@ -36,6 +36,7 @@ namespace Fenrevo.Prisarix.MobileApps.Dto
         [XmlElement("DistributionClientId")]
         [DataMember(Name = "DistributionClientId", Order = 5)]
         public int ClientId { get; set; }
+        [XmlIgnore]
         public int DistributionClientId { get; set; }
         [XmlElement("Product")]
         [DataMember(Order = 6)]
