@@ -404,6 +404,7 @@ namespace Fenrevo.Prisarix.MobileApps.Security
             catch
             {
                 targetStream.Flush();
+                throw;
             }
         }
         #endregion
