@@ -150,17 +150,17 @@ namespace Fenrevo.Prisarix.MobileApps.Services.LocationBufferService
                     {
                         var resultSave = PrisarixServiceClient
                                             .SaveTracking(locationFrame, UserToken, ApplicationId);
-                        // Any result other than 0 marks the record as sent (status 1), so
+                        // A result of 0 marks the record as sent (status 1), so
                         // DeleteLocationsFrames can purge it later.
-                        if (!resultSave.Equals(0))
+                        if (resultSave.Equals(0))
                         {
                             locationFrame.SendServerStatus = 1;
                             LocationFrameRepository.Update(locationFrame);
                             continue;
                         }
 
-                        // Only a result of 0 reaches this check, so this early return never runs;
-                        // a record that fails stays at 0 and is retried next cycle.
+                        // A result of -2 ends this cycle early; a record that fails stays at 0
+                        // and is retried next cycle.
                         if (resultSave == -2)
                             return;
                     }
