@@ -235,6 +235,7 @@ namespace Fenrevo.Prisarix.MobileApps.Services.LocationService
         public override void OnDestroy()
         {
             Log.Info(TAG, "OnDestroy");
+            Battery.BatteryInfoChanged -= Battery_BatteryInfoChanged;
             Binder = null;
             base.OnDestroy();
         }
@@ -242,8 +243,13 @@ namespace Fenrevo.Prisarix.MobileApps.Services.LocationService
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
             Log.Info(TAG, "OnStartCommand");
-            // LocationParameter must already be set, through the bound connection, before the
-            // service is started, or this line throws.
+            // LocationParameter is set through the bound connection before the service is started;
+            // without it, as after a sticky restart, the service stops itself.
+            if (LocationParameter == null)
+            {
+                StopSelf();
+                return StartCommandResult.NotSticky;
+            }
             var initialMessage = GetString(Resource.String.notification_message_init) + " " + LocationParameter.VehicleName + ".";
             var notification = NotificationApplication(initialMessage, LocationParameter.IconId, ServicesKeys.LocationServiceChanelNotification, false);
             StartForeground(ServicesKeys.LocationServiceChanelNotification, notification);
@@ -284,6 +290,7 @@ namespace Fenrevo.Prisarix.MobileApps.Services.LocationService
         {
             // Set first, because the periodic loop started below stops as soon as this turns
             // false.
+            var isLoopRunning = IsRuningService;
             IsRuningService = true;
             InitilizePaths();
             // The database must exist before stale frames are deleted and the event mappings are
@@ -303,14 +310,17 @@ namespace Fenrevo.Prisarix.MobileApps.Services.LocationService
             // Not awaited, so the start frame may be stored after the first periodic frame.
             _ = SendLocationFrameStartMonitoring();
             GetBatteryStatus();
-            StartLocation();
+            if (!isLoopRunning)
+            {
+                StartLocation();
+            }
             if (!string.IsNullOrWhiteSpace(result))
             {
                 IsDeviceRegister = false;
                 TryRegisterMobileDevide();
             }
-            // Subscribed on each start; calling this again adds another handler without removing
-            // the earlier one.
+            // Subscribed on each start; the earlier handler is removed first so only one stays.
+            Battery.BatteryInfoChanged -= Battery_BatteryInfoChanged;
             Battery.BatteryInfoChanged += Battery_BatteryInfoChanged;
         }
 
