@@ -86,6 +86,7 @@ namespace Fenrevo.Prisarix.MobileApps.Services.TrackingManager
             }
         }
         public bool IsTrackingServiceRunning { get; set; } = false;
+        private volatile int _trackingLoopGeneration = 0;
         public bool IsLocationBufferActived { get => LocationBufferServiceConnection.IsLocationBufferActived(); }
         public IBinder Binder { get; private set; }
         private Intent CurrentIntent { get; set; }
@@ -160,6 +161,7 @@ namespace Fenrevo.Prisarix.MobileApps.Services.TrackingManager
 
         private void StartTrackingManager()
         {
+            var loopGeneration = ++_trackingLoopGeneration;
             IsTrackingServiceRunning = true;
             // SourceActivity and LocationParameter are taken as they stand now, so
             // InitializeTrackingManager must assign them before the service is started.
@@ -173,9 +175,9 @@ namespace Fenrevo.Prisarix.MobileApps.Services.TrackingManager
             _ = Task.Run(async () =>
             {
                 // The loop ends only after IsTrackingServiceRunning turns false, and the current
-                // cycle still finishes; a later OnStartCommand starts another loop alongside any
-                // one still running.
-                while (IsTrackingServiceRunning)
+                // cycle still finishes; a later OnStartCommand starts a new loop and any earlier
+                // one stops at its next check.
+                while (IsTrackingServiceRunning && loopGeneration == _trackingLoopGeneration)
                 {
                     await DoWork();
                     await Task.Delay(executionTime);
