@@ -18,6 +18,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         /// Static, so every App instance and the static start and stop methods share one binding.
         /// </summary>
         private static DispatcherServiceConnection FormDataDispatcherServiceConnection;
+
+        private static readonly object _bindLock = new object();
+        private static bool _isBound;
        
         private static App _current;
         public static App Current { get { return _current; } }
@@ -62,7 +65,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 var Context = Application.Context;
                 using (var intent = new Intent(Context, typeof(DispatcherService)))
                 {
-                    Context.BindService(intent, FormDataDispatcherServiceConnection, Bind.AutoCreate);
+                    lock (_bindLock)
+                    {
+                        _isBound = Context.BindService(intent, FormDataDispatcherServiceConnection, Bind.AutoCreate);
+                    }
                 }
             });
         }
@@ -71,9 +77,13 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             // Unbinding comes before StopSelf, since a bound service would outlive a stop request
             // while still bound.
-            if (FormDataDispatcherServiceConnection != null)
+            lock (_bindLock)
             {
-                Application.Context.UnbindService(FormDataDispatcherServiceConnection);
+                if (_isBound)
+                {
+                    Application.Context.UnbindService(FormDataDispatcherServiceConnection);
+                    _isBound = false;
+                }
             }
 
             if (Current.FormDataDispatcherService != null)
