@@ -437,6 +437,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
 						storedLocationFrame.DateTimeSaveLocalDb = DateTime.UtcNow;
 
 						LocalDBHelper.SaveLocationFrameLocalDb(storedLocationFrame);
+						locationFrame = storedLocationFrame;
 					}
 					else
 					{
@@ -445,8 +446,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
 					}
 				}
 			}
-			// When the stored frame is used, this returns the rejected device frame or null, not
-			// the frame that was saved.
+			// When the stored frame is used, this returns that saved frame.
 			return locationFrame;
 		}
 
