@@ -253,7 +253,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             // seconds, so two sends in the same second would produce the same key and file name.
             RowKey = localDateTime.ToString(DATE_FORMAT);
             ZipFileName = $"{FORM_ID}-{RowKey}.zip";
-            ZipFilePath = FileHelper.ZipCreate(ZipFolderPath, ZipFileName, Images);
+            ZipFilePath = FileHelper.ZipCreate(ZipFolderPath, ZipFileName, SelectedImages.Any() ? SelectedImages : Images);
 
             var formData = new FormDataInfo()
             {
@@ -300,23 +300,24 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             message = string.Empty;
             var isValid = true;
 
+            var images = Images;
+
             if (SelectedImages.Any())
             {
-                // When any photo is selected, Images becomes the same list object as
-                // SelectedImages, so the zip, PhotosNumber and later photo names use only the
-                // selection; with no selection every taken photo is used.
-                Images = SelectedImages;
+                // When any photo is selected, only the selection is checked here, zipped and
+                // counted in PhotosNumber; with no selection every taken photo is used.
+                images = SelectedImages;
             }
 
-            if (Images.Count == DEFAULT_VALUE)
+            if (images.Count == DEFAULT_VALUE)
             {
                 isValid = false;
                 message = GetString(Resource.String.delivery_test_photo_required);
             }
 
-            // The limit of three is checked only here, after the swap above, so a driver may take
+            // The limit of three is checked only here, after the choice above, so a driver may take
             // or select more and is blocked only at send time.
-            if (Images.Count() > PHOTO_MAX_AMOUNT)
+            if (images.Count() > PHOTO_MAX_AMOUNT)
             {
                 isValid = false;
                 message = GetString(Resource.String.delivery_test_max_photo);
@@ -329,8 +330,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             try
             {
-                // The file name suffix is the current count, so after the swap to the selection a
-                // new photo may reuse the name of an earlier capture and overwrite it.
+                // The file name suffix is the current count of taken photos, so each capture gets
+                // a new name.
                 var imageName = $"{IdForTrip}-{Images.Count()}.jpg";
                 CurrentImagePath = System.IO.Path.Combine(PhotoFolderPath, imageName);
                 Android.Net.Uri photoURI;
@@ -396,7 +397,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 TripPTD = TripInfo.ProgrammedDepartureTime,
 
                 SaveDate = saveDate,
-                PhotosNumber = Images.Count()
+                PhotosNumber = (SelectedImages.Any() ? SelectedImages : Images).Count()
             };
 
             return JsonHelper.Serialize(formData);
@@ -421,13 +422,6 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             {
                 // Any upload error is treated as retryable; the exception itself is dropped.
                 FileUploaded = StatusSend.RetryShipping;
-            }
-            finally
-            {
-                // TryFinish also runs here, on whatever thread the upload resumed on, so after a
-                // Sent or failed upload the matching alert can be requested twice: once here and
-                // once from the continuation in OnClick.
-                TryFinish();
             }
         }
 
@@ -529,7 +523,20 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 })
                 .ContinueWith((i) => mHandler.Post(() =>
                           {
-                              TryFinish();
+                              if (i.IsFaulted)
+                              {
+                                  foreach (var ex in i.Exception.Flatten().InnerExceptions)
+                                  {
+                                      Log.Info("DeliveryTestActivity", ex.Message);
+                                  }
+
+                                  LayoutHelper.ShowAlert(this, i.Exception.GetBaseException().Message, "");
+                              }
+                              else
+                              {
+                                  TryFinish();
+                              }
+
                               AlertDialog.Dismiss();
                           }));
             }
