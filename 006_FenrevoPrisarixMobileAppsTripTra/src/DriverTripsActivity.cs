@@ -231,12 +231,13 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             Task.Factory.StartNew(() =>
             {
                 errorResult = RefreshDriverTrips();              
-                // LoadCheckPointsTask is not awaited, so the continuation can run and dismiss the
-                // progress dialog before the checkpoint load finishes, and its exceptions are not
-                // observed here.
-                LoadCheckPointsTask();
+                // LoadCheckPointsTask is waited on, so the continuation runs only after the
+                // checkpoint load finishes; its exceptions fault this task.
+                LoadCheckPointsTask().Wait();
             }).ContinueWith(i =>
             {
+                if (i.Exception != null && string.IsNullOrEmpty(errorResult))
+                    errorResult = i.Exception.GetBaseException().Message;
                 // The continuation already runs on the UI synchronization context; posting through
                 // the handler pushes the UI update to the next loop pass of the same thread.
                 mHandler.Post(new Action(() =>
@@ -442,6 +443,16 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             {
                 LayoutHelper.ShowAlert(this, result, GetString(Resource.String.lblAttention));
             }
+        }
+
+        protected override void OnDestroy()
+        {
+            if (TrackingManagerBroadcastReceiver != null)
+            {
+                TrackingManagerBroadcastReceiver.OnMessenger -= TrackingManagerBroadcastReceiver_OnMessenger;
+                LocalBroadcastManager.GetInstance(this).UnregisterReceiver(TrackingManagerBroadcastReceiver);
+            }
+            base.OnDestroy();
         }
         #endregion
 

@@ -24,6 +24,11 @@ namespace AndroidX.LocalBroadcastManager.Content
             lock (receivers) receivers.Add((receiver, filter));
         }
 
+        public void UnregisterReceiver(BroadcastReceiver receiver)
+        {
+            lock (receivers) receivers.RemoveAll(r => r.Receiver == receiver);
+        }
+
         /// <summary>True when some receiver's filter matches.</summary>
         public bool SendBroadcast(Intent intent)
         {
