@@ -270,7 +270,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             BindMenuOptions();
 
             //Validamos si hay una version mas nueva o no en la playStore
-            var versionCompare = string.Compare(PackageManager.GetPackageInfo(PackageName, 0).VersionName, PlayStoreVersion, StringComparison.OrdinalIgnoreCase);
+            var versionCompare = AndroidHelper.CompareVersions(PackageManager.GetPackageInfo(PackageName, 0).VersionName, PlayStoreVersion);
 
             // An empty Play Store version suppresses the prompt. The prompt also appears only on
             // API 24 and above.

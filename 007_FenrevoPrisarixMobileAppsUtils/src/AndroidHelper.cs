@@ -150,6 +150,17 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
         }
 
         /// <summary>
+        /// Compares as versions when both strings parse, so "1.10" sorts above "1.9"; otherwise
+        /// falls back to an ordinal, case-insensitive string comparison.
+        /// </summary>
+        public static int CompareVersions(string installedVersion, string storeVersion)
+        {
+            return Version.TryParse(installedVersion, out Version installed) && Version.TryParse(storeVersion, out Version store)
+                ? installed.CompareTo(store)
+                : string.Compare(installedVersion, storeVersion, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
         /// Informa si el dispositivo tiene un origen de red disponible
         /// </summary>
         /// <param name="conMgr">Instancia de connetividad</param>
