@@ -62,14 +62,14 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Fragments
         {
             PermissionBroadcast = new PermissionBroadcastReceiver();
             PermissionBroadcast.OnMessenger += PermissionBroadcast_OnMessenger;
-            // Registered once per instance and never unregistered here, so each new dialog adds
-            // another live receiver holding this instance.
+            // Registered once per instance and unregistered when the dialog is dismissed.
             LocalBroadcastManager.GetInstance(SourceActivity).RegisterReceiver(PermissionBroadcast, new IntentFilter("PermissionBroadcastReceiver"));
 
             // One Intent is reused for every battery settings request; its action and data are
             // overwritten each time.
             Intent = new Intent();
             Diagnostic = new Dialog(SourceActivity);
+            Diagnostic.DismissEvent += Diagnostic_DismissEvent;
             Diagnostic.SetContentView(Resource.Layout.AppDiagnostic);
 
             txtBattery = Diagnostic.FindViewById<TextView>(Resource.Id.txtBattery);
@@ -105,6 +105,12 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Fragments
         private void BtnRefresh_Click(object sender, System.EventArgs e)
         {
             ValidatePermissionInfo();
+        }
+
+        private void Diagnostic_DismissEvent(object sender, System.EventArgs e)
+        {
+            LocalBroadcastManager.GetInstance(SourceActivity).UnregisterReceiver(PermissionBroadcast);
+            PermissionBroadcast.OnMessenger -= PermissionBroadcast_OnMessenger;
         }
 
         /// <summary>
