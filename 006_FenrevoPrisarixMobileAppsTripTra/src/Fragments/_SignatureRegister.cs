@@ -101,6 +101,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Fragments
             // The progress dialog is only shown here to obtain the reference. ValidSignature shows
             // it again, and the continuation hides it again.
             AlertDialog = LayoutHelper.ShowProgressDialog(Context, layout);
+            AlertDialog.Dismiss();
 
             FirstSignatureTxt.AfterTextChanged += FirstSignatureTxt_AfterTextChanged;
             SecondSignatureTxt.AfterTextChanged += SecondSignatureTxt_AfterTextChanged;
@@ -185,17 +186,19 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Fragments
         {
             AlertDialog.Show();
 
+            var enteredTexts = PasswordEditTextList.Select(x => x.Text).ToList();
+
             Task.Factory.StartNew(() =>
             {
-                // This check runs on a background thread but reads and restyles views directly,
-                // unlike the match branches, which post to the handler.
-                if (PasswordEditTextList.Any(x => string.IsNullOrEmpty(x.Text)))
+                // This check runs on a background thread over the texts read beforehand and posts
+                // the restyling to the handler, like the match branches.
+                if (enteredTexts.Any(x => string.IsNullOrEmpty(x)))
                 {
-                    SetErrorsToEditText();
+                    mHandler.Post(() => SetErrorsToEditText());
                     return;
                 }
 
-                var editTextList = PasswordEditTextList.Select(x => x.Text).ToList();
+                var editTextList = enteredTexts;
 
                 // The boxes are joined in order and compared with trailing whitespace trimmed on
                 // both sides. For example "12", "3", "4", "5" matches "12345 ". Leading spaces
