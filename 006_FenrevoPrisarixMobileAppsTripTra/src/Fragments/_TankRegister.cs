@@ -53,13 +53,15 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Fragments
         bool QualityColor => chQualityColor.Checked;
         bool QualityOdor => chQualityOdor.Checked;
         bool QualityFlavor => chQualityFlavor.Checked;
-        double Temperature => string.IsNullOrEmpty(txtTemperature.Text) ? 0 : Convert.ToDouble(txtTemperature.Text);
+        double Temperature => ParseOrZero(txtTemperature.Text);
         /// <summary>
         /// Empty text yields 0 rather than null, so Measure is never null here; null is only set in
         /// BuildTank for rejections.
         /// </summary>
-        double? Measure => string.IsNullOrEmpty(txtMeasure.Text) ? 0 : Convert.ToDouble(txtMeasure.Text);
-        double? Leftover => string.IsNullOrEmpty(txtLeftover.Text) ? 0 : Convert.ToDouble(txtLeftover.Text);
+        double? Measure => ParseOrZero(txtMeasure.Text);
+        double? Leftover => ParseOrZero(txtLeftover.Text);
+
+        private static double ParseOrZero(string text) => double.TryParse(text, out var value) ? value : 0;
     
 
         /// <param name="context"></param>
@@ -156,6 +158,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Fragments
             // Rejection and measurement are mutually exclusive: turning the switch on enables only
             // the reason, off enables only the measure fields.
             ddlReason.Enabled = e.IsChecked;
+            ddlReason.Clickable = e.IsChecked;
             txtMeasure.Enabled = !e.IsChecked;
             txtLeftover.Enabled = !e.IsChecked;
             ddlMeasureUnit.Enabled = !e.IsChecked;
