@@ -69,9 +69,17 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             ActivitySource = activitySource;
         }
 
+        public IncidentFragment()
+        {
+        }
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (ActivitySource == null)
+            {
+                ActivitySource = Activity as AppCompatActivity;
+            }
         }
 
         public override Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
