@@ -125,7 +125,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
             
             // The work runs off the main thread. Returning true tells the scheduler the job is
             // still running until JobFinished is called.
-            Task.Run(() =>
+            Task.Run(async () =>
             {
                 // Any interval under 30 s is replaced with 60 s. For example, 20 s (20000 ms)
                 // becomes 60000.
@@ -133,7 +133,14 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
                 {
                     intervalUpdate = JobServiceLocation.DEFAULT_UPDATES_MS;
                 }
-                GetLocationAsync(3);
+                try
+                {
+                    await GetLocationAsync(3);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(TAG_LOG_LOCATION, "Error encontrado {0}", ex.ToString());
+                }
                 // The job is reported finished without asking the scheduler to retry. The next run
                 // comes only from the reschedule below.
                 JobFinished(@params, false);
