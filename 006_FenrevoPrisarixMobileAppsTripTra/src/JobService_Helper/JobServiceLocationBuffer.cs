@@ -77,11 +77,17 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
         {
             // The upload runs off the main thread. JobFinished is called with a retry request, and
             // then the job is scheduled again explicitly.
-            Task.Run(() =>
+            Task.Run(async () =>
             {
-                SendToServer();
-                JobFinished(@params, true);
-                ReScheduleJobServiceBuffer();
+                try
+                {
+                    await SendToServer();
+                }
+                finally
+                {
+                    JobFinished(@params, true);
+                    ReScheduleJobServiceBuffer();
+                }
             });
 
             return true;
