@@ -210,6 +210,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
                         lastTimeKnownLocation.DateTimeUTC = DateTime.UtcNow;
                         lastTimeKnownLocation.DateTimeSaveLocalDb = DateTime.UtcNow;
                         LocalDBHelper.SaveLocationFrameLocalDb(lastTimeKnownLocation);
+                        currentLocation = lastTimeKnownLocation;
                     }
                     else
                     {
@@ -219,8 +220,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
                     }
                 }
             }
-            // When the replayed frame is used, currentLocation is still the null or
-            // zero-coordinate result from the device fallback, and that is what the caller
+            // currentLocation holds whichever frame was saved above, and that is what the caller
             // receives.
             return currentLocation;
         }
