@@ -75,10 +75,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.LocalBroadcastReceiver
                 var powerManger = (PowerManager)context.GetSystemService(Context.PowerService);
                 if (!powerManger.IsInteractive)
                 {
-                    // Wakes the screen so the prompt is seen. The lock is never released here.
+                    // Wakes the screen so the prompt is seen. The lock is held for as long as the notification is shown.
                     var wakeLock = powerManger.NewWakeLock(WakeLockFlags.Full | WakeLockFlags.AcquireCausesWakeup | WakeLockFlags.OnAfterRelease, "AlarmManagerTest");
                     wakeLock.SetReferenceCounted(false);
-                    wakeLock.Acquire();
+                    wakeLock.Acquire(30000);
                 }
                 CreateNotification(context);
                 // Runs after the notification is posted and removes it 30 seconds later.

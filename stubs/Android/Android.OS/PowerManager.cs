@@ -35,6 +35,9 @@ namespace Android.OS
             {
                 if ((flags & WakeLockFlags.AcquireCausesWakeup) != 0) Device.State.Interactive = true;
             }
+
+            /// <summary>The timeout only bounds the hold; the device never sleeps.</summary>
+            public void Acquire(long timeout) => Acquire();
         }
     }
 
