@@ -154,7 +154,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             return fragment;
         }
 
-        void AuthenticateUser()
+        async void AuthenticateUser()
         {
             // The application id is written to preferences before each sign-in attempt.
             SharedPreferencesHelper.AddInt(SessionKeys.ApplicationId, 11);
@@ -192,7 +192,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
                 // Errors come back through exceptionMsg rather than as exceptions; an empty
                 // message means success.
-                var userToken = PrisarixServiceClient.AuthenticateUser(UserName, Password, out exceptionMsg);
+                string userName = UserName, password = Password;
+                var userToken = await Task.Run(() => PrisarixServiceClient.AuthenticateUser(userName, password, out exceptionMsg));
 
                 if (!string.IsNullOrEmpty(exceptionMsg))
                 {
@@ -261,8 +262,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             var connectivityManager = (Android.Net.ConnectivityManager)ActivityContext.GetSystemService(Android.Content.Context.ConnectivityService);
             AlertDialog.Show();
 
-            // The background task only posts back to the UI thread, so the network check and the
-            // sign-in both run on the UI thread.
+            // The background task only posts back to the UI thread, so the network check runs on
+            // the UI thread; the sign-in call itself is awaited off it.
             Task.Factory.StartNew(() =>
             {
                 mHandler.Post(() =>
