@@ -238,7 +238,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                     {
 
                         // If an event's type id is missing from the operation type's list, this is
-                        // null, and the next line throws on EventTypeName.
+                        // null, and the button gets no text.
                         var tripLogisticEvent = tripLogisticEvents.FirstOrDefault(x => x.EventTypeId.Equals(item.LogisticEvenTypeId));
 
                         // The event type id becomes the view id. OnClick relies on this to find
@@ -247,7 +247,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                         {
                             LayoutParameters = buttonLayoutParams,
                             Id = item.LogisticEvenTypeId,
-                            Text = tripLogisticEvent.EventTypeName
+                            Text = tripLogisticEvent?.EventTypeName
                         };
 
 
