@@ -798,6 +798,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 {
                     mHandler.Post(() =>
                     {
+                        if (i.IsFaulted)
+                            LayoutHelper.ShowAlert(this, i.Exception.GetBaseException().Message, string.Empty);
                         TryFinish();
                         AlertDialog.Dismiss();
                     });
@@ -912,7 +914,6 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 // retry of the zip upload alone.
                 fileUploaded = StatusSend.RetryShipping;
             }
-            finally { TryFinish(); }
         }
 
         /// <summary>
