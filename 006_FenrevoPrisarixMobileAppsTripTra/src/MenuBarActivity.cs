@@ -144,15 +144,30 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             HeaderBar.InflateMenu(Resource.Menu.Options_menu);
             HeaderBar.MenuItemClick += HeaderBar_MenuItemClick;
 
+            if (LocationBroadcastReceiver != null)
+                AndroidX.LocalBroadcastManager.Content.LocalBroadcastManager
+                    .GetInstance(this)
+                    .UnregisterReceiver(LocationBroadcastReceiver);
             LocationBroadcastReceiver = new LocationBroadcastReceiver();
             LocationBroadcastReceiver.OnMessenger += LocationBroadcastReceiver_OnMessenger;
-            // The receiver is registered on every call and no unregister is shown, so each call
-            // adds another listener.
+            // Any earlier receiver is removed first, and the current one is removed in OnDestroy.
             AndroidX.LocalBroadcastManager.Content.LocalBroadcastManager
                 .GetInstance(this)
                 .RegisterReceiver(
                 LocationBroadcastReceiver,
                 new Android.Content.IntentFilter("LocationService"));
+        }
+
+        protected override void OnDestroy()
+        {
+            if (LocationBroadcastReceiver != null)
+            {
+                AndroidX.LocalBroadcastManager.Content.LocalBroadcastManager
+                    .GetInstance(this)
+                    .UnregisterReceiver(LocationBroadcastReceiver);
+                LocationBroadcastReceiver = null;
+            }
+            base.OnDestroy();
         }
 
         private void LocationBroadcastReceiver_OnMessenger(bool locationStatus)
