@@ -767,11 +767,15 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             {
                 errorMessage = "Debe ingresar la cantidad de leche.";
             }
+            else if (!int.TryParse(txtQuantityMilk.Text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int parsedQuantityMilk))
+            {
+                errorMessage = "Debe ingresar una cantidad de leche valida.";
+            }
             else
             {
-                // Convert.ToInt32 throws on decimals or non-numeric text such as "12.5". This
-                // check does not catch that, so the exception reaches the click handler.
-                double quantityMilk = Convert.ToInt32(txtQuantityMilk.Text, CultureInfo.InvariantCulture);
+                // Only whole numbers are accepted. Decimals or non-numeric text such as "12.5"
+                // are rejected above with their own message.
+                double quantityMilk = parsedQuantityMilk;
                 if (quantityMilk > RangeValidationsMilkCollect.QUANTITY_MILK_MIN_VALUE &&
                      quantityMilk <= RangeValidationsMilkCollect.QUANTITY_MILK_MAX_VALUE)
                 {
@@ -895,7 +899,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
             if (TemplateId.Equals(0))
             {
-                ((_w.TextView)ddlRoutes.SelectedView).Error = "Debe Seleccionar una ruta.";
+                if (ddlRoutes.SelectedView is _w.TextView routeView) routeView.Error = "Debe Seleccionar una ruta.";
                 ddlRoutes.SetBackgroundResource(Resource.Drawable.edittext_custom_non_valid);
                 valid = false;
             }
