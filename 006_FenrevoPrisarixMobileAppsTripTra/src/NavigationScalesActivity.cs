@@ -211,13 +211,15 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         }
 
         /// <summary>
-        /// Location updates are removed here, but the compass listener registered in
-        /// RunRequestHeading is not removed in this class.
+        /// Location updates and the compass listener registered in RunRequestHeading are removed
+        /// here.
         /// </summary>
         protected override void OnDestroy()
         {
             base.OnDestroy();
             GeoInfoHelper.RemoveUpdates(locationManager, this);
+            SensorManager SensorManager = GetSystemService(Context.SensorService) as SensorManager;
+            SensorManager?.UnregisterListener(this);
         }
 
         #region Initialization
@@ -408,9 +410,11 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
             // Scales with no coordinates are drawn at 0,0, because GetValueOrDefault returns 0 for
             // a null value.
+            TripScales = new List<LatLng>();
             foreach (TripScale TripScale in TripInfo.TripScales)
             {
-                LatLng Lating = new LatLng(Latitude = TripScale.Latitude.GetValueOrDefault(), Longitude = TripScale.Longitude.GetValueOrDefault());
+                LatLng Lating = new LatLng(TripScale.Latitude.GetValueOrDefault(), TripScale.Longitude.GetValueOrDefault());
+                TripScales.Add(Lating);
                 DrawPointOnMap(Lating, TripScale.CheckPointName, MarkerColor.Yellow);
             }
         }
@@ -483,7 +487,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             bool Result = false;
             try
             {
-                if (map != null || Latitude != 0 || Longitude != 0)
+                if (map != null && (Latitude != 0 || Longitude != 0))
                 {
                     LatLng CurrentPosition = new LatLng(Latitude, Longitude);
 
@@ -687,8 +691,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                     TripInfoRepository.Update(TripInfo);
                 }
             }
-            catch (AggregateException x)
+            catch (Exception e)
             {
+                AggregateException x = e as AggregateException ?? new AggregateException(e);
                 string message = string.Empty;
                 foreach (var ex in x.Flatten().InnerExceptions)
                 {
@@ -742,10 +747,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
             try
             {
-                // The interval setting is converted with TimeSpan.FromSeconds. For example, a
-                // stored 5 gives 5000 ms between updates. The minimum distance is 0 m.
+                // The interval setting is converted with TimeSpan.FromMinutes. For example, a
+                // stored 5 gives 300000 ms between updates. The minimum distance is 0 m.
                 double TimeToWait = Convert.ToDouble(IntervalMinutesForLocation);
-                var TimeToWait2 = TimeSpan.FromSeconds(TimeToWait);
+                var TimeToWait2 = TimeSpan.FromMinutes(TimeToWait);
                 GeoInfoHelper.RequestLocation(locationManager, Convert.ToInt64(TimeToWait2.TotalMilliseconds), 0f, true, this);
             }
             catch (Exception ex)

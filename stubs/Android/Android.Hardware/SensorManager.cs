@@ -38,6 +38,11 @@ namespace Android.Hardware
             return true;
         }
 
+        public void UnregisterListener(ISensorEventListener listener)
+        {
+            lock (listeners) listeners.RemoveAll(l => l.Listener == listener);
+        }
+
         internal static void Reset()
         {
             lock (listeners) listeners.Clear();
