@@ -19,6 +19,7 @@ using Fenrevo.Prisarix.MobileApps.Dto;
 using Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;
 using DataFormField = Fenrevo.Prisarix.MobileApps.Dto.FormDataModel.DataFormField;
 using Fenrevo.Prisarix.MobileApps.Utils;
+using Newtonsoft.Json;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker
 {
@@ -383,9 +384,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         }
 
         /// <summary>
-        /// Every value is written with plain concatenation and no escaping. A quote, backslash or
-        /// line break in the plate, comment or driver name reaches the JSON as is. FieldValue must
-        /// not be null, because GetType would throw.
+        /// String and date values are escaped before they are quoted, so a quote, backslash or
+        /// line break in the plate, comment or driver name is written as a JSON escape. FieldValue
+        /// must not be null, because GetType would throw.
         /// </summary>
         private string BuilJsonKeyValue(DataFormField formField, bool isLastElement = false)
         {
@@ -398,10 +399,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 {
                     case TypeCode.String:
                     case TypeCode.DateTime:
-                        // Strings and dates are quoted through string.Format with the current
-                        // culture, so a DateTime's text follows the device locale and is not a
-                        // fixed format.
-                        jsonKeyValueBuilder.Append(string.Format("\"{0}\"", formField.FieldValue));
+                        // Strings and dates are written as JSON strings by JsonConvert, with the
+                        // current culture, so a DateTime's text follows the device locale and is
+                        // not a fixed format.
+                        jsonKeyValueBuilder.Append(JsonConvert.ToString(Convert.ToString(formField.FieldValue)));
                         break;
                     default:
                         // Booleans come out as true/false in lower case, as JSON needs. Any other
