@@ -471,7 +471,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 DriverIdentification = DriverDocument,
                 SaveDate = DateTimeDataForm,
                 VehiclePlate = vehicleInfo.ListItemText,
-                Mileage = Convert.ToInt32(txtMileage.Text.ToString().Replace(",", "").Replace(".", ""))
+                Mileage = Convert.ToInt32(Convert.ToDouble(txtMileage.Text.ToString()))
                              ,
                 EngineOilLeaks =
                   TableLayoutHelper.RadioButtonIsChecked(
