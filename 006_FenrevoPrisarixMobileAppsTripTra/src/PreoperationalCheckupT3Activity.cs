@@ -270,7 +270,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 };
                 validationSettings.Add(fieldValidationSetting);
             }
-            if (!string.IsNullOrWhiteSpace(txtHourmeter.Text) && Convert.ToDouble(txtHourmeter.Text) < 1)
+            if (!string.IsNullOrWhiteSpace(txtHourmeter.Text) && (!double.TryParse(txtHourmeter.Text, out double hourmeterValue) || hourmeterValue < 1))
             {
                 FieldValidationSetting fieldValidationSetting1 = new FieldValidationSetting()
                 {
@@ -372,7 +372,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 DriverId = Convert.ToInt32(DriverId),
                 DriverIdentification = DriverDocument,
                 DriverFullName = DriverName,
-                TurnId = Convert.ToInt32(ddlTurn.SelectedItemId),
+                TurnId = Convert.ToInt32(TurnsT3Datasource[ddlTurn.SelectedItemPosition].Key),
                 Turn = ddlTurn.SelectedItem.ToString(),
                 VehicleId = vehicleInfo.ListItemId,
                 VehiclePlate = vehicleInfo.ListItemText,
