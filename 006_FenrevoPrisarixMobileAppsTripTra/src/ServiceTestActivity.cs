@@ -611,9 +611,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
 		private string BuildFormData()
 		{
-			// This is the spinner position in the sorted list, counting the placeholder, not a
-			// CheckPointId. For example, the first real customer gives 1.
-			TripScaleId = Convert.ToInt32(ddlCustomerTripScale.SelectedItemId);
+			// This is the CheckPointId of the customer chosen in the spinner, set by the
+			// selection handler.
+			TripScaleId = TripScalePointId;
 			string strJson = string.Empty;
 			// Empty text fields are stored as 0, so an unused quantity and a zero cannot be told
 			// apart in the JSON.
@@ -621,7 +621,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 			{
 				DriverFullName = lblDriverNameValue.Text,
 				VehiclePlate = lblVehiclePlateValue.Text,
-				ServiceType = ddlServiceType.SelectedItemId.ToString(),
+				ServiceType = ServiceTypeDatasource[ddlServiceType.SelectedItemPosition].Key.ToString(),
 				CustomerTripScale = ddlCustomerTripScale.SelectedItem.ToString(),
 				ServicePerformed = swServicePerformed.Checked,
 				RealWeight = txtRealWeight.Text != "" ? Convert.ToDouble(txtRealWeight.Text) : 0,
