@@ -111,6 +111,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
 
         private CancellationToken CancellationToken;
 
+        private readonly CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
+
         private string DatabasePath
         {
             get { return DeviceRepository.SharedPreferencesHelper.Get(SessionKeys.DatabasePath, DataPersistenceType.SessionData); }
@@ -137,16 +139,23 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
         {
             int executionTime = Convert.ToInt32(TimeSpan.FromSeconds(DISPATCHER_SECONDS_DEFAULT_VALUE).TotalMilliseconds);
 
-            // CancellationToken is never assigned, so it is the default token and the loop cannot
-            // be cancelled.
+            // CancellationToken comes from the service's token source, which is cancelled when the
+            // service is destroyed.
+            CancellationToken = cancellationTokenSource.Token;
             Task.Run(async () =>
             {
-                while (true)
+                while (!CancellationToken.IsCancellationRequested)
                 {
                     DoWork();
                     await Task.Delay(executionTime, CancellationToken);
                 }
             }, CancellationToken);
+        }
+
+        public override void OnDestroy()
+        {
+            cancellationTokenSource.Cancel();
+            base.OnDestroy();
         }
 
         private void DoWork()
