@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading.Tasks;
 using AndroidX.LocalBroadcastManager.Content;
@@ -288,15 +289,16 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
             var notMagr = (NotificationManager)GetSystemService(Context.NotificationService);
             notMagr.Cancel(SessionKeys.LOCATION_SERVICE_RUNNING_NOTIFICATION_ID);
             IsRuningService = false;
+            Xamarin.Essentials.Battery.BatteryInfoChanged -= Battery_BatteryInfoChanged;
             base.OnDestroy();
         }
 
         [return: GeneratedEnum]
         public override StartCommandResult OnStartCommand(Intent intent, [GeneratedEnum] StartCommandFlags flags, int startId)
         {
-            // Intent.Action is read without a null check. A redelivered or null-action intent to
-            // this sticky service reaches this line too.
-            if (intent.Action.Equals(SessionKeys.LOCATION_ACTION_START_SERVICE))
+            // A null intent or null action, as delivered when this sticky service is recreated,
+            // is handled as a start request.
+            if (intent?.Action == null || intent.Action.Equals(SessionKeys.LOCATION_ACTION_START_SERVICE))
             {
                 // Repeated start requests while running are ignored, so only one tracking loop and
                 // one battery subscription are set up.
@@ -380,8 +382,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
                 TryRegisterMobileDevide();
             }
 
-            // Subscribed on each InitializeComponents call and never removed in the shown code.
-            // Each restart can therefore add another handler.
+            // Subscribed on each InitializeComponents call. An earlier subscription is removed
+            // first, and OnDestroy removes it as well.
+            Xamarin.Essentials.Battery.BatteryInfoChanged -= Battery_BatteryInfoChanged;
             Xamarin.Essentials.Battery.BatteryInfoChanged += Battery_BatteryInfoChanged;
         }
 
@@ -391,9 +394,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
             var mapViewCenterPoint = string.Empty;
             using (var repo = new PrisarixMobileContext(DatabasePath))
             {
-                // FirstOrDefault() followed by .SettingValue throws if no MapViewCenterPoint row
-                // exists.
-                mapViewCenterPoint = AppSettingsRepository.Search(x => x.SettingName.Equals("MapViewCenterPoint"), repo).FirstOrDefault().SettingValue;
+                // If no MapViewCenterPoint row exists, the value is null and the defaults stay 0.
+                mapViewCenterPoint = AppSettingsRepository.Search(x => x.SettingName.Equals("MapViewCenterPoint"), repo).FirstOrDefault()?.SettingValue;
                 if (!string.IsNullOrEmpty(mapViewCenterPoint))
                 {
                     // The setting is expected in the form "POINT (lon lat)". After the brackets
@@ -402,8 +404,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
                     mapViewCenterPoint = mapViewCenterPoint.Replace("POINT", "").Replace("(", "").Replace(")", "");
                     var location = mapViewCenterPoint.Split(new[] { " " }, StringSplitOptions.None);
 
-                    DefaultLatitude = Convert.ToDouble(location[2]);
-                    DefaultLongitude = Convert.ToDouble(location[1]);
+                    DefaultLatitude = Convert.ToDouble(location[2], CultureInfo.InvariantCulture);
+                    DefaultLongitude = Convert.ToDouble(location[1], CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -913,9 +915,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
             notificationIntent.SetFlags(ActivityFlags.SingleTop | ActivityFlags.ClearTask);
             notificationIntent.PutExtra(SessionKeys.LOCATION_SERVICE_STARTED_KEY, true);
 
-            // Newer Android versions require the mutability flag (Immutable or Mutable) on a
-            // PendingIntent. With UpdateCurrent alone, this call fails there.
-            var pendingIntent = PendingIntent.GetActivity(this, 0, notificationIntent, PendingIntentFlags.UpdateCurrent);
+            var pendingIntent = PendingIntent.GetActivity(this, 0, notificationIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
             return pendingIntent;
         }
 
@@ -924,9 +924,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
             var stopServiceIntent = new Intent(this, GetType());
             stopServiceIntent.SetAction(SessionKeys.LOCATION_ACTION_STOP_SERVICE);
 
-            // With flags 0, this PendingIntent has no mutability flag. Newer Android versions
-            // require one.
-            var stopServicePendingIntent = PendingIntent.GetService(this, 0, stopServiceIntent, 0);
+            var stopServicePendingIntent = PendingIntent.GetService(this, 0, stopServiceIntent, PendingIntentFlags.Immutable);
 
             var builder = new Notification.Action.Builder(17301539, "Detener servicio de ubicación.",
                 stopServicePendingIntent);
