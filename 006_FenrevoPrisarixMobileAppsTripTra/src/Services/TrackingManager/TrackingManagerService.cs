@@ -162,6 +162,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services.TrackingManager
 
         private Context SourceContext;
 
+        private int _locationStartCount;
+
         
         public override IBinder OnBind(Intent intent)
         {
@@ -185,11 +187,11 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services.TrackingManager
 
         /// <summary>
         /// Sticky, so Android recreates the service after killing it. A redelivered null intent
-        /// would throw on intent.Action.
+        /// is handled as a start command.
         /// </summary>
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
-            if (intent.Action.Equals(SessionKeys.ACTION_START_SERVICE))
+            if (intent == null || intent.Action.Equals(SessionKeys.ACTION_START_SERVICE))
             {
                 // Stops a repeated start command from registering the foreground notification
                 // again and launching a second polling loop.
@@ -359,6 +361,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services.TrackingManager
             if (currentTrip != null)
             {
                 CurrentTripId = currentTrip.TripId;
+                _locationStartCount++;
                 BuildLocationParameter(currentTrip);
                 RunLocationJobService();
                 StartLocationBufferService();
@@ -420,17 +423,22 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services.TrackingManager
          
         /// <summary>
         /// Sends an Inactive frame and cancels the location job at once, but cancels the buffer job
-        /// only one interval later, which gives buffered locations time to flush.
+        /// only one interval later, which gives buffered locations time to flush. The buffer job is
+        /// kept when a start follows within that interval.
         /// </summary>
         private void StopLocationService()
         {
             LocationDBHelper.SendLocationFrameEvent((int)LocationEventType.MonitoringFinishedEventTypeId);
             CancelJobServiceRunning((int)JobServiceType.JobServiceLocationId);
             var executionTime = Convert.ToInt32(TimeSpan.FromMinutes(ELAPSE_TIME_MINUTES_FOR_UPDATE).TotalMilliseconds);
+            var startCount = _locationStartCount;
             _ = Task.Run(async () =>
             {
                 await Task.Delay(executionTime);
-                CancelJobServiceRunning((int)JobServiceType.JobServiceLocationBufferId);
+                if (startCount == _locationStartCount)
+                {
+                    CancelJobServiceRunning((int)JobServiceType.JobServiceLocationBufferId);
+                }
             });
         }
          
