@@ -251,7 +251,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             Task<string>.Factory.StartNew(() =>
             {
 
-                return ActivityError = InitializeApplication();
+                string result = InitializeApplication();
+                return ActivityError = string.IsNullOrEmpty(ActivityError) ? result : ActivityError;
 
             })
             .ContinueWith(i =>
@@ -376,15 +377,18 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
                     // The independent downloads run together; the update date is saved only when
                     // all of them complete.
-                    await Task.WhenAll(UpdateTripInformationTask, GetTripNewnessTask, GetLogisticEventType, GetUserFormsPermissions, GetCheckPoints);
+                    Task.WaitAll(UpdateTripInformationTask, GetTripNewnessTask, GetLogisticEventType, GetUserFormsPermissions, GetCheckPoints);
 
                     LocalDBHelper.SaveLatestUpdateDate();
                 }
 
                 // The stored version is stamped even if the driver update failed.
-                AppVersionVariable.VariableValue = AppVersion;
+                if (AppVersionVariable != null)
+                {
+                    AppVersionVariable.VariableValue = AppVersion;
 
-                EnvironmentRepository.Update(AppVersionVariable);
+                    EnvironmentRepository.Update(AppVersionVariable);
+                }
             }
             catch (AggregateException e)
             {
