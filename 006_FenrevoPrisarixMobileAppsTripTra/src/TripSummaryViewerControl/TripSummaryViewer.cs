@@ -169,7 +169,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.TripSummaryViewerControl
             get
             {
                 double scoreValue;
-                Double.TryParse(BtnFloating.Text, out scoreValue);
+                Double.TryParse(BtnFloating.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out scoreValue);
                 return scoreValue;
             }
             set
@@ -354,7 +354,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.TripSummaryViewerControl
 
             // Reads the current button text through ScoreText, so a score that does not parse is
             // shown as 0.
-            BtnFloating.Text = ScoreText.ToString();
+            BtnFloating.Text = ScoreText.ToString(CultureInfo.InvariantCulture);
             BtnFloating.SetTextColor(Android.Graphics.Color.ParseColor(METRICS_TITLE_TEXT_COLOR_DEFAULT));
 
             HorizontalScroll.BackgroundTintList = Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.ParseColor(BACKGROUND_COLOR_DEFAULT));
