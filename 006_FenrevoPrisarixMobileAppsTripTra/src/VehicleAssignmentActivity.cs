@@ -268,11 +268,11 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             };
 
             // Straps must be between 1 and 10: "0" adds the minimum check and "11" adds the
-            // maximum check. Text that is not a number makes Convert.ToInt32 throw here, outside
-            // ValidateField's try.
+            // maximum check. Text that is not a number is read as 0, so the minimum check is added
+            // and its condition throws inside ValidateField's try, which counts as a failure.
             if (!string.IsNullOrEmpty(txtTieDownStrapsTwo.Text))
             {
-                int numTieDownStrapsTwo = Convert.ToInt32(txtTieDownStrapsTwo.Text);
+                int.TryParse(txtTieDownStrapsTwo.Text, out int numTieDownStrapsTwo);
                 if (numTieDownStrapsTwo < 1)
                 {
                     FieldValidationSetting validation = new()
@@ -299,7 +299,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
             if (!string.IsNullOrEmpty(txtTieDownStrapsFour.Text))
             {
-                int numTieDownStrapsFour = Convert.ToInt32(txtTieDownStrapsFour.Text);
+                int.TryParse(txtTieDownStrapsFour.Text, out int numTieDownStrapsFour);
                 if (numTieDownStrapsFour < 1)
                 {
                     FieldValidationSetting validation = new()
@@ -540,7 +540,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 DriverId = driverInfo.ListItemId,
                 DriverIdentification = driverInfo.AuxValue1,
                 DriverFullName = driverInfo.ListItemText,
-                AssignmentReasonId = Convert.ToInt32(ddlAssignmentReason.SelectedItemId),
+                AssignmentReasonId = Convert.ToInt32(AssignmentReasonDatasource[ddlAssignmentReason.SelectedItemPosition].Key),
                 AssignmentReasonDescription = ddlAssignmentReason.SelectedItem.ToString(),
                 StopLamp = TableLayoutHelper.RadioButtonIsSelected(TableLayoutHelper.GetValueByTagForRadioButton(this, "StopLamp", radiogroups)),
                 SparePartsHolder = TableLayoutHelper.RadioButtonIsSelected(TableLayoutHelper.GetValueByTagForRadioButton(this, "SparePartsHolder", radiogroups)),
