@@ -231,7 +231,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             // Reselects the farm remembered from an earlier selection, such as before the screen
             // was left, in this session. Nothing is remembered on the first opening or after a save.
             var selectedQr = JsonHelper.Deserialize<DropDownListItem>(SharedPreferencesHelper.Get(SessionKeys.ItemSelected, "SessionData") ?? string.Empty);
-            if (selectedQr != null)
+            if (selectedQr != null && ddlFarms != null)
             {
                 // FindIndex returns -1 when the remembered key is no longer in the list, and that
                 // value is passed to SetSelection unchanged.
@@ -266,14 +266,14 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             btnSendData.Click += BtnSendData_Click;
             ddlFarms.ItemSelected += DdlFarms_ItemSelected;
             // Driver info and the trip lookup must run before the labels are filled; TripInfo is
-            // null if no stored trip matches TripId, and the next use of it then throws.
+            // null if no stored trip matches TripId, and the vehicle label is then left empty.
             GetDriverInfo();
             TripInfo = GetTripsByUserName();
             // The farm list must be filled before the adapter is built from it, since the adapter
             // takes a copy of the names.
             BindEstatesList();
 
-            lblVehicleName.Text = TripInfo.VehicleName;
+            lblVehicleName.Text = TripInfo?.VehicleName;
             var farms = new ArrayAdapter(this, Android.Resource.Layout.SimpleSpinnerItem,
                     ListFarms.Select(x => x.Value).ToList());
 
@@ -300,9 +300,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
         private void TxtRuleMasure_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
-            // Marks the dipstick field red when empty or zero; a non-numeric entry makes
-            // Convert.ToDecimal throw here.
-            if (!string.IsNullOrEmpty(txtRuleMasure.Text) && Convert.ToDecimal(txtRuleMasure.Text) != decimal.Zero)
+            // Marks the dipstick field red when empty or zero; a non-numeric entry is marked red
+            // as well.
+            if (!string.IsNullOrEmpty(txtRuleMasure.Text) && decimal.TryParse(txtRuleMasure.Text, out var ruleValue) && ruleValue != decimal.Zero)
             {
                 txtRuleMasure.SetBackgroundResource(Resource.Drawable.edittext_design);
             }
@@ -488,8 +488,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         }
 
         /// <summary>
-        /// Serializes the entry; quantity, temperature and dipstick are parsed with the device
-        /// culture here, whereas the temperature check uses the invariant culture.
+        /// Serializes the entry; quantity and dipstick are parsed with the device culture here,
+        /// whereas temperature uses the invariant culture, as its check does.
         /// </summary>
         private string BuildFormData()
         {
@@ -499,7 +499,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 TripScalePointId = this.FarmId,
                 TripScaleName = this.FarmName,
                 AgitatorOn = this.AgitatorOn,
-                MilkTemperature = Convert.ToDecimal(txtTemperature.Text),
+                MilkTemperature = Convert.ToDecimal(txtTemperature.Text, CultureInfo.InvariantCulture),
                 RuleMeasure = Convert.ToDecimal(txtRuleMasure.Text),
                 MilkQuantity = Convert.ToDecimal(txtQuantity.Text),
                 SaveDate = this.SaveDate,
