@@ -58,6 +58,7 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
             if (IsAlarmProgrammed(alarmRequestId, packageName))
             {
                 AlarmManager.Cancel(pendingIntent);
+                pendingIntent.Cancel();
             }
         }
     }
