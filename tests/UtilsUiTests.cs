@@ -97,7 +97,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             try
             {
                 Device.MainThread.Invoke(() => AndroidHelper.ValidatedPermission(new[] { Internet, Camera, PhoneState }, activity));
-                Assert.Equal(new[] { (Camera, 0), (PhoneState, 1) }, Device.State.RequestedPermissions.Skip(before));
+                Assert.Equal(new[] { (Camera, 0), (PhoneState, 0) }, Device.State.RequestedPermissions.Skip(before));
                 Assert.Throws<ArgumentException>(() => AndroidHelper.ValidatedPermission(new string[0], activity));
             }
             finally

@@ -175,11 +175,11 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
                 // decide the result.
                 var activeConnection = conMgr.ActiveNetworkInfo;
 
-                // GetNetworkInfo returns null on devices without that network type, which throws
-                // and lands in the catch.
-                var mobileState = conMgr.GetNetworkInfo(ConnectivityType.Mobile).GetState();
+                // GetNetworkInfo returns null on devices without that network type, which is
+                // treated as not connected.
+                var mobileState = conMgr.GetNetworkInfo(ConnectivityType.Mobile)?.GetState();
 
-                var wifiState = conMgr.GetNetworkInfo(ConnectivityType.Wifi).GetState();
+                var wifiState = conMgr.GetNetworkInfo(ConnectivityType.Wifi)?.GetState();
 
                 if (mobileState == NetworkInfo.State.Connected || wifiState == NetworkInfo.State.Connected)
                 {
@@ -275,11 +275,8 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
 
             if (deniedPermissions.Any())
             {
-                deniedPermissions.ForEach(p =>
-               {
-                   //Habilitamos la selección de permisos
-                   ActivityCompat.RequestPermissions(activity, new[] { p }, deniedPermissions.IndexOf(p));
-               });
+                //Habilitamos la selección de permisos
+                ActivityCompat.RequestPermissions(activity, deniedPermissions.ToArray(), 0);
             }
         }
 
