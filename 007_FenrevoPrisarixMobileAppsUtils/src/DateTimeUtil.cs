@@ -9,11 +9,11 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
         /// </summary>
         public static DateTime GetLocalDateTime()
         {
-            var timeOffset = 0;
+            double timeOffset = 0;
 
-            // The offset is rounded to whole hours, so zones with half-hour offsets are shifted:
-            // +5:30 becomes +6 and -3:30 becomes -4.
-            timeOffset = Convert.ToInt32(TimeZoneInfo.Local.GetUtcOffset(DateTimeOffset.Now).TotalHours);
+            // The offset keeps fractional hours, so zones with half-hour offsets
+            // such as +5:30 and -3:30 are applied exactly.
+            timeOffset = TimeZoneInfo.Local.GetUtcOffset(DateTimeOffset.Now).TotalHours;
 
 
             var globalLocalTime = DateTime.UtcNow.AddHours(timeOffset);
@@ -29,7 +29,7 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
             // This value is never used; the result comes from the second UtcNow call below.
             var serverTimeOffset = DateTime.UtcNow;
 
-            var timeOffset = 0;
+            double timeOffset = 0;
 
             if (!string.IsNullOrEmpty(dateTimeOffset))
             {
@@ -39,7 +39,7 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
             }
             else
             {
-                timeOffset = Convert.ToInt32(TimeZoneInfo.Local.GetUtcOffset(DateTimeOffset.Now).TotalHours);
+                timeOffset = TimeZoneInfo.Local.GetUtcOffset(DateTimeOffset.Now).TotalHours;
             }
 
 
