@@ -107,7 +107,7 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
                 alert.SetMessage(message);
                 alert.SetNeutralButton("OK", (sender, e) =>
                 {
-                    activity.Finish();
+                    activity?.Finish();
                 });
                 alert.Show();
             }
