@@ -108,7 +108,7 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
                     throw new ArgumentException("Latitud o longitud de posición final no puede ser 0 o nula");
                 }
 
-                kilometers = Convert.ToInt32(Location.CalculateDistance(initialPossition, finalPossition, DistanceUnits.Kilometers));
+                kilometers = Location.CalculateDistance(initialPossition, finalPossition, DistanceUnits.Kilometers);
                 return kilometers;
             }
             catch (Exception ex)
