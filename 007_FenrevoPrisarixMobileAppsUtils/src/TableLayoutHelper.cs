@@ -53,8 +53,8 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
 
             // Get the rows with RadioGroup
             List<TableRow> tableRows = new List<TableRow>();
-            // GetTableInputRows yields null for a null layout and throws for a layout with no
-            // children, so the AddRange here fails in both cases.
+            // GetTableInputRows yields null for a null layout, so the AddRange here fails in that
+            // case.
             var rows = TableLayoutHelper.GetTableInputRows(tlContent);
             tableRows.AddRange(rows);
 
@@ -360,9 +360,8 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
 
         private static IEnumerable<TableRow> GetTableRows(TableLayout tableLayout, Func<TableRow, bool> filterCondition)
         {
-            // Stays null when the layout has no children, and the AsEnumerable call below then
-            // throws instead of returning an empty sequence.
-            IList<TableRow> tableRows = null;
+            // Starts empty, so a layout with no children yields an empty sequence.
+            IList<TableRow> tableRows = new List<TableRow>();
 
             if (tableLayout != null)
             {
