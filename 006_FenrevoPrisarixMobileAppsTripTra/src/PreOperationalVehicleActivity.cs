@@ -296,7 +296,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
         IEnumerable<TableRow> GetTableRows(TableLayout tableLayout, Func<TableRow, bool> filterCondition)
         {
-            IList<TableRow> tableRows = null;
+            // Starts empty, so a layout with no children yields an empty sequence.
+            IList<TableRow> tableRows = new List<TableRow>();
             if (tableLayout != null)
             {
                 int childViewCount = tableLayout.ChildCount;
@@ -317,8 +318,6 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                     }
                 }
             }
-            // This throws when the layout has no children, because tableRows is still null at that
-            // point.
             return tableRows.AsEnumerable();
         }
 
