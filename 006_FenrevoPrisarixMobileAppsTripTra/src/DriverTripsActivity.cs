@@ -184,10 +184,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             {
                 var versionCode = PackageManager.GetPackageInfo(PackageName, 0).VersionName;
 
-                // The versions are compared as plain strings, character by character, so "1.10"
-                // sorts before "1.9"; the compare result is used only when a store version has
-                // been saved.
-                var compareResult = string.Compare(versionCode, PlayStoreVersion, StringComparison.OrdinalIgnoreCase);
+                // The versions are compared as versions, so "1.10" sorts above "1.9"; the compare
+                // result is used only when a store version has been saved.
+                var compareResult = AndroidHelper.CompareVersions(versionCode, PlayStoreVersion);
 
                 if (!string.IsNullOrEmpty(PlayStoreVersion) && compareResult < 0)
                 {

@@ -149,9 +149,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
             var currentVersion = PackageManager.GetPackageInfo(PackageName, 0).VersionName;
 
-            // Ordinal string comparison, not a numeric one. For example "1.10" is ordered before
-            // "1.9", so an older version can show as newer.
-            var isNewVersion = string.Compare(currentVersion, PlayStoreVersion, StringComparison.OrdinalIgnoreCase);
+            // Compared as versions, so "1.10" is ordered above "1.9".
+            var isNewVersion = AndroidHelper.CompareVersions(currentVersion, PlayStoreVersion);
 
             // A stored store version is required. With no value the prompt is skipped, not shown.
             if (!string.IsNullOrEmpty(PlayStoreVersion) && isNewVersion < 0 && Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.N)

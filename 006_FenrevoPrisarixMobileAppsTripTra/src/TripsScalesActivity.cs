@@ -281,10 +281,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             popup.SetCallback(this);
             this.MenuPopup.SetForceShowIcon(true);     
 
-            // Ordinal, case-insensitive string comparison of the installed version name against
-            // the stored store version. For example, "1.2" against "1.3" gives a negative result,
-            // which offers the update.
-            int isCurrentVersion = String.Compare(this.PackageManager.GetPackageInfo(this.PackageName, 0).VersionName, this.PlayStoreVersion, StringComparison.OrdinalIgnoreCase);
+            // The installed version name is compared as a version against the stored store
+            // version. For example, "1.2" against "1.3" gives a negative result, which offers the
+            // update.
+            int isCurrentVersion = AndroidHelper.CompareVersions(this.PackageManager.GetPackageInfo(this.PackageName, 0).VersionName, this.PlayStoreVersion);
 
             if (!String.IsNullOrEmpty(this.PlayStoreVersion) && isCurrentVersion < 0)
             {
