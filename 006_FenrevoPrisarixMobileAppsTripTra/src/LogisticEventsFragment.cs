@@ -70,6 +70,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             ActivityContext = activityContext;
         }
 
+        public LogisticEventsFragment()
+        {
+        }
+
         #region properties
 
         string DatabasePath => SharedPreferencesHelper.Get(SessionKeys.DatabasePath);
@@ -80,7 +84,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         /// </summary>
         int SelectedTripId => Convert.ToInt32(SharedPreferencesHelper.Get(SessionKeys.SelectedTripId));
 
-        AppCompatActivity ActivityContext { get; }
+        AppCompatActivity ActivityContext { get; set; }
 
         #endregion
 
@@ -159,6 +163,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (ActivityContext == null)
+            {
+                ActivityContext = Activity as AppCompatActivity;
+            }
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
