@@ -300,7 +300,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 LeadDirectional = TableLayoutHelper.RadioButtonIsChecked(TableLayoutHelper.GetValueByTagForRadioButton(this, nameof(PreOperationalFormT1.LeadDirectional), radioGroups)),
                 Lights = TableLayoutHelper.RadioButtonIsChecked(TableLayoutHelper.GetValueByTagForRadioButton(this, nameof(PreOperationalFormT1.Lights), radioGroups)),
                 LiquidRefrigerantLevel = TableLayoutHelper.RadioButtonIsChecked(TableLayoutHelper.GetValueByTagForRadioButton(this, nameof(PreOperationalFormT1.LiquidRefrigerantLevel), radioGroups)),
-                Mileage = fieldsValidationModel.Where(item => Convert.ToString(item.FieldControl.Tag, CultureInfo.InvariantCulture) == nameof(PreOperationalFormT1.Mileage)).Select(item => Convert.ToInt32(item.FieldValue.ToString().Replace(",", "").Replace(".", ""))).First(),
+                Mileage = fieldsValidationModel.Where(item => Convert.ToString(item.FieldControl.Tag, CultureInfo.InvariantCulture) == nameof(PreOperationalFormT1.Mileage)).Select(item => Convert.ToInt32(Convert.ToDouble(item.FieldValue.ToString()))).First(),
                 MechanicalTechnician = TableLayoutHelper.RadioButtonIsChecked(TableLayoutHelper.GetValueByTagForRadioButton(this, nameof(PreOperationalFormT1.MechanicalTechnician), radioGroups)),
                 NoticeFoodTransportation = TableLayoutHelper.RadioButtonIsChecked(TableLayoutHelper.GetValueByTagForRadioButton(this, nameof(PreOperationalFormT1.NoticeFoodTransportation), radioGroups)),
                 OilFilterInspection = TableLayoutHelper.RadioButtonIsChecked(TableLayoutHelper.GetValueByTagForRadioButton(this, nameof(PreOperationalFormT1.OilFilterInspection), radioGroups)),
