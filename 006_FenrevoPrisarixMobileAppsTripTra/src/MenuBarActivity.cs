@@ -288,7 +288,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
                 JobServiceHelper.CancelJobServiceRunning((int)ServiceIdentification.JobServicePrimaryLocationId);
 
-                PendingIntent = PendingIntent ?? PendingIntent.GetBroadcast(this, 1111, new Intent(this, typeof(AlarmManagerBroadcastReceiver)), PendingIntentFlags.NoCreate);
+                PendingIntent = PendingIntent ?? PendingIntent.GetBroadcast(this, 1111, new Intent(this, typeof(AlarmManagerBroadcastReceiver)), PendingIntentFlags.NoCreate | PendingIntentFlags.Immutable);
                 if (PendingIntent != null)
                 {
                     ((AlarmManager)GetSystemService(AlarmService)).Cancel(PendingIntent);
@@ -386,7 +386,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 Intent alarmIntent = new Intent(this, typeof(AlarmManagerBroadcastReceiver));
 
                 //With the intent, create a PendingIntent 
-                PendingIntent = PendingIntent.GetBroadcast(this, 1111, alarmIntent, PendingIntentFlags.UpdateCurrent);
+                PendingIntent = PendingIntent.GetBroadcast(this, 1111, alarmIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
 
                 // Idle-exempt exact alarms exist from API 23, exact alarms from API 19; older

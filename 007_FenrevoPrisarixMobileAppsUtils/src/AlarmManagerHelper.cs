@@ -30,7 +30,7 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
             Intent alarmIntent = new Intent(packageName);
             // NoCreate makes GetBroadcast return null instead of creating the PendingIntent, so a
             // non-null result means one with this request code and action already exists.
-            PendingIntent pendingAlarmIntent = PendingIntent.GetBroadcast(Context, alarmRequestId, alarmIntent, PendingIntentFlags.NoCreate);
+            PendingIntent pendingAlarmIntent = PendingIntent.GetBroadcast(Context, alarmRequestId, alarmIntent, PendingIntentFlags.NoCreate | PendingIntentFlags.Immutable);
 
             if (pendingAlarmIntent != null)
             {

@@ -96,17 +96,17 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.LocalBroadcastReceiver
 
             // Request codes 406 and 407 must differ. With UpdateCurrent and matching intents, the
             // No intent would otherwise overwrite the Yes intent's PendingIntent.
-            PendingIntent yesPendingIntent = PendingIntent.GetBroadcast(context, 406, yesIntent, PendingIntentFlags.UpdateCurrent);
+            PendingIntent yesPendingIntent = PendingIntent.GetBroadcast(context, 406, yesIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
             Intent noIntent = new Intent(context, typeof(NotificationBroadcastReceiver))
                    .PutExtra("NO", 2);
 
-            PendingIntent noPendingIntent = PendingIntent.GetBroadcast(context, 407, noIntent, PendingIntentFlags.UpdateCurrent);
+            PendingIntent noPendingIntent = PendingIntent.GetBroadcast(context, 407, noIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
             this.NotificationInfo = (NotificationManager)context.GetSystemService(Context.NotificationService);
 
             Intent resultIntent = new Intent(context, typeof(MainActivity));
-            PendingIntent pending = PendingIntent.GetActivity(context, 0, resultIntent, 0);
+            PendingIntent pending = PendingIntent.GetActivity(context, 0, resultIntent, PendingIntentFlags.Immutable);
               
             var notificationBuiler = new NotificationCompat.BigTextStyle()
                 .SetBigContentTitle("Servicio de rastreo PRISARIX");
@@ -161,7 +161,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.LocalBroadcastReceiver
                 var triggerTime = interval + SystemClock.ElapsedRealtime();
                 AlarmManager = (AlarmManager)context.GetSystemService(Context.AlarmService);
                 var alarmIntent = new Intent(context, typeof(AlarmManagerBroadcastReceiver));
-                PendingIntent = PendingIntent.GetBroadcast(context, 1111, alarmIntent, PendingIntentFlags.UpdateCurrent);
+                PendingIntent = PendingIntent.GetBroadcast(context, 1111, alarmIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
                 if ((int)Build.VERSION.SdkInt >= 23)
                 {

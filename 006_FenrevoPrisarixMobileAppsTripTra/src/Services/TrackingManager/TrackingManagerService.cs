@@ -570,7 +570,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services.TrackingManager
             notificationIntent.PutExtra(SessionKeys.SERVICE_STARTED_KEY, true);
 
             var pendingIntent = PendingIntent.GetActivity(this, 0, notificationIntent,
-                PendingIntentFlags.UpdateCurrent);
+                PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
             return pendingIntent;
         }
 
