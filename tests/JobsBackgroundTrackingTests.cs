@@ -69,6 +69,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             NextSecond();
             Device.Jobs.Run(Location);
             WaitFor(() => LocalFrames().Count == 2 && Scheduled(Location));
+            Assert.InRange(LocalFrames()[1].Odometer - LocalFrames()[0].Odometer, 2900, 2990);
             Device.Jobs.Run(Upload);
             WaitFor(() => LocalFrames().All(f => f.SendServerStatus == 1));
 

@@ -118,6 +118,10 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("error=\"La medida de la regla mínima debe ser mayor 0", screen);
             Device.Screen.PressDialogButton("OK");
 
+            FillMilkCollection(1, "12.5", "20", "0.5");
+            Assert.Contains("[txtQuantityMilk] EditText \"12.5\" error=\"Debe ingresar una cantidad de leche valida.\"", Screen());
+            Device.Screen.PressDialogButton("OK");
+
             // 850 L is 15 % under farm A's average: no warning; 20 degrees is still in range.
             FillMilkCollection(1, "850", "20", "0.5");
             Assert.Contains("dialog: \"Mensaje\" \"¿Desea guardar la recolección?\"", Screen());

@@ -34,7 +34,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Matches("\\[txtMileage\\] EditText \"\\d+\"", screen);
             Device.Screen.SelectItem("rgEngineOil", 0);
             Device.Screen.SelectItem("rgEngineRefrigerant", 1);
-            Device.Screen.Type("txtComment", "Refrigerante bajo");
+            Device.Screen.Type("txtComment", "Refrigerante \"bajo\"");
             Device.Screen.Tap("btnSend");
             ConfirmSaved<FormsModuleActivity>("\"Guardado completado.\"");
 
@@ -43,7 +43,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("\"EngineOil\":true", sent);
             Assert.Contains("\"EngineRefrigerant\":false", sent);
             Assert.Contains("\"VehiclePlate\":\"ABC501\"", sent);
-            Assert.Contains("\"Comments\":\"Refrigerante bajo\"", sent);
+            Assert.Contains("\"Comments\":\"Refrigerante \\\"bajo\\\"\"", sent);
             Assert.Contains("\"ContactFullName\":\"Ana Rojas\"", sent);
             WaitFor(() => LocalForms.GetAll().Single().StatusCode == 1);
             Assert.Empty(Device.MainThread.Errors);
@@ -171,6 +171,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             var form = LocalForms.GetAll().Single(f => f.FormId == 16);
             Assert.Equal("Finca El Roble", form.AuxValue1);
             Assert.Contains("\"CustomerTripScale\":\"Finca El Roble\"", form.JsonFormData);
+            Assert.Contains("\"TripScaleId\":3002", form.JsonFormData);
             Assert.Contains("\"OperationalNews\":\"Cliente ausente\"", form.JsonFormData);
             Assert.Contains("\"RealWeight\":800.0", form.JsonFormData);
             Assert.Contains("\"ServiceWaitedTime\":2.0", form.JsonFormData);
