@@ -31,13 +31,13 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Start();
             SignIn();
 
-            // J02: the session of the back end's sign-in, the password kept encrypted with its own key.
+            // The session of the back end's sign-in, the password kept encrypted with its own key.
             Assert.Equal("1010", Pref(SessionKeys.UserName));
             Assert.Equal("1010", RemoteBackend.Store.Scalar("SELECT user_name FROM sessions WHERE token = @p0", Pref(SessionKeys.UserToken)));
             Assert.NotEqual("conductor1010", Pref(SessionKeys.EncryptedPassword));
             Assert.Equal("conductor1010", PrisarixSecurityManager.DecryptText(Pref(SessionKeys.EncryptedPassword), Pref(SessionKeys.SymmetricEncryptionKey)));
 
-            // J04: the local database built from the scripts and filled from the back end.
+            // The local database built from the scripts and filled from the back end.
             Assert.Equal(Database, Pref(SessionKeys.DatabasePath));
             Assert.Equal("Ana Rojas", Pref(SessionKeys.DriverName));
             Assert.Equal("10", Pref(SessionKeys.DriverId));
@@ -59,7 +59,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             var updated = new EnvironmentRepository(Database).GetAll().Single(v => v.VariableKey == "LatestUpdateDate").VariableValue;
             Assert.InRange(DateTime.Parse(updated), DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow);
 
-            // J05: the terms page; accepting is logged on the back end and remembered.
+            // The terms page; accepting is logged on the back end and remembered.
             Assert.IsType<HabeasDataActivity>(Device.Activities.Current);
             Assert.Contains("[wvHabeasData] WebView url=https://terms.example/privacy/terms.html", Device.Screen.Print());
             long uptime = Device.MainThread.UptimeMillis, logged = HabeasLogs();
@@ -69,7 +69,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Equal(logged + 1, HabeasLogs());
             Assert.Equal("1", new AppSettingsRepository(Database).GetAll().Single(s => s.SettingName == "HabeasDataAgreementAccepted").SettingValue);
 
-            // J07: the buttons of the user's modules, the tracking manager job and the 45-minute alarm.
+            // The buttons of the user's modules, the tracking manager job and the 45-minute alarm.
             string home = Device.Screen.Print();
             Assert.Contains("[btnTrips] Button \"Mis viajes\"", home);
             Assert.Contains("[btnCaptureData] Button \"Captura de datos\"", home);
@@ -170,7 +170,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Device.Screen.PickMenuItem("action_Version");
             Assert.Equal("Versión: 1.0", Device.Screen.Toasts.Last());
 
-            // J30: the diagnostic dialog shows the link of a missing permission until it is granted.
+            // The diagnostic dialog shows the link of a missing permission until it is granted.
             Device.State.SetPermission(Android.Manifest.Permission.Camera, false);
             Device.Screen.PickMenuItem("action_Diagnostic");
             string dialog = Device.Screen.Print();
@@ -201,25 +201,25 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
         {
             StartHome();
             var environment = new EnvironmentRepository(Database);
-            // J04: the first load stamps the app's version, so a later refresh keeps the database.
+            // The first load stamps the app's version, so a later refresh keeps the database.
             Assert.Equal("1.0", environment.GetAll().Single(v => v.VariableKey == "AppVersion").VariableValue);
             var news = new TripNewsRepository(Database);
             news.Create(new Dto.TripModel.TripNews { DateTimeTicks = "1", SaveDate = DateTime.Now.AddHours(-49), UserName = "1010" });
             news.Create(new Dto.TripModel.TripNews { DateTimeTicks = "2", SaveDate = DateTime.Now.AddHours(-47), UserName = "1010" });
             string loaded = environment.GetAll().Single(v => v.VariableKey == "LatestUpdateDate").VariableValue;
 
-            // J03: the stored session goes straight on; the data, loaded less than 4 hours ago, stays as it is.
+            // The stored session goes straight on; the data, loaded less than 4 hours ago, stays as it is.
             Device.Screen.Back();
             Start();
             WaitFor(() => Device.Activities.Current is MainActivity);
             Assert.Equal(loaded, environment.GetAll().Single(v => v.VariableKey == "LatestUpdateDate").VariableValue);
             Assert.Equal(2, news.GetAll().Count());
 
-            // J04: 5 hours later the data is due: records older than 48 hours are purged and all is loaded again.
+            // 5 hours later the data is due: records older than 48 hours are purged and all is loaded again.
             var latest = environment.GetAll().Single(v => v.VariableKey == "LatestUpdateDate");
             latest.VariableValue = DateTime.UtcNow.AddHours(-5).ToString("yyyy-MM-dd HH:mm:ss");
             environment.Update(latest);
-            // J06: with a permission denied, the permissions screen.
+            // With a permission denied, the permissions screen.
             Device.State.SetPermission(Android.Manifest.Permission.Camera, false);
             Device.Screen.Back();
             Start();
