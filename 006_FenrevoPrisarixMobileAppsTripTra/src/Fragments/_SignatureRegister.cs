@@ -186,19 +186,17 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Fragments
         {
             AlertDialog.Show();
 
-            var enteredTexts = PasswordEditTextList.Select(x => x.Text).ToList();
+            var editTextList = PasswordEditTextList.Select(x => x.Text).ToList();
 
             Task.Factory.StartNew(() =>
             {
                 // This check runs on a background thread over the texts read beforehand and posts
                 // the restyling to the handler, like the match branches.
-                if (enteredTexts.Any(x => string.IsNullOrEmpty(x)))
+                if (editTextList.Any(x => string.IsNullOrEmpty(x)))
                 {
                     mHandler.Post(() => SetErrorsToEditText());
                     return;
                 }
-
-                var editTextList = enteredTexts;
 
                 // The boxes are joined in order and compared with trailing whitespace trimmed on
                 // both sides. For example "12", "3", "4", "5" matches "12345 ". Leading spaces
