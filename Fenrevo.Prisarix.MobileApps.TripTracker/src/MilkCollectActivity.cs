@@ -2,18 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using _bc = global::Android.Bluetooth;
-using _c = global::Android;
-using _ci = global::Android.Content;
-using _g = global::Android.Graphics;
-using _i = global::Android.Views.InputMethods;
-using _l = global::Android.Locations;
-using _o = global::Android.OS;
-using _p = global::Android.Provider;
-using _s = global::Android.Speech;
-using _t = global::Android.Text;
-using _v = global::Android.Views;
-using _w = global::Android.Widget;
+using Android.Content;
+using Android.Locations;
+using Android.OS;
+using Android.Text;
+using Android.Views;
+using Android.Widget;
 using Fenrevo.Prisarix.MobileApps.AppFacade;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
 using Fenrevo.Prisarix.MobileApps.Dto;
@@ -24,46 +18,46 @@ using ZXing.Mobile;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker
 {
-    [global::Android.App.ActivityAttribute(Label = "@string/app_name", Theme = "@style/AppTheme.NoActionBar", MainLauncher = false, ConfigurationChanges = global::Android.Content.PM.ConfigChanges.KeyboardHidden | global::Android.Content.PM.ConfigChanges.ScreenSize, WindowSoftInputMode = _v.SoftInput.AdjustPan | _v.SoftInput.StateHidden)]
-    public class MilkCollectActivity : MenuBarActivity, _l.ILocationListener, _ci.IDialogInterfaceOnClickListener
+    [global::Android.App.ActivityAttribute(Label = "@string/app_name", Theme = "@style/AppTheme.NoActionBar", MainLauncher = false, ConfigurationChanges = global::Android.Content.PM.ConfigChanges.KeyboardHidden | global::Android.Content.PM.ConfigChanges.ScreenSize, WindowSoftInputMode = SoftInput.AdjustPan | SoftInput.StateHidden)]
+    public class MilkCollectActivity : MenuBarActivity, ILocationListener, IDialogInterfaceOnClickListener
     {
 
         readonly int APPLICATION_ID = 11;
 
         #region Controles del formulario
 
-        _w.TextView lblDriverName,
+        TextView lblDriverName,
             lblQuantityMilkAmount;
 
-        _w.EditText txtQuantityMilk,
+        EditText txtQuantityMilk,
             txtTemperature,
             txtRuleMeasure,
             txtObservations;
 
-        private _w.Spinner ddlRoutes,
+        private Spinner ddlRoutes,
             ddlEstates;
 
-        private _w.RadioButton rblAlcoholTestOn,
+        private RadioButton rblAlcoholTestOn,
             rblAlcoholTestOff,
             rblEbullitionTestOn,
             rblEbullitionTestOff,
             rblUnitRuleMeasure,
             rblUnitRuleMeasurePul;
 
-        private _w.CheckBox 
+        private CheckBox 
             chkMilkPaymentSample,
             chkOwnRoute;
 
-        private _w.ImageButton btnQRCode;
+        private ImageButton btnQRCode;
 
-        private _w.Button btnSendData,
+        private Button btnSendData,
             btnShowLog,
             FlashButton;
 
-        private _v.View QrScannerOverlay;
+        private View QrScannerOverlay;
         private MobileBarcodeScanner QrScanner;
 
-        private _w.TextView txtError;
+        private TextView txtError;
         #endregion Controles del formulario
 
         int FormId
@@ -87,7 +81,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         List<DropDownListItem> Routes = new List<DropDownListItem>();
         List<DropDownListItem> RoutesDatasource = new List<DropDownListItem>();
         private readonly DropDownListItem DefaultItem = new DropDownListItem { Key = DEFAULT_VALUE, Value = "Seleccione..." };
-        _l.LocationManager locationManager = Android.App.Application.Context.GetSystemService(_c.Content.Context.LocationService) as _l.LocationManager;
+        LocationManager locationManager = Android.App.Application.Context.GetSystemService(Context.LocationService) as LocationManager;
         DataFormFieldListItemRepository _DataFormFieldListItemRepository;
         public DataFormFieldListItemRepository DataFormFieldListItemRepository
         {
@@ -359,29 +353,29 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             HeaderTitle = Resources.GetString(Resource.String.menu_schedule);
             this.InitializeHeaderComponents();
 
-            lblDriverName = FindViewById<_w.TextView>(Resource.Id.lblTemplate);
-            lblQuantityMilkAmount = FindViewById<_w.TextView>(Resource.Id.lblQuantityMilkAmount);
+            lblDriverName = FindViewById<TextView>(Resource.Id.lblTemplate);
+            lblQuantityMilkAmount = FindViewById<TextView>(Resource.Id.lblQuantityMilkAmount);
 
-            txtQuantityMilk = FindViewById<_w.EditText>(Resource.Id.txtQuantityMilk);
-            txtTemperature = FindViewById<_w.EditText>(Resource.Id.txtTemperature);
-            txtRuleMeasure = FindViewById<_w.EditText>(Resource.Id.txtRuleMeasure);
-            txtObservations = FindViewById<_w.EditText>(Resource.Id.txtObservations);
+            txtQuantityMilk = FindViewById<EditText>(Resource.Id.txtQuantityMilk);
+            txtTemperature = FindViewById<EditText>(Resource.Id.txtTemperature);
+            txtRuleMeasure = FindViewById<EditText>(Resource.Id.txtRuleMeasure);
+            txtObservations = FindViewById<EditText>(Resource.Id.txtObservations);
 
-            chkOwnRoute = FindViewById<_w.CheckBox>(Resource.Id.chkOwnRoute);
-            chkMilkPaymentSample = FindViewById<_w.CheckBox>(Resource.Id.chkMilkPaymentSample);
-            rblAlcoholTestOn = FindViewById<_w.RadioButton>(Resource.Id.rblAlcoholTestOn);
-            rblAlcoholTestOff = FindViewById<_w.RadioButton>(Resource.Id.rblAlcoholTestOff);
-            rblEbullitionTestOn = FindViewById<_w.RadioButton>(Resource.Id.rblEbullitionTestOn);
-            rblEbullitionTestOff = FindViewById<_w.RadioButton>(Resource.Id.rblEbullitionTestOff);
-            rblUnitRuleMeasure = FindViewById<_w.RadioButton>(Resource.Id.rblUnitRuleMeasure);
-            rblUnitRuleMeasurePul = FindViewById<_w.RadioButton>(Resource.Id.rblUnitRuleMeasurePul);
+            chkOwnRoute = FindViewById<CheckBox>(Resource.Id.chkOwnRoute);
+            chkMilkPaymentSample = FindViewById<CheckBox>(Resource.Id.chkMilkPaymentSample);
+            rblAlcoholTestOn = FindViewById<RadioButton>(Resource.Id.rblAlcoholTestOn);
+            rblAlcoholTestOff = FindViewById<RadioButton>(Resource.Id.rblAlcoholTestOff);
+            rblEbullitionTestOn = FindViewById<RadioButton>(Resource.Id.rblEbullitionTestOn);
+            rblEbullitionTestOff = FindViewById<RadioButton>(Resource.Id.rblEbullitionTestOff);
+            rblUnitRuleMeasure = FindViewById<RadioButton>(Resource.Id.rblUnitRuleMeasure);
+            rblUnitRuleMeasurePul = FindViewById<RadioButton>(Resource.Id.rblUnitRuleMeasurePul);
 
-            ddlEstates = FindViewById<_w.Spinner>(Resource.Id.ddlEstate);
-            ddlRoutes = FindViewById<_w.Spinner>(Resource.Id.ddlRoutes);
+            ddlEstates = FindViewById<Spinner>(Resource.Id.ddlEstate);
+            ddlRoutes = FindViewById<Spinner>(Resource.Id.ddlRoutes);
 
-            btnQRCode = FindViewById<_w.ImageButton>(Resource.Id.btnQRCode);
-            btnSendData = FindViewById<_w.Button>(Resource.Id.btnSendData);
-            btnShowLog = FindViewById<_w.Button>(Resource.Id.btnShowLog);
+            btnQRCode = FindViewById<ImageButton>(Resource.Id.btnQRCode);
+            btnSendData = FindViewById<Button>(Resource.Id.btnSendData);
+            btnShowLog = FindViewById<Button>(Resource.Id.btnShowLog);
             MobileBarcodeScanner.Initialize(Application);
             QrScanner = new MobileBarcodeScanner();
 
@@ -407,7 +401,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             BindEstatesList();
             FilterOwnRouteEstatesDataSource(OwnRoute);
 
-            var adapter2 = new _w.ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem,
+            var adapter2 = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem,
                 RoutesDatasource.Select(x => x.Value).ToList());
 
             ddlRoutes.Adapter = adapter2;
@@ -417,22 +411,22 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             ddlRoutes.Enabled = false;
 
             // Keeps the screen on while the driver enters a collection.
-            Window.AddFlags(_v.WindowManagerFlags.KeepScreenOn);
+            Window.AddFlags(WindowManagerFlags.KeepScreenOn);
         }
 
-        private void Txt_TextChanged(object sender, _t.TextChangedEventArgs e)
+        private void Txt_TextChanged(object sender, TextChangedEventArgs e)
         {
-            ((_w.EditText)sender).SetBackgroundResource(Resource.Drawable.edittext_custom);
+            ((EditText)sender).SetBackgroundResource(Resource.Drawable.edittext_custom);
         }
 
         /// <summary>
         /// Crear vistar
         /// </summary>
         /// <param name="savedInstanceState"></param>
-        protected override void OnCreate(_o.Bundle savedInstanceState)
+        protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            RequestWindowFeature(_v.WindowFeatures.NoTitle);
+            RequestWindowFeature(WindowFeatures.NoTitle);
             SetContentView(Resource.Layout.MilkCollect);
             // Without a selected trip in the session, the screen closes right away. No views are
             // initialised and no location is requested.
@@ -443,7 +437,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             }
             else
             {
-                LayoutHelper.ShowToast(this, "Debe seleccionar un viaje...", _c.Widget.ToastLength.Short);
+                LayoutHelper.ShowToast(this, "Debe seleccionar un viaje...", ToastLength.Short);
                 this.Finish();
             }
         }
@@ -462,10 +456,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         public async void StartScann()
         {
             QrScanner.UseCustomOverlay = true;
-            QrScannerOverlay = _v.LayoutInflater.FromContext(this).Inflate(Resource.Layout.QR_scanner, null);
+            QrScannerOverlay = LayoutInflater.FromContext(this).Inflate(Resource.Layout.QR_scanner, null);
 
-            FlashButton = (_w.Button)QrScannerOverlay.FindViewById(Resource.Id.btnFlash);
-            txtError = (_w.TextView)QrScannerOverlay.FindViewById(Resource.Id.txtError);
+            FlashButton = (Button)QrScannerOverlay.FindViewById(Resource.Id.btnFlash);
+            txtError = (TextView)QrScannerOverlay.FindViewById(Resource.Id.txtError);
 
             FlashButton.Click += FlashButton_Click;
             QrScanner.CustomOverlay = QrScannerOverlay;
@@ -540,7 +534,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 // overlay that StartScann inflates, so setting it earlier would change the old
                 // overlay.
                 this.StartScann();
-                txtError.Visibility = _v.ViewStates.Visible;
+                txtError.Visibility = ViewStates.Visible;
                 txtError.Text = GetString(Resource.String.QR_ErrorMessage);
             }
         }
@@ -602,7 +596,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 if (formDataInfo != null && formDataInfo.Any())
                 {
                     var dlgView = this.LayoutInflater.Inflate(Resource.Layout.MilkCollectLogs, null);
-                    _w.GridView gridview = dlgView.FindViewById<_w.GridView>(Resource.Id.milkCollectLogGridView);
+                    GridView gridview = dlgView.FindViewById<GridView>(Resource.Id.milkCollectLogGridView);
                     gridview.Adapter = new MilkCollecLogsAdapter(this, formDataInfo);
                     LayoutHelper.ShowDialog(this, dlgView, "Historial de registros");
                 }
@@ -665,7 +659,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
         private void chkOwnRoute_Click(object sender, EventArgs e)
         {
-            _w.CheckBox chkOwnRoute = (_w.CheckBox)sender;
+            CheckBox chkOwnRoute = (CheckBox)sender;
             if (chkOwnRoute.Checked)
             {
                 var item = GetSelectedTemplateItem(TemplateId);
@@ -699,14 +693,14 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
                 estatesDatasource = estatesDatasource.OrderBy(x => x.Value).ToList();
                 estatesDatasource.Insert(0, DefaultItem);
 
-                var adapter = new _w.ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem,
+                var adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem,
                     estatesDatasource.Select(x => x.Value).ToList());
 
                 ddlEstates.Adapter = adapter;
             }
             catch
             {
-                LayoutHelper.ShowToast(this, "no se a cargado la lista de fincas", _c.Widget.ToastLength.Short);
+                LayoutHelper.ShowToast(this, "no se a cargado la lista de fincas", ToastLength.Short);
             }
         }
 
@@ -716,7 +710,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ddlEstates_ItemSelected(object sender, _w.AdapterView.ItemSelectedEventArgs e)
+        private void ddlEstates_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             ddlEstates.SetBackgroundResource(Resource.Drawable.edittext_custom);
             var selectedIndex = e.Position;
@@ -893,13 +887,13 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             if (TripScalePointId.Equals(0))
             {
                 ddlEstates.SetBackgroundResource(Resource.Drawable.edittext_custom_non_valid);
-                ((_w.TextView)ddlEstates.SelectedView).Error = "Debe Seleccionar una finca.";
+                ((TextView)ddlEstates.SelectedView).Error = "Debe Seleccionar una finca.";
                 valid = false;
             }
 
             if (TemplateId.Equals(0))
             {
-                if (ddlRoutes.SelectedView is _w.TextView routeView) routeView.Error = "Debe Seleccionar una ruta.";
+                if (ddlRoutes.SelectedView is TextView routeView) routeView.Error = "Debe Seleccionar una ruta.";
                 ddlRoutes.SetBackgroundResource(Resource.Drawable.edittext_custom_non_valid);
                 valid = false;
             }
@@ -977,9 +971,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         /// Returns to the trip scales screen, stops location updates and closes this screen after a
         /// successful save.
         /// </summary>
-        private void AlertAction(object sender, _c.Content.DialogClickEventArgs e)
+        private void AlertAction(object sender, DialogClickEventArgs e)
         {
-            _ci.Intent appPrisarix = new _ci.Intent(this, typeof(TripsScalesActivity));
+            Intent appPrisarix = new Intent(this, typeof(TripsScalesActivity));
             StartActivityForResult(appPrisarix, 0);
             GeoInfoHelper.RemoveUpdates(locationManager, this);
             this.Finish();
@@ -1160,7 +1154,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         /// The latest location fix overwrites the coordinates. They stay 0,0 if no fix arrives
         /// before saving.
         /// </summary>
-        public void OnLocationChanged(_l.Location location)
+        public void OnLocationChanged(Location location)
         {
             Latitude = location.Latitude;
             Longitude = location.Longitude;
@@ -1174,17 +1168,17 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         {
         }
 
-        public void OnStatusChanged(string provider, [Android.Runtime.GeneratedEnum] _l.Availability status, _o.Bundle extras)
+        public void OnStatusChanged(string provider, [Android.Runtime.GeneratedEnum] Availability status, Bundle extras)
         {
         }
 
         #endregion GPS
 
-        public void OnClick(_ci.IDialogInterface dialog, int which)
+        public void OnClick(IDialogInterface dialog, int which)
         {
             // Every confirm dialog on this screen uses this activity as its listener. Only the
             // positive button saves, and any other button just closes the dialog.
-            if (which.Equals((int)_ci.DialogButtonType.Positive))
+            if (which.Equals((int)DialogButtonType.Positive))
             {
                 SaveFormData();
             }
