@@ -58,11 +58,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
 
             string playStoreVersion = await GooglePlayServiceClient.GetPlayStoreVersion(PACKAGE_NAME);
 
-            // Compares as versions when both strings parse, so "1.10" sorts above "1.9"; otherwise
-            // falls back to an ordinal, case-insensitive string comparison.
-            int versionComparison = Version.TryParse(CurrentVersion, out Version currentVersion) && Version.TryParse(playStoreVersion, out Version storeVersion)
-                ? currentVersion.CompareTo(storeVersion)
-                : string.Compare(CurrentVersion, playStoreVersion, StringComparison.OrdinalIgnoreCase);
+            int versionComparison = AndroidHelper.CompareVersions(CurrentVersion, playStoreVersion);
 
             // An empty or failed store lookup always leads to the login screen, not the update
             // screen.
