@@ -694,7 +694,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
             });
 
             // Cached event types and downloaded icons are dropped only when a network is
-            // available, so they can be fetched again right away.
+            // available, so they can be fetched again right away; the drop ends before the method
+            // returns, so it cannot clear the event types that the reload is storing.
             if (isAvailableNetwork)
             {
                 Task task3 = Task.Run(() =>
@@ -704,6 +705,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper
                     var baseDir = new Java.IO.File(BasePath);
                     AndroidHelper.DeleteContentDir(baseDir);
                 });
+                task3.Wait();
             }
 
             stopWatch.Stop();
