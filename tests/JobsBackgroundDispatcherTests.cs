@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using Android.App;
+using Android.Content;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
 using Fenrevo.Prisarix.MobileApps.Dto.FormDataModel;
 using Fenrevo.Prisarix.MobileApps.Dto.TripModel;
@@ -61,6 +63,24 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             {
                 Pass(dispatcher);
                 Assert.Equal(0, cut.Connections);
+            }
+        }
+
+        [Fact]
+        public void TwoClientsBoundToTheDispatcherShareOneUploadLoop()
+        {
+            var intent = new Intent(Application.Context, typeof(DispatcherService));
+            var first = new DispatcherServiceConnection(null);
+            var second = new DispatcherServiceConnection(null);
+            using (var cut = new CutNetwork())
+            {
+                Application.Context.BindService(intent, first, Bind.AutoCreate);
+                Application.Context.BindService(intent, second, Bind.AutoCreate);
+                WaitFor(() => second.Binder != null && cut.Connections >= 3);
+                System.Threading.Thread.Sleep(1000);
+                Assert.Equal(3, cut.Connections);
+                Application.Context.UnbindService(first);
+                Application.Context.UnbindService(second);
             }
         }
 

@@ -113,6 +113,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
 
         private readonly CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
 
+        private Task dispatcherLoop;
+
         private string DatabasePath
         {
             get { return DeviceRepository.SharedPreferencesHelper.Get(SessionKeys.DatabasePath, DataPersistenceType.SessionData); }
@@ -132,17 +134,19 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
         }
 
         /// <summary>
-        /// Each call starts another endless loop; binding twice gives two loops uploading the same
-        /// pending rows.
+        /// Starts the endless upload loop once; a call while it runs (a second client binding, or
+        /// a rebind) leaves that loop alone, so the pending rows are not uploaded twice.
         /// </summary>
         public void StartDispatcherBuffer()
         {
             int executionTime = Convert.ToInt32(TimeSpan.FromSeconds(DISPATCHER_SECONDS_DEFAULT_VALUE).TotalMilliseconds);
+            if (dispatcherLoop != null && !dispatcherLoop.IsCompleted)
+                return;
 
             // CancellationToken comes from the service's token source, which is cancelled when the
             // service is destroyed.
             CancellationToken = cancellationTokenSource.Token;
-            Task.Run(async () =>
+            dispatcherLoop = Task.Run(async () =>
             {
                 while (!CancellationToken.IsCancellationRequested)
                 {

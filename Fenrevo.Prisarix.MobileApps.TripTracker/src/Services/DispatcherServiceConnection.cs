@@ -24,7 +24,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
 
         /// <summary>
         /// Marks the binder bound, raises ServiceConnected, and then starts the service's upload
-        /// loop, so every connection that binds starts another loop.
+        /// loop, unless that loop already runs.
         /// </summary>
         public void OnServiceConnected(ComponentName name, IBinder service)
         {
