@@ -242,6 +242,12 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
 
         public Boolean IsRuningService { get; set; }
 
+        /// <summary>
+        /// Counts the tracking loops started; only the latest one goes on, so a restart ends the
+        /// loop before it.
+        /// </summary>
+        private int LocationLoopNumber;
+
         public Boolean IsLowBattery { get; private set; }
 
         public IntentFilter Ifilter { get; private set; }
@@ -330,9 +336,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
                 }
                 else
                 {
-                    // Restart path: the flag is cleared so the old loop ends on its next check,
-                    // and then a new loop is started at once. For up to one interval both loops
-                    // may see the flag as true.
+                    // Restart path: a new loop is started at once, and the old loop ends on its
+                    // next check, as it is no longer the latest.
                     IsRuningService = false;
                     StopForeground(true);
                     StopSelf();
@@ -435,6 +440,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
 
         public void StartLocation()
         {
+            var loopNumber = ++LocationLoopNumber;
             Task.Run(async () =>
             {
                 // IntervalUpdates is read once per loop start. A later change from
@@ -443,7 +449,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
                 var intervalUpdate = Convert.ToInt32(TimeSpan.FromSeconds(IntervalUpdates).TotalMilliseconds);
                 var i = 0;
 
-                while (IsRuningService)
+                while (IsRuningService && loopNumber == LocationLoopNumber)
                 {
                     i++;
                     // With GPS off, a GPS-disabled event frame is recorded in addition to the
