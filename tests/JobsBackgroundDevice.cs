@@ -28,12 +28,12 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
         /// <summary>Frames are keyed by the second they are taken in (yyyyMMddHHmmss): the next one is taken in a later second, as on the road.</summary>
         protected static void NextSecond() => Thread.Sleep(1000 - DateTime.Now.Millisecond + 10);
 
-        /// <summary>The session the sign-in screen leaves for the driver (a token of the back end), without going through the screens.</summary>
+        /// <summary>The session the sign-in screen leaves for the driver (a token of the back end, the password encrypted with a new key), without going through the screens.</summary>
         protected static void SignedIn(string userName, string password)
         {
             SharedPreferencesHelper.AddInt(SessionKeys.ApplicationId, 11, "SessionData");
-            SharedPreferencesHelper.Add(SessionKeys.UserName, userName, "SessionData");
-            SharedPreferencesHelper.Add(SessionKeys.UserToken, new PrisarixServiceClient().AuthenticateUser(userName, password, out _), "SessionData");
+            var key = Security.PrisarixSecurityManager.BuildSymmetricEncryptionKey();
+            Security.SessionHelper.SessionRegister(userName, new PrisarixServiceClient().AuthenticateUser(userName, password, out _), key, Security.PrisarixSecurityManager.EncryptText(password, key));
             SharedPreferencesHelper.Add(SessionKeys.IMEI, Device.State.AndroidId, "SessionData");
         }
 

@@ -92,17 +92,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         /// </summary>
         LocationBroadcastReceiver LocationBroadcastReceiver;
         
-        private string DecryptedPassword
-        {
-            get
-            {
-                return SharedPreferencesHelper.Get(SessionKeys.DecryptedPassword, "SessionData");
-            }
-            set
-            {
-                SharedPreferencesHelper.Add(SessionKeys.DecryptedPassword, value, "SessionData");
-            }
-        }
+        /// <summary>
+        /// Kept in memory only, never in the preferences.
+        /// </summary>
+        private string DecryptedPassword { get; set; }
 
         public int ItemSelected;
 
@@ -342,8 +335,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         }
 
         /// <summary>
-        /// The password is decrypted from the stored session values and kept so the tracking job
-        /// can read it.
+        /// The password is decrypted from the stored session values; the tracking job decrypts it
+        /// from them again when it needs it, so it is not written to the preferences in plain text.
         /// </summary>
         protected void StartTrackingManager()
         {

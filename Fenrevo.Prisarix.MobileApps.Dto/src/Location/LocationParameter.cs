@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace Fenrevo.Prisarix.MobileApps.Dto.Location
 {
@@ -9,6 +10,8 @@ namespace Fenrevo.Prisarix.MobileApps.Dto.Location
     {
         public string UserToken { get; set; }
         public string UserName { get; set; }
+        /// <summary>Left out of the JSON kept in the preferences, so the password is not stored in plain text.</summary>
+        [IgnoreDataMember]
         public string UserPassword { get; set; }
         public int ElapseTime { get; set; }
         public int VehicleId { get; set; }

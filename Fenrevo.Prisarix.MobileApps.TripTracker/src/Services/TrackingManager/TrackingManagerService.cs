@@ -13,6 +13,7 @@ using Fenrevo.Prisarix.MobileApps.DeviceRepository;
 using Fenrevo.Prisarix.MobileApps.Dto;
 using Fenrevo.Prisarix.MobileApps.Dto.Location;
 using Fenrevo.Prisarix.MobileApps.Dto.TripModel;
+using Fenrevo.Prisarix.MobileApps.Security;
 using Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper;
 using Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper;
 using Fenrevo.Prisarix.MobileApps.Utils;
@@ -140,7 +141,7 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services.TrackingManager
 
         public string UserToken => SharedPreferencesHelper.Get(SessionKeys.UserToken, "SessionData");
         public string UserName => SharedPreferencesHelper.Get(SessionKeys.UserName, "SessionData");
-        private string DecryptedPassword => SharedPreferencesHelper.Get(SessionKeys.DecryptedPassword, "SessionData");
+        private string DecryptedPassword => PrisarixSecurityManager.DecryptText(SharedPreferencesHelper.Get(SessionKeys.EncryptedPassword, "SessionData"), SharedPreferencesHelper.Get(SessionKeys.SymmetricEncryptionKey, "SessionData"));
         private int ApplicationId => SharedPreferencesHelper.GetInt(SessionKeys.ApplicationId, "SessionData");
         public int Odometer
         {
