@@ -41,7 +41,10 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             RemoteBackend.Store.Execute("UPDATE trips SET programmed_departure = @p0, programmed_arrival = @p1 WHERE trip_id = 2001",
                 Backend.Store.Date(departure), Backend.Store.Date(departure.AddHours(4)));
             Assert.True(Device.Jobs.Run(Manager));
-            WaitFor(() => Scheduled(Location) && Scheduled(Upload) && Scheduled(Manager));
+            // The manager reports itself finished only once it has started the location and upload jobs.
+            Assert.True(Device.Jobs.WaitIdle());
+            Assert.True(Scheduled(Location) && Scheduled(Upload));
+            WaitFor(() => Scheduled(Manager));
             return departure;
         }
 
@@ -59,6 +62,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Equal("2001", SharedPreferencesHelper.Get(SessionKeys.SelectedTripId, "SessionData"));
             var session = RemoteBackend.Store.Scalar("SELECT session_id FROM sessions WHERE token = @p0", SharedPreferencesHelper.Get(SessionKeys.UserToken, "SessionData"));
             Assert.Contains($"\"IdLogIn\":{session}", SharedPreferencesHelper.Get(SessionKeys.LocationParameters, "SessionData"));
+            Assert.DoesNotContain("conductor2020", System.IO.File.ReadAllText(System.IO.Path.Combine(Device.Storage.SharedPrefsDir, "SessionData.xml")));
             Assert.Contains($"\"{departure.ToShortTimeString()}\"", Device.Screen.Print());
             Assert.Equal(502L, RemoteBackend.Store.Scalar("SELECT vehicle_id FROM devices WHERE imei = @p0", Device.State.AndroidId));
             var mappings = new ModemModelEventMappingRepository(SharedPreferencesHelper.Get("LocationDataBasePath", "SessionData")).GetAll();

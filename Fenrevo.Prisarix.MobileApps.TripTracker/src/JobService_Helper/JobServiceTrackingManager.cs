@@ -14,6 +14,7 @@ using Fenrevo.Prisarix.MobileApps.DeviceRepository.LocationRepository;
 using Fenrevo.Prisarix.MobileApps.Dto;
 using Fenrevo.Prisarix.MobileApps.Dto.Location;
 using Fenrevo.Prisarix.MobileApps.Dto.TripModel;
+using Fenrevo.Prisarix.MobileApps.Security;
 using Fenrevo.Prisarix.MobileApps.Services;
 using Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper;
 using Fenrevo.Prisarix.MobileApps.Utils;
@@ -119,10 +120,10 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
 
         private string DecryptedPassword
         {
-            //Shared preferences
+            // Decrypted from the session's encrypted password and key, so it is never stored in plain text.
             get
             {
-                return SharedPreferencesHelper.Get(SessionKeys.DecryptedPassword, "SessionData");
+                return PrisarixSecurityManager.DecryptText(SharedPreferencesHelper.Get(SessionKeys.EncryptedPassword, "SessionData"), SharedPreferencesHelper.Get(SessionKeys.SymmetricEncryptionKey, "SessionData"));
             }
         }
         private int ApplicationId
@@ -278,7 +279,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
                     SendBroadcastInfo(true);
                 }
 
-                DoWork();
+                // The job is reported finished only once the trip selection and the start or stop
+                // of the location jobs have ended; a failure there does not stop the next run.
+                Task.WaitAny(DoWork());
 
                 JobFinished(@params, false);
 
@@ -473,8 +476,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
         }
 
         /// <summary>
-        /// Builds the settings the location job reads from shared preferences, including the
-        /// decrypted password. Vehicle settings are fetched only when vehicle, token and
+        /// Builds the settings the location job reads from shared preferences; the decrypted
+        /// password is left out of what is stored. Vehicle settings are fetched only when vehicle, token and
         /// application id are all set. Otherwise IntervalUpdates and Odometer are left untouched.
         /// </summary>
         private void BuildLocationParameter(TripInfo currentTrip)
