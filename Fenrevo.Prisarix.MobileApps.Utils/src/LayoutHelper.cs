@@ -238,7 +238,9 @@ namespace Fenrevo.Prisarix.MobileApps.Utils
         {
             if (AndroidHelper.IsGreaterAPI_15())
             {
-                NotificationCompat.Builder builder = new NotificationCompat.Builder(contex)
+                // From Android 8 a notification needs a channel; "0" goes with the notification id below.
+                CreateNotificationChannel(contex, title, title, "0");
+                NotificationCompat.Builder builder = new NotificationCompat.Builder(contex, "0")
                .SetContentTitle(title)
                 .SetSmallIcon(icon)
                 .SetContentText(message)
