@@ -14,6 +14,7 @@ using Android.Content.Res;
 using Android.Animation;
 using Android.Views.Animations;
 using Fenrevo.Prisarix.MobileApps.TripTracker.CustomEnum;
+using Fenrevo.Prisarix.MobileApps.Utils;
 
 namespace Fenrevo.Prisarix.MobileApps.TripTracker.TripSummaryViewerControl
 {
@@ -294,10 +295,35 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.TripSummaryViewerControl
                 // relies on this order to end on the tightest level.
                 TripSummaryScoreLevelSetting = tripSummaryScoreLevelSetting.OrderByDescending(ts => ts.ThersholdValue).ToList()
                                                ?? throw new ArgumentNullException("tripSummaryScoreLevelSetting", "La configuración para la puntuación del resumen no puede estar vacía");
+                // Kept in the arguments too, so the fragment the system recreates after a process
+                // restore shows the same summary.
+                Arguments = new Bundle();
+                Arguments.PutString(nameof(TripSummary), JsonHelper.Serialize(tripSummary));
+                Arguments.PutString(nameof(TripSummaryScoreLevelSetting), JsonHelper.Serialize(TripSummaryScoreLevelSetting));
             }
             else
             {
                 throw new NotImplementedException("context debe implementrar la interfaz IFragmentListener");
+            }
+        }
+
+        /// <summary>
+        /// Used by the system to recreate the fragment; OnCreate then takes the host from the
+        /// attached activity and the summary from the arguments.
+        /// </summary>
+        public TripSummaryViewer()
+        {
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (FragmentListener == null)
+            {
+                FragmentListener = Activity as IFragmentListener;
+                ActivityContext = Activity;
+                _TripSummary = JsonHelper.Deserialize<TripSummary>(Arguments.GetString(nameof(TripSummary)));
+                TripSummaryScoreLevelSetting = JsonHelper.Deserialize<List<TripSummaryScoreLevelSetting>>(Arguments.GetString(nameof(TripSummaryScoreLevelSetting)));
             }
         }
 
