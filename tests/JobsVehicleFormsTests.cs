@@ -185,7 +185,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             OpenForms(withTrip: true);
             Device.State.SetGpsFix(5.3, -73.8);
             Device.Screen.Tap("btnFormMaintenanceRegister");
-            for (int photo = 0; photo < 7; photo++) Device.Screen.Tap("cr_btn_take_photos");
+            for (int photo = 0; photo < 8; photo++) Device.Screen.Tap("cr_btn_take_photos");
             Device.Screen.Tap("cr_btn_gallery");
             Device.MainThread.WaitIdle();
             for (int photo = 0; photo < 7; photo++) Device.Screen.SelectItem("gvPhotos", photo);
@@ -220,7 +220,7 @@ namespace Fenrevo.Prisarix.MobileApps.Tests
             Assert.Contains("\"SuggarRefill\":\"Falla\",", form.JsonFormData);
             Assert.Contains("\"RobotCleaning\":\"Ok\",", form.JsonFormData);
             Assert.Contains($"\"PhotosFileUrl\":\"https://files-storage.example/maintenance-register-files/23-{form.RowKey}.zip\"", form.JsonFormData);
-            Assert.Equal(7, ZippedPhotos("23-" + form.RowKey).Length);
+            Assert.Equal(7, ZippedPhotos("23-" + form.RowKey).Length); // the seven selected of the eight taken
             Assert.Empty(Device.MainThread.Errors);
         }
 

@@ -831,9 +831,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
             // PhotosFileUrl.
             rowKey = this.DateTimeDataForm.ToString(DATE_FORMAT);
             zipFileName = $"{FormId}-{rowKey}.zip";
-            // The zip contains every photo taken in this session (this.images), not just the ones
-            // selected in the grid.
-            zipFilePath = FileHelper.ZipCreate(zipFolderPath, zipFileName, this.images);
+            // The zip contains the photos selected in the grid, the 7 to 10 that IsPhotoCountValid
+            // checked, not every photo taken in this session.
+            zipFilePath = FileHelper.ZipCreate(zipFolderPath, zipFileName, this.selectedImages);
             try
             {
                 // StatusCode 0 is the value stored for a form just saved on the device.
