@@ -14,7 +14,6 @@ using Java.Lang;
 using Java.Lang.Reflect;
 using Fenrevo.Prisarix.MobileApps.DeviceRepository;
 using Fenrevo.Prisarix.MobileApps.Dto.ServiceModel;
-using Fenrevo.Prisarix.MobileApps.Security;
 using Fenrevo.Prisarix.MobileApps.TripTracker.App_Helper;
 using Fenrevo.Prisarix.MobileApps.TripTracker.Fragments;
 using Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper;
@@ -92,11 +91,6 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         /// </summary>
         LocationBroadcastReceiver LocationBroadcastReceiver;
         
-        /// <summary>
-        /// Kept in memory only, never in the preferences.
-        /// </summary>
-        private string DecryptedPassword { get; set; }
-
         public int ItemSelected;
 
         public string[] _permissions;
@@ -335,16 +329,11 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker
         }
 
         /// <summary>
-        /// The password is decrypted from the stored session values; the tracking job decrypts it
-        /// from them again when it needs it, so it is not written to the preferences in plain text.
+        /// The tracking job decrypts the password from the stored session values itself, so it is
+        /// not written to the preferences in plain text.
         /// </summary>
         protected void StartTrackingManager()
         {
-            var password = PrisarixSecurityManager.DecryptText(
-                                SharedPreferencesHelper.Get(SessionKeys.EncryptedPassword, "SessionData"),
-                                SharedPreferencesHelper.Get(SessionKeys.SymmetricEncryptionKey, "SessionData"));
-            
-            DecryptedPassword = password;
             if (!JobServiceHelper.IsJobServiceRunning((int)ServiceIdentification.JobServicePrimaryTrackingManager))
             {
                 ComponentName serviceComponent = new ComponentName(ApplicationContext, Java.Lang.Class.FromType(typeof(JobServiceTrackingManager)));

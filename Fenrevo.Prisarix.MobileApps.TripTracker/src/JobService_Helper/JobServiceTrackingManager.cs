@@ -477,8 +477,8 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.JobService_Helper
 
         /// <summary>
         /// Builds the settings the location job reads from shared preferences; the decrypted
-        /// password is left out of what is stored. Vehicle settings are fetched only when vehicle, token and
-        /// application id are all set. Otherwise IntervalUpdates and Odometer are left untouched.
+        /// password is left out of what is stored. Vehicle settings are fetched only when
+        /// vehicle, token and application id are all set. Otherwise IntervalUpdates and Odometer are left untouched.
         /// </summary>
         private void BuildLocationParameter(TripInfo currentTrip)
         {

@@ -139,9 +139,9 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.Services
         /// </summary>
         public void StartDispatcherBuffer()
         {
-            int executionTime = Convert.ToInt32(TimeSpan.FromSeconds(DISPATCHER_SECONDS_DEFAULT_VALUE).TotalMilliseconds);
             if (dispatcherLoop != null && !dispatcherLoop.IsCompleted)
                 return;
+            int executionTime = Convert.ToInt32(TimeSpan.FromSeconds(DISPATCHER_SECONDS_DEFAULT_VALUE).TotalMilliseconds);
 
             // CancellationToken comes from the service's token source, which is cancelled when the
             // service is destroyed.

@@ -321,7 +321,6 @@ namespace Fenrevo.Prisarix.MobileApps.TripTracker.TripSummaryViewerControl
             if (FragmentListener == null)
             {
                 FragmentListener = Activity as IFragmentListener;
-                ActivityContext = Activity;
                 _TripSummary = JsonHelper.Deserialize<TripSummary>(Arguments.GetString(nameof(TripSummary)));
                 TripSummaryScoreLevelSetting = JsonHelper.Deserialize<List<TripSummaryScoreLevelSetting>>(Arguments.GetString(nameof(TripSummaryScoreLevelSetting)));
             }
